@@ -1,0 +1,7 @@
+namespace FifaLibrary11 {
+  /// <summary>
+  /// Holds no fields or methods.
+  /// </summary>
+  class Cms {
+  }
+}

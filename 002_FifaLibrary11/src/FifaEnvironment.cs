@@ -2097,10 +2097,8 @@ namespace FifaLibrary11 {
 					{
 						for(int i=0; i<5; i++)
 						{
-							// This passes the full disk path, while the lookup in GetBigFromGui
-							// uses the relative name. The loop does not stop early, so the last
-							// matching package wins.
-							if(m_AssetsHBigFile[i].GetArchivedFile(externalFileName) != null)
+							// The loop does not stop early, so the last matching package wins.
+							if(m_AssetsHBigFile[i].GetArchivedFile(fileName) != null)
 							{
 								bigsParent = m_AssetsHBigFile[i];
 								m_NeedToSaveAssetsH[i] = true;
@@ -2148,8 +2146,7 @@ namespace FifaLibrary11 {
             Fsh fsh = new Fsh(exportedFileName);
             if (fsh == null)
                 return false;
-            // The import path is fixed to stadiums, and the importPath argument is not used.
-            ImportFshIntoGui(templateFileName, newId, fsh, "data/gui/assets/stadiums/");
+            ImportFshIntoGui(templateFileName, newId, fsh, importPath);
             if (!exportedFileName.Contains("#"))
                 File.Delete(exportedFileName);
 

@@ -546,7 +546,6 @@ namespace FifaLibrary11
                 m_leagueid = 0;
                 return;
             }
-            m_LeagueList.InsertId(league);
             m_League = (League)m_LeagueList[0];
         }
 

@@ -50,7 +50,7 @@ public class TournamentList : IdArrayList
 		FillFromFinalstadiums (fs);
 	}
 	
-	public TournamentList (Table teamLookupTable, Table rtsgTable, Table finalStadiumTable, Table langTable)
+	public TournamentList (Table teamLookupTable, Table rtsgTable, Table finalStadiumTable, Table langTable) : base (typeof(Tournament))
 	{
 		ReadFromTables(teamLookupTable, rtsgTable, finalStadiumTable, langTable);
 	}

@@ -1,0 +1,42 @@
+using System.IO;
+using System.Text;
+
+namespace FifaLibrary11
+{
+    /// <summary>
+    /// One entry of the directory of an fsh: the 4-character name of an image and the offset of
+    /// its block from the start of the fsh.
+    /// </summary>
+    public class FshImageDir
+    {
+        private string m_Name;
+        public int m_Offset;
+
+        public string Name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+
+        public FshImageDir(string name, int offset)
+        {
+            m_Name = name;
+            m_Offset = offset;
+        }
+
+        public FshImageDir(BinaryReader r)
+        {
+            m_Name = Encoding.ASCII.GetString(r.ReadBytes(4)).TrimEnd('\0');
+            m_Offset = r.ReadInt32();
+        }
+
+        public void Save(BinaryWriter w)
+        {
+            byte[] name = new byte[4];
+            if (m_Name != null)
+                Encoding.ASCII.GetBytes(m_Name, 0, (m_Name.Length < 4) ? m_Name.Length : 4, name, 0);
+            w.Write(name);
+            w.Write(m_Offset);
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System.Collections;
+
+namespace FifaLibrary11
+{
+    /// <summary>
+    /// The TeamPlayers of a team. On a tie, the first one in roster order wins.
+    /// </summary>
+    public class Roster : ArrayList
+    {
+        public Roster(int capacity) : base(capacity) { }
+
+        /// <summary>The player with the best performance in his best role; null when empty.</summary>
+        public TeamPlayer GetBestPlayer()
+        {
+            TeamPlayer best = null;
+            int bestPerformance = -1;
+            foreach (TeamPlayer teamPlayer in this)
+            {
+                if (teamPlayer.m_Player == null) continue;
+                int performance = teamPlayer.m_Player.GetBestPerformance();
+                if (performance > bestPerformance)
+                {
+                    bestPerformance = performance;
+                    best = teamPlayer;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>Like GetBestPlayer, among the starters (position below 32) only.</summary>
+        public TeamPlayer GetBestTitolar()
+        {
+            TeamPlayer best = null;
+            int bestPerformance = -1;
+            foreach (TeamPlayer teamPlayer in this)
+            {
+                if (teamPlayer.m_Player == null || teamPlayer.m_position >= 32) continue;
+                int performance = teamPlayer.m_Player.GetBestPerformance();
+                if (performance > bestPerformance)
+                {
+                    bestPerformance = performance;
+                    best = teamPlayer;
+                }
+            }
+            return best;
+        }
+
+        public TeamPlayer GetRoleBestPlayer(ERole role)
+        {
+            TeamPlayer best = null;
+            int bestPerformance = -1;
+            foreach (TeamPlayer teamPlayer in this)
+            {
+                if (teamPlayer.m_Player == null) continue;
+                int performance = teamPlayer.m_Player.GetRolePerformance(role);
+                if (performance > bestPerformance)
+                {
+                    bestPerformance = performance;
+                    best = teamPlayer;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>The lowest jersey number from 1 up that no player of the roster has.</summary>
+        public int GetFreeNumber()
+        {
+            for (int number = 1; ; number++)
+            {
+                bool used = false;
+                foreach (TeamPlayer teamPlayer in this)
+                {
+                    if (teamPlayer.m_jerseynumber == number)
+                    {
+                        used = true;
+                        break;
+                    }
+                }
+                if (!used) return number;
+            }
+        }
+
+        public TeamPlayer SearchTeamPlayer(Player player)
+        {
+            foreach (TeamPlayer teamPlayer in this)
+            {
+                if ((object)teamPlayer.m_Player == (object)player) return teamPlayer;
+            }
+            return null;
+        }
+    }
+}

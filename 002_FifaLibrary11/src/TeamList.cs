@@ -1,0 +1,228 @@
+using System;
+
+namespace FifaLibrary11
+{
+    /// <summary>
+    /// The teams, with what teamwrite, kitclash, tactic_override, teamplayerlinks, international_ids
+    /// and team_country say of them. Save writes back only the tables that were read.
+    /// </summary>
+    public class TeamList : IdArrayList
+    {
+        private bool m_PlayerLinksFilled;
+        private bool m_InternationalIdsFilled;
+        private bool m_TeamCountryFilled;
+
+        public TeamList(Type type) : base(type) { }
+
+        public TeamList(DbFile fifaDbFile) : base(typeof(Team)) { Load(fifaDbFile); }
+
+        #region Load
+        /// <summary>
+        /// Team ids span the limits of int 0 (the generic kit id) of the teams table.
+        /// </summary>
+        public void Load(DbFile fifaDbFile)
+        {
+            Table t = fifaDbFile.Table[TI.teams];
+            MinId = t.TableDescriptor.MinValues[0];
+            MaxId = t.TableDescriptor.MaxValues[0];
+            Clear();
+            for (int i = 0; i < t.NRecords; i++)
+                InsertId(new Team(t.Records[i]));
+            FillFromTeamwrite(fifaDbFile.Table[TI.teamwrite]);
+            FillFromKitclash(fifaDbFile.Table[TI.kitclash]);
+            FillFromTacticOverride(fifaDbFile.Table[TI.tactic_override]);
+        }
+
+        public void FillFromTeamwrite(Table t)
+        {
+            for (int i = 0; i < t.NRecords; i++)
+            {
+                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
+                if (team != null) team.FillFromTeamwrite(t.Records[i]);
+            }
+        }
+
+        public void FillFromKitclash(Table t)
+        {
+            for (int i = 0; i < t.NRecords; i++)
+            {
+                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
+                if (team != null) team.FillFromKitclash(t.Records[i]);
+            }
+        }
+
+        public void FillFromTacticOverride(Table t)
+        {
+            for (int i = 0; i < t.NRecords; i++)
+            {
+                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
+                if (team != null) team.FillFromTacticOverride(t.Records[i]);
+            }
+        }
+
+        public void FillFromTeamplayerlinks(DbFile fifaDbFile)
+        {
+            FillFromTeamplayerlinks(fifaDbFile.Table[TI.teamplayerlinks]);
+        }
+
+        /// <summary>
+        /// Key 0 is the team, key 1 the player, looked up in FifaEnvironment.Players; ints 0..3 are
+        /// the jersey number, the position, the contract year and the transfer flag. Links to a
+        /// missing team or player are dropped.
+        /// </summary>
+        public void FillFromTeamplayerlinks(Table t)
+        {
+            foreach (Team team in this) team.m_Roster.Clear();
+            for (int i = 0; i < t.NRecords; i++)
+            {
+                Record r = t.Records[i];
+                Team team = (Team)SearchId(r.KeyField[0]);
+                Player player = (FifaEnvironment.Players == null) ? null : (Player)FifaEnvironment.Players.SearchId(r.KeyField[1]);
+                if (team == null || player == null) continue;
+                TeamPlayer teamPlayer = new TeamPlayer(player);
+                teamPlayer.m_jerseynumber = r.GetAndCheckIntField(0);
+                teamPlayer.m_position = r.GetAndCheckIntField(1);
+                teamPlayer.m_yearcontractvalidtil = r.GetAndCheckIntField(2);
+                teamPlayer.m_transferdone = (r.GetAndCheckIntField(3) != 0);
+                team.m_Roster.Add(teamPlayer);
+                player.PlayFor(team);
+            }
+            m_PlayerLinksFilled = true;
+        }
+
+        public void FillFromInternationalIds(DbFile fifaDbFile)
+        {
+            Table t = fifaDbFile.Table[TI.international_ids];
+            for (int i = 0; i < t.NRecords; i++)
+            {
+                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
+                if (team != null) team.m_nationalityid = t.Records[i].GetAndCheckIntField(0);
+            }
+            m_InternationalIdsFilled = true;
+        }
+
+        public void FillFromTeamCountry(DbFile fifaDbFile)
+        {
+            Table t = fifaDbFile.Table[TI.team_country];
+            for (int i = 0; i < t.NRecords; i++)
+            {
+                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
+                if (team != null) team.m_country_id = t.Records[i].GetAndCheckIntField(0);
+            }
+            m_TeamCountryFilled = true;
+        }
+        #endregion
+
+        #region Link
+        public void LinkOpponent(TeamList teamList)
+        {
+            foreach (Team team in this) team.LinkTeam(teamList);
+        }
+
+        /// <summary>Each team gets the kits of the list whose team id is its own.</summary>
+        public void LinkKits(KitList kitList)
+        {
+            foreach (Team team in this) team.m_KitList.Clear();
+            foreach (Kit kit in kitList)
+            {
+                Team team = (Team)SearchId(kit.m_teamid);
+                if (team != null) team.m_KitList.InsertId(kit);
+            }
+        }
+
+        public void LinkPlayer(PlayerList playerList)
+        {
+            foreach (Team team in this) team.LinkPlayer(playerList);
+        }
+
+        public void LinkCountry(CountryList countryList)
+        {
+            foreach (Team team in this) team.LinkCountry(countryList);
+        }
+
+        public void LinkBall(BallList ballList)
+        {
+            foreach (Team team in this) team.LinkBall(ballList);
+        }
+
+        public void LinkAdboards(AdboardList adboardList)
+        {
+            foreach (Team team in this) team.LinkAdboards(adboardList);
+        }
+
+        public void LinkFormation(FormationList formationList)
+        {
+            foreach (Team team in this) team.LinkFormation(formationList);
+        }
+
+        public void LinkStadiums(StadiumList stadiumList)
+        {
+            foreach (Team team in this) team.LinkStadium(stadiumList);
+        }
+        #endregion
+
+        #region Save
+        public void Save(DbFile fifaDbFile)
+        {
+            Table t = fifaDbFile.Table[TI.teams];
+            t.ResizeRecords(Count);
+            int i = 0;
+            foreach (Team team in this) team.SaveTeam(t.Records[i++]);
+
+            t = fifaDbFile.Table[TI.teamwrite];
+            t.ResizeRecords(Count);
+            i = 0;
+            foreach (Team team in this) team.SaveTeamWrite(t.Records[i++]);
+
+            t = fifaDbFile.Table[TI.kitclash];
+            t.ResizeRecords(Count);
+            i = 0;
+            foreach (Team team in this) team.SaveKitclash(t.Records[i++]);
+
+            // only the teams with a tactic set have a tactic_override record
+            int n = 0;
+            foreach (Team team in this) if (team.HasTactics()) n++;
+            t = fifaDbFile.Table[TI.tactic_override];
+            t.ResizeRecords(n);
+            i = 0;
+            foreach (Team team in this) if (team.HasTactics()) team.SaveTacticOverride(t.Records[i++]);
+
+            if (m_PlayerLinksFilled)
+            {
+                n = 0;
+                foreach (Team team in this)
+                    foreach (TeamPlayer teamPlayer in team.m_Roster)
+                        if (teamPlayer.m_Player != null) n++;
+                t = fifaDbFile.Table[TI.teamplayerlinks];
+                t.ResizeRecords(n);
+                i = 0;
+                foreach (Team team in this)
+                    foreach (TeamPlayer teamPlayer in team.m_Roster)
+                        if (teamPlayer.m_Player != null) team.SavePlayerLink(t.Records[i++], teamPlayer);
+            }
+
+            if (m_InternationalIdsFilled)
+            {
+                n = 0;
+                foreach (Team team in this) if (team.IsNationalTeam()) n++;
+                t = fifaDbFile.Table[TI.international_ids];
+                t.ResizeRecords(n);
+                i = 0;
+                foreach (Team team in this) if (team.IsNationalTeam()) team.SaveInternational(t.Records[i++]);
+            }
+
+            if (m_TeamCountryFilled)
+            {
+                n = 0;
+                foreach (Team team in this) if (team.m_country_id != 0) n++;
+                t = fifaDbFile.Table[TI.team_country];
+                t.ResizeRecords(n);
+                i = 0;
+                foreach (Team team in this) if (team.m_country_id != 0) team.SaveTeamCountry(t.Records[i++]);
+            }
+
+            foreach (Team team in this) team.SaveLangTable();
+        }
+        #endregion
+    }
+}

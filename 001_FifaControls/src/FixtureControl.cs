@@ -59,7 +59,10 @@ namespace FifaControls
 					}
 					// Assigning Value raises ValueChanged whenever the date differs from the one
 					// shown, so ChangeDate fires on every such load. m_Fixture is assigned first,
-					// so the callback receives the new fixture.
+					// so the callback receives the new fixture. The range left by an earlier future game
+					// is lifted first, or a date outside it could not be shown.
+					dateTimePicker.MinDate = DateTimePicker.MinimumDateTime;
+					dateTimePicker.MaxDate = DateTimePicker.MaximumDateTime;
 					dateTimePicker.Value = m_Fixture.m_GameDate;
 					// Only future fixtures can be edited. The date range and the swap button both
 					// follow this flag.

@@ -33,8 +33,8 @@ for name, n in [('t122__#.fsh', 1), ('t13__#_0_0.fsh', 2), ('t234__#.fsh', 1), (
                 ('t99__#.fsh', 1), ('t70__#.fsh', 1), ('t80__#.fsh', 1), ('t20__#.fsh', 1),
                 ('t20__-#.fsh', 1)] + [('t75__%d_0_#.fsh' % k, 2) for k in range(7)]:
     files[name] = fsh(n)
-# gui bigs: base name -> number of images (the ball icon big holds a small and a large icon)
-for base, n in [('t#', 1), ('bnr_#', 1), ('tr#', 1), ('spnsr#', 1), ('ball#', 2)] + \
+# gui bigs: base name -> number of images
+for base, n in [('t#', 1), ('bnr_#', 1), ('tr#', 1), ('spnsr#', 1), ('ball#', 1)] + \
                [('j%d_#' % k, 1) for k in range(7)] + \
                [(p + '#', 1) for p in ('m', 'sc', 'mc', 'dc', 'gc', 'fd', 'ss', 'fc', 'ms')]:
     files[base + '.big'] = big(base + '.fsh', fsh(n))

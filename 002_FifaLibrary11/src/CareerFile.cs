@@ -13,7 +13,6 @@ namespace FifaLibrary11
         #region Fields
         private CareerTable[] m_CareerTables;
         private DbFile m_FifaDbFile;
-        private DbFile m_LangDbFile;
 
         public CareerTable[] CareerTables
         {
@@ -27,10 +26,13 @@ namespace FifaLibrary11
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// langDb is not read here: the lists built on the save take their names from
+        /// FifaEnvironment.Language.
+        /// </summary>
         public CareerFile(string fileName, DbFile fifaDb, DbFile langDb)
         {
             m_FifaDbFile = fifaDb;
-            m_LangDbFile = langDb;
             Load(fileName);
             CTI.InitCTIAsFIFA10(this);
         }

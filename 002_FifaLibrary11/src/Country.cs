@@ -11,12 +11,6 @@ namespace FifaLibrary11
         public int m_Stringid;
         public int m_nationalteamid;
 
-        public Country(int countryId) : base(countryId)
-        {
-            m_DatabaseName = "Country " + countryId.ToString();
-            m_LanguageName = m_DatabaseName;
-        }
-
         public Country(Record r) : base(r.KeyField[0])
         {
             Load(r);

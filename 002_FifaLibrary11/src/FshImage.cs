@@ -13,10 +13,10 @@ namespace FifaLibrary11
     /// </summary>
     public class FshImage
     {
-        public const int c_Argb32 = 0x7D;
-        public const int c_Dxt1 = 0x60;
-        public const int c_Dxt3 = 0x61;
-        public const int c_Dxt5 = 0x62;
+        private const int c_Argb32 = 0x7D;
+        private const int c_Dxt1 = 0x60;
+        private const int c_Dxt3 = 0x61;
+        private const int c_Dxt5 = 0x62;
 
         private int m_Code;
         private int m_NextBlock;
@@ -25,10 +25,6 @@ namespace FifaLibrary11
         private short[] m_Misc = new short[4];
         private byte[] m_Data;
         private Bitmap m_Bitmap;
-
-        public int Code { get { return m_Code; } }
-        public int Width { get { return m_Width; } }
-        public int Height { get { return m_Height; } }
 
         public Bitmap Bitmap
         {
@@ -41,7 +37,7 @@ namespace FifaLibrary11
         }
 
         /// <summary>Reads an image whose block (header included) is blockSize bytes long.</summary>
-        public FshImage(BinaryReader r, int blockSize)
+        internal FshImage(BinaryReader r, int blockSize)
         {
             int codeAndNext = r.ReadInt32();
             m_Code = codeAndNext & 0xFF;
@@ -53,7 +49,7 @@ namespace FifaLibrary11
             m_Data = r.ReadBytes(Math.Max(0, blockSize - 16));
         }
 
-        public int BlockSize
+        internal int BlockSize
         {
             get { return 16 + m_Data.Length; }
         }
@@ -70,7 +66,7 @@ namespace FifaLibrary11
             m_Bitmap = MakeBitmap(m_Width, m_Height, m_Data);
         }
 
-        public void Save(BinaryWriter w)
+        internal void Save(BinaryWriter w)
         {
             w.Write(m_Code | (m_NextBlock << 8));
             w.Write((ushort)m_Width);
@@ -99,7 +95,7 @@ namespace FifaLibrary11
         }
 
         /// <summary>A 32-bit bitmap from B,G,R,A bytes, row after row.</summary>
-        public static Bitmap MakeBitmap(int width, int height, byte[] bgra)
+        internal static Bitmap MakeBitmap(int width, int height, byte[] bgra)
         {
             Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb);
             BitmapData bd = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
@@ -110,7 +106,7 @@ namespace FifaLibrary11
         }
 
         /// <summary>The pixels of a bitmap as B,G,R,A bytes, row after row.</summary>
-        public static byte[] GetBgra(Bitmap bitmap)
+        internal static byte[] GetBgra(Bitmap bitmap)
         {
             int width = bitmap.Width;
             int height = bitmap.Height;

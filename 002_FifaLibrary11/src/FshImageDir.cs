@@ -10,7 +10,7 @@ namespace FifaLibrary11
     public class FshImageDir
     {
         private string m_Name;
-        public int m_Offset;
+        internal int m_Offset;
 
         public string Name
         {
@@ -18,19 +18,13 @@ namespace FifaLibrary11
             set { m_Name = value; }
         }
 
-        public FshImageDir(string name, int offset)
-        {
-            m_Name = name;
-            m_Offset = offset;
-        }
-
-        public FshImageDir(BinaryReader r)
+        internal FshImageDir(BinaryReader r)
         {
             m_Name = Encoding.ASCII.GetString(r.ReadBytes(4)).TrimEnd('\0');
             m_Offset = r.ReadInt32();
         }
 
-        public void Save(BinaryWriter w)
+        internal void Save(BinaryWriter w)
         {
             byte[] name = new byte[4];
             if (m_Name != null)

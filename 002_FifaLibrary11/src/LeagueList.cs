@@ -71,11 +71,11 @@ namespace FifaLibrary11
 
         /// <summary>
         /// Writes one link per team playing in a league, as the teams' league lists say. Without
-        /// loaded teams the links are left as they are.
+        /// loaded teams (none, or emptied by Close) the links are left as they are.
         /// </summary>
         private void SaveLeagueTeamLinks(Table linkTable)
         {
-            if (FifaEnvironment.Teams == null)
+            if (FifaEnvironment.Teams == null || FifaEnvironment.Teams.Count == 0)
                 return;
             int n = 0;
             foreach (League league in this)

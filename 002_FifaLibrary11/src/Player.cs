@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 
 namespace FifaLibrary11
 {
@@ -42,9 +43,19 @@ namespace FifaLibrary11
         public int m_shoetypecode;
         public bool m_specificface;
         public Shoes m_Shoes;
-        // teams
-        public Team m_Team;          // club team
-        public Team m_NationalTeam;  // national team
+        // the teams the player plays for (a club, a national team)
+        public ArrayList m_Teams = new ArrayList();
+
+        /// <summary>The club: the first team played for that is not a national team, or null.</summary>
+        public Team m_Team
+        {
+            get
+            {
+                foreach (Team team in m_Teams)
+                    if (!team.IsNationalTeam()) return team;
+                return null;
+            }
+        }
         #endregion
 
         private const int c_NAttributes = 22;
@@ -104,18 +115,14 @@ namespace FifaLibrary11
         }
 
         #region Teams
-        /// <summary>A national team sets m_NationalTeam, any other team m_Team.</summary>
         public void PlayFor(Team team)
         {
-            if (team == null) return;
-            if (team.IsNationalTeam()) m_NationalTeam = team;
-            else m_Team = team;
+            if (team != null && !m_Teams.Contains(team)) m_Teams.Add(team);
         }
 
         public void NotPlayFor(Team team)
         {
-            if ((object)m_Team == (object)team) m_Team = null;
-            if ((object)m_NationalTeam == (object)team) m_NationalTeam = null;
+            m_Teams.Remove(team);
         }
         #endregion
 

@@ -174,13 +174,15 @@ namespace FifaLibrary11
             i = 0;
             foreach (Team team in this) team.SaveTeamWrite(t.Records[i++]);
 
-            t = fifaDbFile.Table[TI.kitclash];
-            t.ResizeRecords(Count);
-            i = 0;
-            foreach (Team team in this) team.SaveKitclash(t.Records[i++]);
-
-            // only the teams with a tactic set have a tactic_override record
+            // only the teams with a clash kit or a tactic set have a kitclash or tactic_override record
             int n = 0;
+            foreach (Team team in this) if (team.m_kitclashid != 0) n++;
+            t = fifaDbFile.Table[TI.kitclash];
+            t.ResizeRecords(n);
+            i = 0;
+            foreach (Team team in this) if (team.m_kitclashid != 0) team.SaveKitclash(t.Records[i++]);
+
+            n = 0;
             foreach (Team team in this) if (team.HasTactics()) n++;
             t = fifaDbFile.Table[TI.tactic_override];
             t.ResizeRecords(n);

@@ -195,7 +195,7 @@ namespace FifaLibrary11 {
 		///<summary> Get the Icon associated to this ball </summary>
 		public Bitmap GetIcon() {
 			string teamIconName = this.IconBaseFileName() + ".big";
-			return FifaEnvironment.GetBmpFromGui(teamIconName, 1);
+			return FifaEnvironment.GetBmpFromGui(teamIconName, 0);
 		}
 		///<summary> Set the Icon associated to this ball </summary>
 		public bool SetIcon(Bitmap bitmap) {

@@ -25,6 +25,9 @@ namespace GameInstall
 
         // ids the placeholder pictures are written for
         public const int TeamId = 1, TrophyAssetId = 1, SponsorAssetId = 1, BallId = 1, KitTeamId = 1;
+        // zdata files of this file's own: compressed_00 in zdata_00, plain_01 in zdata_01
+        public const string CompressedInFolder = "data/sceneassets/standin/compressed_00.bin", PlainInFolder = "data/sceneassets/standin/plain_01.txt";
+        public const string ZdataText = "stand-in zdata file, stored compressed. ";
 
         // archived name -> (zdata number, stored bytes)
         private static SortedDictionary<string, KeyValuePair<int, byte[]>> s_Zdata = new SortedDictionary<string, KeyValuePair<int, byte[]>>();
@@ -129,12 +132,12 @@ namespace GameInstall
         /// </summary>
         private static void AddPlaceholders()
         {
-            byte[] repeated = Encoding.ASCII.GetBytes(string.Concat(System.Linq.Enumerable.Repeat("stand-in zdata file, stored compressed. ", 40)));
+            byte[] repeated = Encoding.ASCII.GetBytes(string.Concat(System.Linq.Enumerable.Repeat(ZdataText, 40)));
             byte[] plain = Encoding.ASCII.GetBytes("stand-in zdata file, stored as it is.\n");
-            AddZdataIfAbsent("data/sceneassets/standin/compressed_00.bin", repeated, true, 0);
-            AddZdataIfAbsent("data/sceneassets/standin/plain_00.txt", plain, false, 0);
-            AddZdataIfAbsent("data/sceneassets/standin/compressed_01.bin", repeated, true, 1);
-            AddZdataIfAbsent("data/sceneassets/standin/plain_01.txt", plain, false, 1);
+            AddZdataIfAbsent(CompressedInFolder, repeated, true, 0);
+            AddZdataIfAbsent("standin_plain_00.txt", plain, false, 0);
+            AddZdataIfAbsent("standin_compressed_01.bin", repeated, true, 1);
+            AddZdataIfAbsent(PlainInFolder, plain, false, 1);
 
             AddGuiIfAbsent("data/gui/assetCmn/logos/t" + TeamId + ".big");
             AddGuiIfAbsent("data/gui/assetCmn/trophies/tr" + TrophyAssetId + ".big");

@@ -14,7 +14,7 @@ namespace GameInstall
 {
     public static class Commentary
     {
-        public const int PlayerId = 1, TeamId = 1, StadiumId = 1;
+        public const int PlayerId = 1, TeamId = FifaDb.ClubA, StadiumId = FifaDb.StadiumA;   // player 1 plays for ClubA
         public const string PlayerClip = "cm_player_00001.hdr", TeamClip = "cm_team_1.hdr",
             StadiumClip = "cm_stadium_1.hdr", NoTargetClip = "cm_goal_3.hdr", OldClip = "cm08_player_00001.hdr",
             SongList = "songlist.bin";

@@ -1,7 +1,8 @@
 // Stands in for the game's 3D model files (.o) in zdata: the near and far models of ball 1
 // (m222__1.o, m316__1.o, one object each), a specific head (head_specific_1.o: eyes, three face
 // parts, two hair parts), a generic face (head_face_1.o) and a generic hair (head_hair_1.o), and
-// an older-layout head with a face and a hair (head08_1.o). Written by this program's own code.
+// an older-layout head with a face and a hair (head08_1.o) and an older-layout hair alone
+// (head08_hair_1.o). Written by this program's own code.
 //
 // A model file: a 64-byte header holding the key word, a 0 word, then the object counts and
 // offsets the loaders scan for (each offset relative to the end of the 64-byte header); each
@@ -18,7 +19,7 @@ namespace GameInstall
         public const int KeyWord = 1380013140;
         public const string NearBall = "m222__1.o", FarBall = "m316__1.o";
         public const string SpecificHead = "head_specific_1.o", GenericFace = "head_face_1.o",
-            GenericHair = "head_hair_1.o", OldHead = "head08_1.o";
+            GenericHair = "head_hair_1.o", OldHead = "head08_1.o", OldHair = "head08_hair_1.o";
 
         /// <summary>One object: its header size, the vertex layout and its grid of vertices.</summary>
         private class Part
@@ -48,6 +49,7 @@ namespace GameInstall
 
             // older layout: one face (header 196), then one hair (header 156), normals, no colours
             Archives.AddZdataFile(OldHead, MakeModel(new[] { 1, 1 }, new Part(196, 5, 6, true, 0, 10f, 68f), new Part(156, 3, 5, true, 0, 11f, 74f)), true);
+            Archives.AddZdataFile(OldHair, MakeModel(new[] { 1 }, new Part(156, 3, 5, true, 0, 12f, 75f)), false);
         }
 
         private static Part Scaled(Part p, float k)
@@ -86,6 +88,15 @@ namespace GameInstall
             return ms.ToArray();
         }
 
+        /// <summary>
+        /// Positions are multiples of 1/64, so the loaders' +100 shift on Y and back leaves them
+        /// exact and an unedited model saves byte for byte.
+        /// </summary>
+        private static float Grid(double v)
+        {
+            return (float)(Math.Round(v * 64) / 64) + 0f;   // + 0f: no negative zero
+        }
+
         /// <summary>A part of a sphere: Rows x Cols vertices, two triangles per grid cell.</summary>
         private static void WriteMesh(BinaryWriter w, Part p)
         {
@@ -104,7 +115,7 @@ namespace GameInstall
                     double lat = Math.PI * (r + 0.5) / p.Rows - Math.PI / 2;
                     double lon = 2 * Math.PI * c / p.Cols;
                     float nx = (float)(Math.Cos(lat) * Math.Cos(lon)), ny = (float)Math.Sin(lat), nz = (float)(Math.Cos(lat) * Math.Sin(lon));
-                    w.Write(nx * p.Radius); w.Write(p.Cy + ny * p.Radius); w.Write(nz * p.Radius);
+                    w.Write(Grid(nx * p.Radius)); w.Write(Grid(p.Cy + ny * p.Radius)); w.Write(Grid(nz * p.Radius));
                     if (p.Normals) { w.Write(nx); w.Write(ny); w.Write(nz); }
                     for (int k = 0; k < p.Colors; k++) w.Write(0xFF000000u | (uint)(r * 40 << 8) | (uint)(c * 30) | (uint)(k << 16));
                     w.Write((float)c / (p.Cols - 1));

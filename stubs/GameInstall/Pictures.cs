@@ -2,7 +2,7 @@
 // a kit with its armband, a ball, shoes, a grass texture, a crowd, gloves, the jersey and shorts
 // fonts and the armband file; in the gui packages (nested bigs, one fsh each, named like the big)
 // the gui logo, a banner, the newspaper pictures, a staff picture, a trophy, a sponsor logo, the
-// ball icons and a mini kit. Written by this program's own fsh writer (32-bit 0x7D images and
+// ball icon and a mini kit. Written by this program's own fsh writer (32-bit 0x7D images and
 // solid-colour DXT1/DXT5 ones), handed to the Archives writer before it runs.
 using System;
 using System.Collections.Generic;
@@ -39,7 +39,7 @@ namespace GameInstall
             Zdata("t122__" + TeamId + ".fsh", true, Argb(255, 0, 0, 255));
             Zdata("t13__" + TeamId + "_0_0.fsh", false, Argb(255, 255, 0, 0), Argb(255, 0, 255, 0));
             Zdata("t75__0_0_" + KitTeamId + ".fsh", true, Dxt1(255, 0, 0), Argb(255, 255, 255, 0));
-            Zdata("t99__" + BallId + ".fsh", true, Dxt5(255, 255, 255, 128));
+            Zdata("t99__" + BallId + ".fsh", true, Dxt5(128, 255, 255, 255));
             Zdata("t20__" + ShoesId + ".fsh", false, Dxt1(0, 0, 0));
             Zdata(GrassFile, true, Dxt1(0, 255, 0));
             Zdata(CrowdFile, false, Argb(255, 0, 0, 255));
@@ -58,7 +58,7 @@ namespace GameInstall
             Gui("data/gui/assets/staff/ss" + ScoutIndex + ".big", Argb(255, 128, 128, 128));
             Gui("data/gui/assetCmn/trophies/tr" + TrophyAssetId + ".big", Dxt1(255, 255, 0));
             Gui("data/gui/assets/sponsors/spnsr" + SponsorAssetId + ".big", Argb(255, 255, 0, 255));
-            Gui("data/gui/assets/icons/ball/ball" + BallId + ".big", Argb(255, 255, 255, 255), Argb(255, 0, 0, 0));
+            Gui("data/gui/assets/icons/ball/ball" + BallId + ".big", Argb(255, 255, 255, 255));
             Gui("data/gui/assets/kits/j0_" + KitTeamId.ToString("D5") + ".big", Argb(255, 255, 0, 0));
         }
 

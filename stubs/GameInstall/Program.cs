@@ -6,6 +6,7 @@
 // Euro08, 11.
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
 namespace GameInstall
@@ -53,9 +54,14 @@ namespace GameInstall
             FifaDb.Write(FilePath(rootFolder, s_Editions[e, 2]));
             FifaDb.WriteLanguage(FilePath(rootFolder, s_Editions[e, 3]));
             Pictures.Write(rootFolder);
+            Career.Write(rootFolder);
             Models.Write(rootFolder);
             Commentary.Write(rootFolder);
+            ObjectTextures.Write(rootFolder);
             Archives.Write(rootFolder);
+            // This edition names its fat index data\file.fat (the zdata archives sit beside it).
+            if (s_Editions[e, 0] == "Euro08")
+                File.Copy(FilePath(rootFolder, @"data\fifa.fat"), FilePath(rootFolder, @"data\file.fat"), true);
             Register(rootFolder, edition);
         }
 
@@ -73,7 +79,31 @@ namespace GameInstall
                 key.SetValue("Install Dir", rootFolder);
                 key.SetValue("Locale", Locale);
             }
+            KeepKeyNameCase(edition);
         }
+
+        /// <summary>
+        /// Mono keeps HKLM as folders under MachineRegistry and lower-cases every key name, so its
+        /// GetSubKeyNames would give "fifa 10" where Windows gives "FIFA 10". A link with the
+        /// key's own name to Mono's folder makes the key listed under that name as well.
+        /// </summary>
+        private static void KeepKeyNameCase(string edition)
+        {
+            string name = s_Editions[EditionIndex(edition), 1];
+            string parent = Path.Combine(MachineRegistry, EaSportsKey.ToLowerInvariant().Replace('\\', '/'));
+            string link = Path.Combine(parent, name);
+            if (Type.GetType("Mono.Runtime") == null || !Directory.Exists(Path.Combine(parent, name.ToLowerInvariant())) || Directory.Exists(link))
+                return;
+            symlink(name.ToLowerInvariant(), link);
+        }
+
+        private const string MachineRegistry = "/etc/mono/registry/LocalMachine";
+
+        [DllImport("libc")]
+        private static extern int symlink(string target, string linkPath);
+
+        [DllImport("libc")]
+        private static extern int unlink(string path);
 
         /// <summary>Removes every edition's registration (the whole SOFTWARE\EA SPORTS key).</summary>
         public static void UnregisterAll()
@@ -83,6 +113,12 @@ namespace GameInstall
                 if (key == null)
                     return;
             }
+            // Mono cannot delete a tree holding the links KeepKeyNameCase made: they go first.
+            string parent = Path.Combine(MachineRegistry, EaSportsKey.ToLowerInvariant().Replace('\\', '/'));
+            if (Directory.Exists(parent))
+                foreach (string dir in Directory.GetDirectories(parent))
+                    if (Path.GetFileName(dir) != Path.GetFileName(dir).ToLowerInvariant())
+                        unlink(dir);
             Registry.LocalMachine.DeleteSubKeyTree(EaSportsKey);
         }
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using FifaLibrary11;
 using Xunit;
 
@@ -84,6 +85,21 @@ namespace FifaLibrary11.Tests
             state = new RecoverableState(RecoverableState.Values.NotRecoverable);
             Assert.Equal(RecoverableState.Values.Recoverable, state.CombineWith(new RecoverableState(RecoverableState.Values.Correct)));
             Assert.True(state.CanRecover());
+        }
+
+        [Fact]
+        public void ShowOptionsAppliesTheExportFolderOnOkOnly()
+        {
+            TestSupport.NewInstall("10", false);
+            string before = FifaEnvironment.ExportFolder;
+            FifaEnvironment.UserOptions.m_AutoExportFolder = false;
+            FifaEnvironment.UserOptions.m_ExportFolder = "chosen";
+
+            Assert.Equal(new[] { "Options" }, TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.Cancel));
+            Assert.Equal(before, FifaEnvironment.ExportFolder);
+
+            TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.OK);
+            Assert.Equal("chosen", FifaEnvironment.ExportFolder);
         }
     }
 }

@@ -1,8 +1,11 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using FifaLibrary11;
+using GameInstall;
 using Xunit;
 
 namespace FifaLibrary11.Tests
@@ -62,6 +65,21 @@ namespace FifaLibrary11.Tests
         private static int Argb(Bitmap b, int x, int y)
         {
             return b.GetPixel(x, y).ToArgb();
+        }
+
+        /// <summary>A fresh install with its fat file and gui packages open.</summary>
+        private static string OpenInstall()
+        {
+            string root = TestSupport.NewInstall();
+            FifaEnvironment.OpenFat();
+            FifaEnvironment.OpenGui();
+            return root;
+        }
+
+        private static void AssertColor(Color expected, Bitmap actual)
+        {
+            Assert.NotNull(actual);
+            Assert.Equal(expected.ToArgb(), actual.GetPixel(actual.Width - 1, actual.Height - 1).ToArgb());
         }
         #endregion
 
@@ -145,6 +163,187 @@ namespace FifaLibrary11.Tests
             Assert.Equal(new[] { bottomLeft.B, bottomLeft.G, bottomLeft.R, bottomLeft.A }, new[] { bytes[18], bytes[19], bytes[20], bytes[21] });
             File.Delete(file);
             File.Delete(again);
+        }
+        #endregion
+
+        #region Jobs
+        [Fact]
+        public void ZdataPicturesAreReadSetThroughTemplatesAndDeleted()
+        {
+            OpenInstall();
+            Kit kit = new Kit(Pictures.KitTeamId, 0);
+            // the stand-in kit is DXT1, its armband 32-bit; the ball DXT5 with alpha 128
+            AssertColor(Color.Red, kit.GetKitTexture());
+            AssertColor(Color.FromArgb(128, 255, 255, 255), Ball.GetBallTexture(Pictures.BallId));
+
+            // a present kit keeps its armband when image 0 is replaced
+            Bitmap texture = Pattern(6, 4, 3);
+            Assert.True(kit.SetKitTexture(texture));
+            AssertSamePixels(texture, kit.GetKitTexture());
+            AssertColor(Color.Yellow, kit.GetArmBand());
+
+            Bitmap logo = Pattern(5, 5, 11);
+            Assert.True(FifaEnvironment.ImportBmpIntoZdata("t122__#.fsh", 9, logo));
+            AssertSamePixels(logo, FifaEnvironment.GetBmpFromZdata(Team.GameLogoFileName(9), 0));
+            Bitmap[] flags = { Pattern(3, 2, 1), Pattern(2, 3, 2) };
+            Assert.True(FifaEnvironment.ImportBmpsIntoZdata("t13__#_0_0.fsh", 9, flags));
+            Bitmap[] read = FifaEnvironment.GetBmpsFromZdata(Team.FlagsFileName(9));
+            AssertSamePixels(flags[0], read[0]);
+            AssertSamePixels(flags[1], read[1]);
+            Assert.False(File.Exists(Path.Combine(TestSupport.TemplatesDir, "t122__9.fsh")));
+
+            Assert.True(FifaEnvironment.DeleteFromZdata(Team.GameLogoFileName(9)));
+            Bitmap missing = new Bitmap(1, 1);
+            List<string> captions = TestSupport.CloseDialogs(() => missing = FifaEnvironment.GetBmpFromZdata(Team.GameLogoFileName(9), 0));
+            Assert.Null(missing);
+            Assert.Equal(new[] { "Message 1016" }, captions);
+        }
+
+        [Fact]
+        public void ZdataFshIsImportedAndALooseFileWins()
+        {
+            string root = OpenInstall();
+            Fsh crowd = Crowd.GetCrowd(Crowd.ECrowdQuantity.Medium, 0, 0);
+            Fsh ball = FifaEnvironment.GetFshFromZdata(Ball.BallTextureFileName(Pictures.BallId));
+            Assert.True(Ball.SetBallTexture(2, ball));
+            AssertSamePixels(ball.GetBitmap(0), Ball.GetBallTexture(2));
+
+            crowd.Save(Path.Combine(root, Ball.BallTextureFileName(2)));
+            AssertSamePixels(crowd.GetBitmap(0), Ball.GetBallTexture(2));
+
+            // in-folder option: the fsh lands under the root, where the getters find it
+            FifaEnvironment.UserOptions.m_SaveZdataInFolder = true;
+            try
+            {
+                Assert.True(Gloves.SetGloves(3, crowd));
+            }
+            finally
+            {
+                FifaEnvironment.UserOptions.m_SaveZdataInFolder = false;
+            }
+            Assert.True(File.Exists(Path.Combine(root, Gloves.GlovesFileName(3))));
+            Assert.False(FifaEnvironment.FatFile.IsArchivedFilePresent(Gloves.GlovesFileName(3)));
+            AssertSamePixels(crowd.GetBitmap(0), Gloves.GetGloves(3));
+        }
+
+        [Fact]
+        public void GuiPicturesAreReadImportedAndDeleted()
+        {
+            string root = OpenInstall();
+            AssertColor(Color.FromArgb(255, 180, 75, 0), Newspaper.GetWideNewspaper(Newspaper.ENewspaperCountry.England));
+            AssertColor(Color.FromArgb(255, 128, 128, 128), new Staff(600 + Pictures.ScoutIndex).GetStaffPicture());
+
+            Kit kit = new Kit(42, 3);
+            Bitmap mini = Pattern(4, 7, 5);
+            Assert.True(kit.SetMiniKit(mini));
+            AssertSamePixels(mini, FifaEnvironment.GetBmpFromGui("data/gui/assets/kits/j3_00042.big"));
+            Assert.False(File.Exists(Path.Combine(TestSupport.TemplatesDir, "j3_00042.big")));
+            Assert.True(kit.DeleteMiniKit());
+            Assert.Null(kit.GetMiniKit());
+            Ball ball = new Ball(6);
+            Assert.True(ball.SetIcon(mini));
+            AssertSamePixels(mini, ball.GetIcon());
+
+            // a trophy from an fsh, and in-folder: the big lands under the root, where the getter finds it
+            Tournament cup = new Tournament(1);
+            cup.m_AssetId = 8;
+            Fsh trophy = FifaEnvironment.GetFshFromGui(Tournament.TrophyBaseFileName(Pictures.TrophyAssetId) + ".big");
+            FifaEnvironment.UserOptions.m_SaveGuiInFolder = true;
+            try
+            {
+                Assert.True(cup.SetTrophy(trophy));
+            }
+            finally
+            {
+                FifaEnvironment.UserOptions.m_SaveGuiInFolder = false;
+            }
+            Assert.True(File.Exists(Path.Combine(root, "data/gui/assetCmn/trophies/tr8.big")));
+            AssertSamePixels(trophy.GetBitmap(0), cup.GetTrophy());
+
+            // a clone goes to the import path it is given
+            Assert.True(FifaEnvironment.CloneIntoGui(Team.GuiBannerBaseFileName(Pictures.TeamId), "bnr_#", 7, "data/gui/assets/banners/"));
+            AssertColor(Color.Lime, FifaEnvironment.GetBmpFromGui(Team.GuiBannerBaseFileName(7) + ".big"));
+        }
+
+        [Fact]
+        public void TemplatesMakeTgaAndMissingBigTemplatesAreReported()
+        {
+            OpenInstall();
+            string template = Path.Combine(TestSupport.TemplatesDir, "tpicture#.tga");
+            Tga blank = new Tga(template);
+            blank.ReplaceBitmap(new Bitmap(2, 2));
+            blank.Save(template);
+            try
+            {
+                string made = FifaEnvironment.CreateTgaFromTemplate("tpicture#.tga", 4, Pattern(3, 3, 4));
+                Assert.Equal(18 + 3 * 3 * 4, new FileInfo(Path.Combine(TestSupport.TemplatesDir, "tpicture4.tga")).Length);
+                Assert.True(FifaEnvironment.ImportTgaIntoZdataAs(new Tga(made), "data/gui/tpicture4.tga"));
+                Assert.True(FifaEnvironment.FatFile.IsArchivedFilePresent("data/gui/tpicture4.tga"));
+                File.Delete(made);
+            }
+            finally
+            {
+                File.Delete(template);
+            }
+
+            string big = "";
+            List<string> captions = TestSupport.CloseDialogs(() => big = FifaEnvironment.CreateBigFromTemplate("absent#.big", 1, new Bitmap(1, 1)));
+            Assert.Null(big);
+            Assert.Equal(new[] { "Message 5026" }, captions);
+        }
+
+        [Fact]
+        public void ShadowedKitTextureMultipliesByTheShadowFile()
+        {
+            string shadow = Path.Combine(Path.GetTempPath(), "pictures-shadow.png");
+            Bitmap half = new Bitmap(2, 2);
+            for (int i = 0; i < 4; i++)
+                half.SetPixel(i % 2, i / 2, Color.FromArgb(255, 128, 255, 0));
+            half.Save(shadow, ImageFormat.Png);
+            Bitmap texture = new Bitmap(2, 2);
+            for (int i = 0; i < 4; i++)
+                texture.SetPixel(i % 2, i / 2, Color.FromArgb(100, 200, 100, 50));
+            Bitmap shadowed = Kit.GetShadowedTexture(texture, shadow);
+            AssertColor(Color.FromArgb(100, 100, 100, 0), shadowed);
+            File.Delete(shadow);
+        }
+
+        [Fact]
+        public void PictureDialogsSaveBrowseAndCheck()
+        {
+            TestSupport.NewInstall();
+            string bmp = Path.Combine(Path.GetTempPath(), "pictures-dialog.bmp");
+            File.Delete(bmp);
+            Bitmap picture = new Bitmap(8, 8);
+            picture.SetPixel(1, 1, Color.FromArgb(100, 255, 0, 0));
+            picture.SetPixel(2, 2, Color.FromArgb(255, 255, 0, 0));
+            for (int x = 0; x < 8; x++)
+                picture.SetPixel(x, 0, Color.White);
+            Assert.Contains("Save picture as .bmp or .png", TestSupport.CloseDialogs(() => FifaEnvironment.AskAndSaveBitmap(picture), DialogResult.Yes, bmp));
+            Assert.True(File.Exists(bmp));
+
+            // the bmp's background (and the pixel below alpha 192 painted with it) turns transparent
+            Bitmap read = null;
+            TestSupport.CloseDialogs(() => read = FifaEnvironment.BrowseAndCheckBitmap(4, 4, 2, 1), DialogResult.Yes, bmp);
+            Assert.Equal(0, read.GetPixel(1, 1).A);
+            Assert.Equal(Color.Red.ToArgb(), read.GetPixel(2, 2).ToArgb());
+            List<string> captions = TestSupport.CloseDialogs(() => read = FifaEnvironment.BrowseAndCheckBitmap(3, 3, 1, 0), DialogResult.Yes, bmp);
+            Assert.Null(read);
+            Assert.Contains("Message 5015", captions);
+
+            string fshFile = Path.Combine(Path.GetTempPath(), "pictures-dialog.fsh");
+            new Fsh(Path.Combine(TestSupport.TemplatesDir, "t13__#_0_0.fsh")).Save(fshFile);
+            string name = null;
+            Fsh fsh = null;
+            TestSupport.CloseDialogs(() => name = FifaEnvironment.BrowseFshFileName(), DialogResult.Yes, fshFile);
+            TestSupport.CloseDialogs(() => fsh = FifaEnvironment.BrowseFsh(), DialogResult.Yes, fshFile);
+            Assert.Equal(fshFile, name);
+            Assert.Equal(2, fsh.FshImages.Length);
+            captions = TestSupport.CloseDialogs(() => name = FifaEnvironment.BrowseFshFileName(), DialogResult.No);
+            Assert.Null(name);
+            Assert.Equal(new[] { "Confirm" }, captions);
+            File.Delete(bmp);
+            File.Delete(fshFile);
         }
         #endregion
     }

@@ -2693,9 +2693,7 @@ namespace FifaLibrary11 {
 			if(s_KitList != null)			s_KitList.Save(m_FifaDb);
 			if(s_RefereeList != null)		s_RefereeList.Save(m_FifaDb);
 			if(s_LeagueList != null)		s_LeagueList.Save(m_FifaDb, m_CareerFile);
-			// This checks s_TeamList but saves s_CareerTeamList. The two are only the same after a
-			// career load.
-			if(s_TeamList != null)			s_CareerTeamList.Save(m_FifaDb, m_CareerFile);
+			if(s_CareerTeamList != null)	s_CareerTeamList.Save(m_FifaDb, m_CareerFile);
 			if(s_CareerPlayerList != null)	s_CareerPlayerList.Save(m_FifaDb, m_CareerFile);
 			if(s_StadiumList != null)		s_StadiumList.Save(m_FifaDb);
 			if(s_SponsorList != null)		s_SponsorList.Save(m_FifaDb);

@@ -45,7 +45,7 @@ namespace FifaLibrary11
             get { return s_TodayGameDate; }
         }
 
-        public static DateTime GameNumberToDate(int gameNumber)
+        private static DateTime GameNumberToDate(int gameNumber)
         {
             return FifaUtil.ConvertToDate(gameNumber >> 10 & 4194303);
         }
@@ -59,7 +59,7 @@ namespace FifaLibrary11
         #endregion
 
         #region Load, Save
-        public int GameNumber
+        private int GameNumber
         {
             get { return (FifaUtil.ConvertFromDate(m_GameDate) << 10) | m_GameIndex; }
         }

@@ -83,7 +83,7 @@ namespace GameInstall
         }
 
         /// <summary>
-        /// Mono keeps HKLM as folders under MachineRegistry and lower-cases every key name, so its
+        /// Mono keeps HKLM as folders (MachineRegistry) and lower-cases every key name, so its
         /// GetSubKeyNames would give "fifa 10" where Windows gives "FIFA 10". A link with the
         /// key's own name to Mono's folder makes the key listed under that name as well.
         /// </summary>
@@ -97,7 +97,11 @@ namespace GameInstall
             symlink(name.ToLowerInvariant(), link);
         }
 
-        private const string MachineRegistry = "/etc/mono/registry/LocalMachine";
+        /// <summary>Mono's HKLM folder: $MONO_REGISTRY_PATH/LocalMachine, by default under /etc/mono/registry.</summary>
+        private static string MachineRegistry
+        {
+            get { return Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") ?? "/etc/mono/registry", "LocalMachine"); }
+        }
 
         [DllImport("libc")]
         private static extern int symlink(string target, string linkPath);

@@ -12,6 +12,7 @@
 //       Runs the code; every message box or dialog it opens is closed at once (answered with
 //       DialogResult.OK, or the answer given) and its caption recorded, e.g. "Message 10000" or
 //       "Confirm" (UserMessage uses these captions).
+//   The registry used is private to the test run (see the static constructor).
 //   TestSupport.CloseDialogs(() => FifaEnvironment.BrowseFsh(), DialogResult.Yes, path)
 //       The same; a file dialog gets path typed in and is confirmed (Open/Save).
 //   TestSupport.InstallFile(root, @"data\cmn\fifa.db")  the path of a file of an install.
@@ -27,6 +28,17 @@ namespace FifaLibrary11.Tests
 {
     public static class TestSupport
     {
+        /// <summary>
+        /// Each test run keeps its own registry (Mono's MONO_REGISTRY_PATH, read at the first
+        /// registry access), so runs in parallel do not see each other's installs and nothing is
+        /// left in /etc/mono/registry. Touch TestSupport before using the registry in a test.
+        /// </summary>
+        static TestSupport()
+        {
+            string registry = Path.Combine(Path.GetTempPath(), "fifa-tests", "registry-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+        }
+
         /// <summary>The test output folder: the library's launch folder in tests.</summary>
         public static string LaunchDir
         {
@@ -48,7 +60,10 @@ namespace FifaLibrary11.Tests
             GameInstall.Program.Make(root, edition);
             switch (edition)
             {
-                case "10": FifaEnvironment.Initialize(); break;
+                case "10":
+                    if (!FifaEnvironment.Initialize())
+                        throw new InvalidOperationException("Initialize() did not find the stand-in install");
+                    break;
                 case "10Demo": FifaEnvironment.Initialize10Demo(); break;
                 case "09": FifaEnvironment.Initialize09(); break;
                 case "08": FifaEnvironment.Initialize08(); break;

@@ -1,5 +1,4 @@
-using System.IO;
-using System.Text;
+using System;
 
 namespace FifaLibrary11
 {
@@ -41,26 +40,13 @@ namespace FifaLibrary11
         #region Load, Save
         private void Load(string fileName)
         {
-            using (BinaryReader r = new BinaryReader(new MemoryStream(File.ReadAllBytes(fileName))))
+            Table[] tables = DbFile.LoadTables(fileName, delegate(string name)
             {
-                r.ReadBytes(4);
-                int nTables = r.ReadInt32();
-                m_CareerTables = new CareerTable[nTables];
-                int[] offsets = new int[nTables];
-                for (int i = 0; i < nTables; i++)
-                {
-                    string name = FifaUtil.ReadString(r, (int)r.BaseStream.Position);
-                    r.BaseStream.Position += Encoding.UTF8.GetByteCount(name) + 1;
-                    offsets[i] = r.ReadInt32();
-                    int dbIndex = m_FifaDbFile.GetTableIndex(name);
-                    m_CareerTables[i] = new CareerTable(name, dbIndex >= 0 ? m_FifaDbFile.Table[dbIndex] : null);
-                }
-                for (int i = 0; i < nTables; i++)
-                {
-                    r.BaseStream.Position = offsets[i];
-                    m_CareerTables[i].Load(r);
-                }
-            }
+                int dbIndex = m_FifaDbFile.GetTableIndex(name);
+                return new CareerTable(name, dbIndex >= 0 ? m_FifaDbFile.Table[dbIndex] : null);
+            });
+            m_CareerTables = new CareerTable[tables.Length];
+            Array.Copy(tables, m_CareerTables, tables.Length);
         }
 
         /// <summary>The index of the table with that name, or -1.</summary>
@@ -75,28 +61,7 @@ namespace FifaLibrary11
         /// <summary>Writes the whole save again, every record through CareerRecord.Save.</summary>
         public void Save(string fileName)
         {
-            MemoryStream stream = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(stream);
-            w.Write(new byte[] { (byte)'D', (byte)'B', 0x00, 0x08 });
-            w.Write(m_CareerTables.Length);
-            long[] offsetPositions = new long[m_CareerTables.Length];
-            for (int i = 0; i < m_CareerTables.Length; i++)
-            {
-                w.Write(Encoding.ASCII.GetBytes(m_CareerTables[i].Name));
-                w.Write((byte)0);
-                offsetPositions[i] = stream.Position;
-                w.Write(0);
-            }
-            for (int i = 0; i < m_CareerTables.Length; i++)
-            {
-                int blockOffset = (int)stream.Position;
-                stream.Position = offsetPositions[i];
-                w.Write(blockOffset);
-                stream.Position = blockOffset;
-                m_CareerTables[i].Save(w);
-            }
-            w.Flush();
-            File.WriteAllBytes(fileName, stream.ToArray());
+            DbFile.SaveTables(fileName, m_CareerTables);
         }
         #endregion
     }

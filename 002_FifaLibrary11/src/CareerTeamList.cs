@@ -7,7 +7,6 @@ namespace FifaLibrary11
     /// </summary>
     public class CareerTeamList : TeamList
     {
-        private bool m_PlayerLinksFilled;
         private bool m_PrestigeFilled;
 
         #region Constructor
@@ -30,12 +29,6 @@ namespace FifaLibrary11
             FillFromTeamwrite(careerFile.CareerTables[CTI.teamwrite]);
         }
 
-        public void FillFromTeamplayerlinks(CareerTable t)
-        {
-            base.FillFromTeamplayerlinks(t);
-            m_PlayerLinksFilled = true;
-        }
-
         public void FillFromCareerTeamPrestige(CareerFile careerFile)
         {
             Table t = careerFile.CareerTables[CTI.career_team_prestige];
@@ -55,35 +48,15 @@ namespace FifaLibrary11
         /// </summary>
         public void Save(DbFile fifaDbFile, CareerFile careerFile)
         {
-            Table t = careerFile.CareerTables[CTI.teams];
-            t.ResizeRecords(Count);
-            int i = 0;
-            foreach (Team team in this) team.SaveTeam(t.Records[i++]);
+            SaveTeams(careerFile.CareerTables[CTI.teams], careerFile.CareerTables[CTI.teamwrite]);
 
-            t = careerFile.CareerTables[CTI.teamwrite];
-            t.ResizeRecords(Count);
-            i = 0;
-            foreach (Team team in this) team.SaveTeamWrite(t.Records[i++]);
-
-            if (m_PlayerLinksFilled)
-            {
-                int n = 0;
-                foreach (Team team in this)
-                    foreach (TeamPlayer teamPlayer in team.m_Roster)
-                        if (teamPlayer.m_Player != null) n++;
-                t = careerFile.CareerTables[CTI.teamplayerlinks];
-                t.ResizeRecords(n);
-                i = 0;
-                foreach (Team team in this)
-                    foreach (TeamPlayer teamPlayer in team.m_Roster)
-                        if (teamPlayer.m_Player != null) team.SavePlayerLink(t.Records[i++], teamPlayer);
-            }
+            if (m_PlayerLinksFilled) SavePlayerLinks(careerFile.CareerTables[CTI.teamplayerlinks]);
 
             if (m_PrestigeFilled)
             {
-                t = careerFile.CareerTables[CTI.career_team_prestige];
+                Table t = careerFile.CareerTables[CTI.career_team_prestige];
                 t.ResizeRecords(Count);
-                i = 0;
+                int i = 0;
                 foreach (CareerTeam team in this) team.SaveCareerTeamPrestige(t.Records[i++]);
             }
 

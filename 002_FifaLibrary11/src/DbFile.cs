@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text;
 
@@ -18,25 +19,34 @@ namespace FifaLibrary11
 
         public DbFile(string fileName)
         {
+            m_Table = LoadTables(fileName, delegate(string name) { return new Table(name, null); });
+        }
+
+        /// <summary>
+        /// Reads the table directory of a file in this layout, makes each table with createTable
+        /// from its name, then loads its block. CareerFile reads its saves through this too.
+        /// </summary>
+        internal static Table[] LoadTables(string fileName, Func<string, Table> createTable)
+        {
             using (BinaryReader r = new BinaryReader(new MemoryStream(File.ReadAllBytes(fileName))))
             {
                 r.ReadBytes(4);
                 int nTables = r.ReadInt32();
-                m_Table = new Table[nTables];
+                Table[] tables = new Table[nTables];
                 int[] offsets = new int[nTables];
-                string[] names = new string[nTables];
                 for (int i = 0; i < nTables; i++)
                 {
-                    names[i] = FifaUtil.ReadString(r, (int)r.BaseStream.Position);
-                    r.BaseStream.Position += Encoding.UTF8.GetByteCount(names[i]) + 1;
+                    string name = FifaUtil.ReadString(r, (int)r.BaseStream.Position);
+                    r.BaseStream.Position += Encoding.UTF8.GetByteCount(name) + 1;
                     offsets[i] = r.ReadInt32();
+                    tables[i] = createTable(name);
                 }
                 for (int i = 0; i < nTables; i++)
                 {
                     r.BaseStream.Position = offsets[i];
-                    m_Table[i] = new Table(names[i], null);
-                    m_Table[i].Load(r);
+                    tables[i].Load(r);
                 }
+                return tables;
             }
         }
 
@@ -52,25 +62,31 @@ namespace FifaLibrary11
         /// <summary>Writes the whole file again.</summary>
         public void Save(string fileName)
         {
+            SaveTables(fileName, m_Table);
+        }
+
+        /// <summary>Writes tables as a whole file in this layout, each block through its table's Save.</summary>
+        internal static void SaveTables(string fileName, Table[] tables)
+        {
             MemoryStream stream = new MemoryStream();
             BinaryWriter w = new BinaryWriter(stream);
             w.Write(new byte[] { (byte)'D', (byte)'B', 0x00, 0x08 });
-            w.Write(m_Table.Length);
-            long[] offsetPositions = new long[m_Table.Length];
-            for (int i = 0; i < m_Table.Length; i++)
+            w.Write(tables.Length);
+            long[] offsetPositions = new long[tables.Length];
+            for (int i = 0; i < tables.Length; i++)
             {
-                w.Write(Encoding.ASCII.GetBytes(m_Table[i].Name));
+                w.Write(Encoding.ASCII.GetBytes(tables[i].Name));
                 w.Write((byte)0);
                 offsetPositions[i] = stream.Position;
                 w.Write(0);
             }
-            for (int i = 0; i < m_Table.Length; i++)
+            for (int i = 0; i < tables.Length; i++)
             {
                 int blockOffset = (int)stream.Position;
                 stream.Position = offsetPositions[i];
                 w.Write(blockOffset);
                 stream.Position = blockOffset;
-                m_Table[i].Save(w);
+                tables[i].Save(w);
             }
             w.Flush();
             File.WriteAllBytes(fileName, stream.ToArray());

@@ -45,17 +45,6 @@ namespace FifaLibrary11
         public Shoes m_Shoes;
         // the teams the player plays for (a club, a national team)
         public ArrayList m_Teams = new ArrayList();
-
-        /// <summary>The club: the first team played for that is not a national team, or null.</summary>
-        public Team m_Team
-        {
-            get
-            {
-                foreach (Team team in m_Teams)
-                    if (!team.IsNationalTeam()) return team;
-                return null;
-            }
-        }
         #endregion
 
         private const int c_NAttributes = 22;

@@ -8,7 +8,7 @@ namespace FifaLibrary11
     /// </summary>
     public class TeamList : IdArrayList
     {
-        private bool m_PlayerLinksFilled;
+        protected bool m_PlayerLinksFilled;
         private bool m_InternationalIdsFilled;
         private bool m_TeamCountryFilled;
 
@@ -164,22 +164,14 @@ namespace FifaLibrary11
         #region Save
         public void Save(DbFile fifaDbFile)
         {
-            Table t = fifaDbFile.Table[TI.teams];
-            t.ResizeRecords(Count);
-            int i = 0;
-            foreach (Team team in this) team.SaveTeam(t.Records[i++]);
-
-            t = fifaDbFile.Table[TI.teamwrite];
-            t.ResizeRecords(Count);
-            i = 0;
-            foreach (Team team in this) team.SaveTeamWrite(t.Records[i++]);
+            SaveTeams(fifaDbFile.Table[TI.teams], fifaDbFile.Table[TI.teamwrite]);
 
             // only the teams with a clash kit or a tactic set have a kitclash or tactic_override record
             int n = 0;
             foreach (Team team in this) if (team.m_kitclashid != 0) n++;
-            t = fifaDbFile.Table[TI.kitclash];
+            Table t = fifaDbFile.Table[TI.kitclash];
             t.ResizeRecords(n);
-            i = 0;
+            int i = 0;
             foreach (Team team in this) if (team.m_kitclashid != 0) team.SaveKitclash(t.Records[i++]);
 
             n = 0;
@@ -189,19 +181,7 @@ namespace FifaLibrary11
             i = 0;
             foreach (Team team in this) if (team.HasTactics()) team.SaveTacticOverride(t.Records[i++]);
 
-            if (m_PlayerLinksFilled)
-            {
-                n = 0;
-                foreach (Team team in this)
-                    foreach (TeamPlayer teamPlayer in team.m_Roster)
-                        if (teamPlayer.m_Player != null) n++;
-                t = fifaDbFile.Table[TI.teamplayerlinks];
-                t.ResizeRecords(n);
-                i = 0;
-                foreach (Team team in this)
-                    foreach (TeamPlayer teamPlayer in team.m_Roster)
-                        if (teamPlayer.m_Player != null) team.SavePlayerLink(t.Records[i++], teamPlayer);
-            }
+            if (m_PlayerLinksFilled) SavePlayerLinks(fifaDbFile.Table[TI.teamplayerlinks]);
 
             if (m_InternationalIdsFilled)
             {
@@ -224,6 +204,33 @@ namespace FifaLibrary11
             }
 
             foreach (Team team in this) team.SaveLangTable();
+        }
+
+        /// <summary>Writes every team into the teams and teamwrite tables, resized to the list.</summary>
+        protected void SaveTeams(Table teams, Table teamwrite)
+        {
+            teams.ResizeRecords(Count);
+            teamwrite.ResizeRecords(Count);
+            int i = 0;
+            foreach (Team team in this)
+            {
+                team.SaveTeam(teams.Records[i]);
+                team.SaveTeamWrite(teamwrite.Records[i++]);
+            }
+        }
+
+        /// <summary>Writes every team's roster into teamplayerlinks, resized to the linked players.</summary>
+        protected void SavePlayerLinks(Table t)
+        {
+            int n = 0;
+            foreach (Team team in this)
+                foreach (TeamPlayer teamPlayer in team.m_Roster)
+                    if (teamPlayer.m_Player != null) n++;
+            t.ResizeRecords(n);
+            int i = 0;
+            foreach (Team team in this)
+                foreach (TeamPlayer teamPlayer in team.m_Roster)
+                    if (teamPlayer.m_Player != null) team.SavePlayerLink(t.Records[i++], teamPlayer);
         }
         #endregion
     }

@@ -221,9 +221,13 @@ namespace GameInstall
             DbTable t = db.AddTable("teamkits", 2, 0, 0, 14);
             t.Bounds(0, 0, 1).Bounds(1, 0, 3).Bounds(2, 0, 5).Bounds(3, 0, 3).Bounds(4, 0, 30).Bounds(5, 0, 1).Bounds(6, 0, 1)
              .Bounds(7, 0, 30).Bounds(8, 0, 30).Bounds(9, 0, 30).Bounds(10, 0, 3).Bounds(11, 0, 5).Bounds(12, 0, 5).Bounds(13, 0, 5);
+            // The national team's kits use jersey and shorts font 2, which zdata does not hold.
             foreach (int team in new[] { ClubA, ClubB, NationalTeam })
                 for (int kitType = 0; kitType < 3; kitType++)
-                    t.Add(new[] { team, kitType }, null, new[] { 0, 1, kitType, 1, 2, 1, 0, 1 + kitType, 2 + kitType, 3, 1, 1, 1, 0 });
+                {
+                    int font = team == NationalTeam ? 2 : 1;
+                    t.Add(new[] { team, kitType }, null, new[] { 0, 1, kitType, 1, 2, 1, 0, 1 + kitType, 2 + kitType, 3, 1, font, font, 0 });
+                }
         }
 
         /// <summary>coloridtorgb: key colour id; ints as IdColor reads them.</summary>

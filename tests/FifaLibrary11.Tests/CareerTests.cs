@@ -86,7 +86,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal(FifaDb.PlayersPerClub, clubA.m_Roster.Count);
             CareerPlayer player = (CareerPlayer)FifaEnvironment.Players.SearchId(3);
             Assert.Equal(3000f, player.m_wage);
-            Assert.Same(clubA, player.m_Team);
+            Assert.Contains(clubA, player.m_Teams.Cast<Team>());
             Assert.Equal(clubA, FifaEnvironment.Leagues.Cast<League>().Single().m_PlayingTeams[0]);
 
             // wage per point: the roster's wages over its average role attributes

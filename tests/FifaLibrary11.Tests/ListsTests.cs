@@ -94,6 +94,7 @@ namespace FifaLibrary11.Tests
             PlayerOf(5).m_surname = "Renamed";
             PlayerOf(5).m_freekicks = 91;
             team.GetKit(0).m_jerseycolor1 = 5;
+            team.m_Roster.SearchTeamPlayer(PlayerOf(3)).m_jerseynumber = 30;
             ((Reward)FifaEnvironment.Rewards[0]).m_name = "Silver Kit";
             Sponsor sponsor = (Sponsor)FifaEnvironment.Sponsors.SearchId(FifaDb.SponsorId);
             sponsor.m_Name = "Acme Water";
@@ -105,6 +106,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal("Renamed", PlayerOf(5).m_surname);
             Assert.Equal(91, PlayerOf(5).m_freekicks);
             Assert.Equal(5, team.GetKit(0).m_jerseycolor1);
+            Assert.Equal(30, team.m_Roster.SearchTeamPlayer(PlayerOf(3)).m_jerseynumber);
             Assert.Equal("Silver Kit", ((Reward)FifaEnvironment.Rewards[0]).m_name);
             Assert.Equal("Acme Water", ((Sponsor)FifaEnvironment.Sponsors.SearchId(FifaDb.SponsorId)).m_Name);
             Assert.Equal(clubB, Describe(TeamOf(FifaDb.ClubB)));
@@ -141,6 +143,11 @@ namespace FifaLibrary11.Tests
             Assert.Contains("Kit type #1 of Club One\r\n", missed.Cast<string>());
             Assert.DoesNotContain("Kit type #0 of Club One\r\n", missed.Cast<string>());
             Assert.Contains("Ball #2 used by team Club Two\r\n", missed.Cast<string>());
+            Assert.Contains("Jersey Font #2 used by team Northland\r\n", missed.Cast<string>());
+            Assert.Contains("Shorts Font #2 used by team Northland\r\n", missed.Cast<string>());
+            Assert.Contains("Adboards #2 used by team Club Two\r\n", missed.Cast<string>());
+            Assert.Contains("Net #2 used by stadium Stadium Two\r\n", missed.Cast<string>());
+            Assert.Contains("Mowing Pattern #2 used by stadium Stadium Two\r\n", missed.Cast<string>());
             Assert.Contains("Shoes #2 used by player Player1\r\n", missed.Cast<string>());
             Assert.Contains("Face of player Player2\r\n", missed.Cast<string>());
             Assert.DoesNotContain("Face of player Player1\r\n", missed.Cast<string>());
@@ -176,9 +183,9 @@ namespace FifaLibrary11.Tests
             Assert.Equal(11101, second.m_descid);
 
             Assert.True(FifaEnvironment.Kits.IsJerseyFontUsed(1));
-            Assert.False(FifaEnvironment.Kits.IsJerseyFontUsed(2));
+            Assert.False(FifaEnvironment.Kits.IsJerseyFontUsed(3));
             Assert.True(FifaEnvironment.Kits.IsShortsFontUsed(1));
-            Assert.False(FifaEnvironment.Kits.IsShortsFontUsed(2));
+            Assert.False(FifaEnvironment.Kits.IsShortsFontUsed(3));
 
             TeamTests.SaveAndReopen();
             int n = FifaEnvironment.Rewards.Search3rdKit(FifaDb.ClubA);

@@ -10,21 +10,6 @@ namespace FifaLibrary11.Tests
 {
     public class ArchiveTests
     {
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "archtest_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        private static byte[] Read(FifaFile file)
-        {
-            BinaryReader r = file.GetReader();
-            byte[] bytes = r.ReadBytes((int)r.BaseStream.Length);
-            file.ReleaseReader(r);
-            return bytes;
-        }
-
         #region Rules under the jobs
         [Fact]
         public void RefPackRoundTripsDataWithAndWithoutRepeats()
@@ -60,7 +45,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void BigWrittenAndReadBackKeepsNamesSizesAndItsNestedBig()
         {
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             byte[] fsh = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
             byte[] text = Encoding.ASCII.GetBytes("readme");
             File.WriteAllBytes(Path.Combine(dir, "t1.fsh"), fsh);
@@ -90,7 +75,7 @@ namespace FifaLibrary11.Tests
             // the nested big read from its parent; a change goes back through the parent
             FifaBigFile nested = new FifaBigFile(innerFile);
             Assert.Equal("t1.fsh", nested.GetArchivedFile("*.fsh").Name);
-            Assert.Equal(fsh, Read(nested.GetArchivedFile("t1.fsh")));
+            Assert.Equal(fsh, TestSupport.Read(nested.GetArchivedFile("t1.fsh")));
             Assert.True(nested.ExportFile("T1.FSH", Path.Combine(dir, "out")));
             Assert.Equal(fsh, File.ReadAllBytes(Path.Combine(dir, "out", "t1.fsh")));
             Assert.True(nested.Delete("readme.txt"));
@@ -110,7 +95,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal("t2.fsh", picture.Name);
             Assert.True(picture.IsCompressed);
             Assert.Equal(fsh.Length, picture.UncompressedSize);
-            Assert.Equal(new byte[fsh.Length], Read(picture));
+            Assert.Equal(new byte[fsh.Length], TestSupport.Read(picture));
             picture.Decompress();
             Assert.False(picture.IsCompressed);
             Directory.Delete(dir, true);
@@ -119,7 +104,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void FatIndexFollowsImportDeleteAndReopen()
         {
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             string fatName = Path.Combine(dir, "fifa.fat");
             byte[] model = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("vertex ", 100)));
             File.WriteAllBytes(Path.Combine(dir, "m222__1.o"), model);
@@ -140,7 +125,7 @@ namespace FifaLibrary11.Tests
             Assert.True(fat.IsArchivedFilePresent("data/balls/m222__1.o"));
             FifaFile packed = fat.GetArchivedFile("DATA/BALLS/m222__1.o");
             Assert.True(packed.IsCompressed);
-            Assert.Equal(model, Read(packed));
+            Assert.Equal(model, TestSupport.Read(packed));
             Assert.False(fat.GetArchivedFile("t99__1.fsh").IsCompressed);
             // new files went to the highest zdata, then to the default one
             Assert.Equal(1, new FifaBigFile(Path.Combine(dir, "zdata_02.big")).NFiles);
@@ -222,9 +207,9 @@ namespace FifaLibrary11.Tests
             // the archive first, then a loose file under the root
             FifaFile packed = FifaEnvironment.GetFileFromZdata(GameInstall.Archives.CompressedInFolder);
             Assert.True(packed.IsCompressed);
-            Assert.Equal(packedText, Encoding.ASCII.GetString(Read(packed)));
-            Assert.NotEqual("loose copy", Encoding.ASCII.GetString(Read(FifaEnvironment.GetFileFromZdata("standin_plain_00.txt"))));
-            Assert.Equal("loose", Encoding.ASCII.GetString(Read(FifaEnvironment.GetFileFromZdata("loose.txt"))));
+            Assert.Equal(packedText, Encoding.ASCII.GetString(TestSupport.Read(packed)));
+            Assert.NotEqual("loose copy", Encoding.ASCII.GetString(TestSupport.Read(FifaEnvironment.GetFileFromZdata("standin_plain_00.txt"))));
+            Assert.Equal("loose", Encoding.ASCII.GetString(TestSupport.Read(FifaEnvironment.GetFileFromZdata("loose.txt"))));
             Assert.Null(FifaEnvironment.GetFileFromZdata("none.txt"));
 
             // export: a loose file is copied, an archived one written uncompressed under its path
@@ -235,7 +220,7 @@ namespace FifaLibrary11.Tests
             Assert.True(FifaEnvironment.ExportFileFromZdata(GameInstall.Archives.CompressedInFolder, outDir));
             Assert.Equal(packedText, File.ReadAllText(Path.Combine(outDir, "data", "sceneassets", "standin", "compressed_00.bin")));
             Assert.True(FifaEnvironment.ExportFileFromZdata(GameInstall.Archives.PlainInFolder, outDir));
-            Assert.Equal(Read(FifaEnvironment.GetFileFromZdata(GameInstall.Archives.PlainInFolder)),
+            Assert.Equal(TestSupport.Read(FifaEnvironment.GetFileFromZdata(GameInstall.Archives.PlainInFolder)),
                 File.ReadAllBytes(Path.Combine(outDir, "data", "sceneassets", "standin", "plain_01.txt")));
             bool result = true;
             Assert.Equal(new[] { "Message 1028" }, TestSupport.CloseDialogs(() => result = FifaEnvironment.ExportFileFromZdata("none.txt", outDir)));
@@ -244,7 +229,7 @@ namespace FifaLibrary11.Tests
             Assert.True(FifaEnvironment.CloneIntoZdata("standin_compressed_01.bin", "standin_clone.bin"));
             FifaFile clone = new FatFile(Fat(root)).GetArchivedFile("standin_clone.bin");
             Assert.True(clone.IsCompressed);
-            Assert.Equal(packedText, Encoding.ASCII.GetString(Read(clone)));
+            Assert.Equal(packedText, Encoding.ASCII.GetString(TestSupport.Read(clone)));
             Assert.False(File.Exists(Path.Combine(FifaEnvironment.TempFolder, "standin_clone.bin")));
 
             // delete: the loose file first, then the archived one
@@ -272,7 +257,7 @@ namespace FifaLibrary11.Tests
             Assert.True(File.Exists(template));
             FatFile fat = new FatFile(Fat(root));
             Assert.True(fat.GetArchivedFile("import.bin").IsCompressed);
-            Assert.Equal(data, Read(fat.GetArchivedFile("import.bin")));
+            Assert.Equal(data, TestSupport.Read(fat.GetArchivedFile("import.bin")));
             Assert.False(fat.GetArchivedFile("data/plain.bin").IsCompressed);
 
             // the in-folder option: copied to the root under its bare name

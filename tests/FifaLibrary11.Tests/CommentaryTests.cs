@@ -17,21 +17,6 @@ namespace FifaLibrary11.Tests
             Assert.True(FifaEnvironment.OpenFat());
         }
 
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "commtest_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        private static byte[] Read(FifaFile file)
-        {
-            BinaryReader r = file.GetReader();
-            byte[] bytes = r.ReadBytes(file.UncompressedSize);
-            file.ReleaseReader(r);
-            return bytes;
-        }
-
         private static SoundCollection Sounds(params int[] lengths)
         {
             SoundCollection sounds = new SoundCollection();
@@ -44,9 +29,9 @@ namespace FifaLibrary11.Tests
         public void HeaderWithTwoOptionBytesSavesByteForByteAndRebuildGoesBackIntoZdata()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             FifaFile file = FifaEnvironment.GetFileFromZdata(Commentary.PlayerClip);
-            byte[] original = Read(file);
+            byte[] original = TestSupport.Read(file);
             CommentaryHeader header = new CommentaryHeader(file);
             Assert.Equal("cm_player_00001", header.Name);
             Assert.Equal(3, header.NSamples);
@@ -66,7 +51,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal(new[] { 0, 2, 5 }, copy.SampleStartBlock);
             Assert.Equal(new[] { 0, 3, 7 }, header.SampleStartBlock);
             copy.Save();
-            byte[] rebuilt = Read(FifaEnvironment.GetFileFromZdata(Commentary.PlayerClip));
+            byte[] rebuilt = TestSupport.Read(FifaEnvironment.GetFileFromZdata(Commentary.PlayerClip));
             Assert.Equal(original.Length, rebuilt.Length);
             Assert.Equal(new byte[] { 0, 0, 0, 2, 0, 5 }, new[] { 16, 17, 20, 21, 24, 25 }.Select(i => rebuilt[i]).ToArray());
             Assert.Equal(1580 / 256 - 1, BitConverter.ToInt32(rebuilt, 10));
@@ -82,7 +67,7 @@ namespace FifaLibrary11.Tests
         public void TargetTypeFollowsTheSpeechIdAndTheNameNumberOverridesTheReference()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             Dictionary<string, ETargetType> expected = new Dictionary<string, ETargetType>
             {
                 { Commentary.PlayerClip, ETargetType.Player }, { Commentary.TeamClip, ETargetType.Team },
@@ -133,7 +118,7 @@ namespace FifaLibrary11.Tests
         public void OlderLayoutHeaderConvertsToTheNewOne()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             Assert.True(FifaEnvironment.GetFileFromZdata(Commentary.OldClip).Export(dir));
             string old = Path.Combine(dir, Commentary.OldClip);
             byte[] oldBytes = File.ReadAllBytes(old);

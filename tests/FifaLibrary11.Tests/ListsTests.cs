@@ -44,7 +44,7 @@ namespace FifaLibrary11.Tests
         public void LoadListsLinksTeamsPlayersKitsAndCountries()
         {
             TestSupport.NewInstall();
-            TeamTests.Load();
+            TestSupport.LoadLists();
             foreach (var list in s_Lists)
                 Assert.True(list.Item2() != null, list.Item1.ToString());
             Team team = TeamOf(FifaDb.ClubA);
@@ -84,7 +84,7 @@ namespace FifaLibrary11.Tests
         public void SavedEditsAreInTheFilesAfterReopeningAndTheRestIsUnchanged()
         {
             TestSupport.NewInstall();
-            TeamTests.Load();
+            TestSupport.LoadLists();
             int[][] playersBefore = FifaEnvironment.FifaDb.Table[TI.players].Records.Select(r => (int[])r.IntField.Clone()).ToArray();
             string clubB = Describe(TeamOf(FifaDb.ClubB));
 
@@ -98,7 +98,7 @@ namespace FifaLibrary11.Tests
             ((Reward)FifaEnvironment.Rewards[0]).m_name = "Silver Kit";
             Sponsor sponsor = (Sponsor)FifaEnvironment.Sponsors.SearchId(FifaDb.SponsorId);
             sponsor.m_Name = "Acme Water";
-            TeamTests.SaveAndReopen();
+            TestSupport.SaveAndReopen();
 
             team = TeamOf(FifaDb.ClubA);
             Assert.Equal(33, team.m_teamchemistry);
@@ -119,7 +119,7 @@ namespace FifaLibrary11.Tests
             // SaveLists(flags) saves the flagged lists only
             TeamOf(FifaDb.ClubB).m_teamchemistry = 44;
             PlayerOf(6).m_freekicks = 92;
-            TeamTests.SaveAndReopen(EFifaObjects.FifaTeam);
+            TestSupport.SaveAndReopen(EFifaObjects.FifaTeam);
             Assert.Equal(44, TeamOf(FifaDb.ClubB).m_teamchemistry);
             Assert.NotEqual(92, PlayerOf(6).m_freekicks);
         }
@@ -135,7 +135,7 @@ namespace FifaLibrary11.Tests
         public void FindMissedFilesListsEveryMissingFileThenTheCount()
         {
             TestSupport.NewInstall();
-            TeamTests.Load();
+            TestSupport.LoadLists();
             ArrayList missed = FifaEnvironment.FindMissedFiles();
             Assert.Contains("Logo of Club Two\r\n", missed.Cast<string>());
             Assert.Contains("Flags file of Northland\r\n", missed.Cast<string>());
@@ -169,7 +169,7 @@ namespace FifaLibrary11.Tests
         public void RewardsSponsorsAndKitFontsServeTheirEditors()
         {
             TestSupport.NewInstall();
-            TeamTests.Load();
+            TestSupport.LoadLists();
             Assert.Equal(-1, FifaEnvironment.Rewards.Search3rdKit(FifaDb.ClubA));
             Reward reward = FifaEnvironment.Rewards.Add3rdKit(FifaDb.ClubA);
             Assert.Null(FifaEnvironment.Rewards.Add3rdKit(FifaDb.ClubA));
@@ -187,13 +187,13 @@ namespace FifaLibrary11.Tests
             Assert.True(FifaEnvironment.Kits.IsShortsFontUsed(1));
             Assert.False(FifaEnvironment.Kits.IsShortsFontUsed(3));
 
-            TeamTests.SaveAndReopen();
+            TestSupport.SaveAndReopen();
             int n = FifaEnvironment.Rewards.Search3rdKit(FifaDb.ClubA);
             Assert.Equal("KIT" + FifaDb.ClubA, ((Reward)FifaEnvironment.Rewards[n]).m_name);
             Assert.Equal("Sponsor Name " + first.Id, ((Sponsor)FifaEnvironment.Sponsors.SearchId(first.Id)).m_Name);
             Assert.True(FifaEnvironment.Rewards.Remove3rdKit(FifaDb.ClubA));
             Assert.False(FifaEnvironment.Rewards.Remove3rdKit(FifaDb.ClubA));
-            TeamTests.SaveAndReopen();
+            TestSupport.SaveAndReopen();
             Assert.Equal(-1, FifaEnvironment.Rewards.Search3rdKit(FifaDb.ClubA));
         }
 
@@ -201,7 +201,7 @@ namespace FifaLibrary11.Tests
         public void CloneCopiesTheFilesInZdata()
         {
             TestSupport.NewInstall();
-            TeamTests.Load();
+            TestSupport.LoadLists();
             IdObject[] originals =
             {
                 (Ball)FifaEnvironment.Balls.SearchId(Pictures.BallId), (Shoes)FifaEnvironment.Shoes.SearchId(Pictures.ShoesId),
@@ -228,7 +228,7 @@ namespace FifaLibrary11.Tests
         public void CloseEmptiesTheListsAndDropsItsHandles()
         {
             TestSupport.NewInstall();
-            TeamTests.Load();
+            TestSupport.LoadLists();
             FifaEnvironment.Close();
             foreach (var list in s_Lists)
                 Assert.True(((ICollection)list.Item2()).Count == 0, list.Item1.ToString());

@@ -28,13 +28,6 @@ namespace FifaLibrary11.Tests
             Assert.True(FifaEnvironment.OpenFat());
         }
 
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "modeltest_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         private static string Export(string name, string dir)
         {
             Assert.True(FifaEnvironment.GetFileFromZdata(name).Export(dir));
@@ -99,7 +92,7 @@ namespace FifaLibrary11.Tests
         public void BallModelsBecomeXFilesAndAMissingModelGivesFalse()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             Ball ball = new Ball(Archives.BallId);
 
             string near = Path.Combine(dir, "near.x");
@@ -128,7 +121,7 @@ namespace FifaLibrary11.Tests
         public void SpecificHeadSavesItsEditedMeshesAndKeepsEveryOtherByte()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             string model = Export(Models.SpecificHead, dir);
             string x = Path.Combine(dir, "head.x");
             Head3D head = new Head3D(model, Textures, x);
@@ -169,7 +162,7 @@ namespace FifaLibrary11.Tests
         public void GenericFaceAndHairMergeIntoASpecificHeadAndMorph()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             string model = Export(Models.SpecificHead, dir);
             string face = Export(Models.GenericFace, dir), hair = Export(Models.GenericHair, dir);
             string gx = Path.Combine(dir, "generic.x");
@@ -217,7 +210,7 @@ namespace FifaLibrary11.Tests
         public void MergeAndMorphingRefuseMeshesOfAnotherShape()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             string model = Export(Models.SpecificHead, dir);
             string face = Export(Models.GenericFace, dir);
             string missing = Path.Combine(dir, "missing.o");
@@ -250,7 +243,7 @@ namespace FifaLibrary11.Tests
         public void OlderLayoutHeadLoadsSavesAndExports()
         {
             Install();
-            string dir = NewFolder();
+            string dir = TestSupport.NewFolder();
             string model = Export(Models.OldHead, dir);
             Head3D_FIFA08 head = new Head3D_FIFA08(model);
             string x = Path.Combine(dir, "h08.x");

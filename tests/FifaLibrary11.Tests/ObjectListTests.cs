@@ -13,29 +13,11 @@ namespace FifaLibrary11.Tests
             "fieldpositionboundingboxes", "rtsg", "team_lookup", "finalstadiums",
         };
 
-        private static void Load()
-        {
-            TestSupport.NewInstall();
-            FifaEnvironment.OpenFat();
-            FifaEnvironment.LoadLists();
-        }
-
-        private static void SaveAndReopen()
-        {
-            FifaEnvironment.SaveLists();
-            FifaEnvironment.SaveFifaDb();
-            FifaEnvironment.SaveLangDb();
-            FifaEnvironment.Close();
-            FifaEnvironment.OpenFifaDb();
-            FifaEnvironment.OpenLangDb();
-            FifaEnvironment.OpenFat();
-            FifaEnvironment.LoadLists();
-        }
-
         [Fact]
         public void LoadedListsAreLinkedToEachOther()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             Country northland = (Country)FifaEnvironment.Countries.SearchId(FifaDb.CountryA);
             Assert.Equal("Northland", northland.m_LanguageName);
             Assert.Same(northland, FifaEnvironment.Countries.SearchNationalTeamId(FifaDb.NationalTeam));
@@ -76,7 +58,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void EditsAreInTheFilesAfterReopeningAndTheRestIsUnchanged()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             ((Country)FifaEnvironment.Countries.SearchId(FifaDb.CountryB)).m_DatabaseName = "Westland";
             ((League)FifaEnvironment.Leagues.SearchId(FifaDb.LeagueId)).m_leaguename = "Top League";
             ((Stadium)FifaEnvironment.Stadiums.SearchId(FifaDb.StadiumA)).m_netcolor = 3;
@@ -90,7 +73,7 @@ namespace FifaLibrary11.Tests
             League league = (League)FifaEnvironment.Leagues.SearchId(FifaDb.LeagueId);
             national.PlayInLeague(league);
 
-            SaveAndReopen();
+            TestSupport.SaveAndReopen();
             Assert.Equal("Westland", ((Country)FifaEnvironment.Countries.SearchId(FifaDb.CountryB)).m_DatabaseName);
             Assert.Equal("Northland", ((Country)FifaEnvironment.Countries.SearchId(FifaDb.CountryA)).m_DatabaseName);
             league = (League)FifaEnvironment.Leagues.SearchId(FifaDb.LeagueId);

@@ -8,31 +8,6 @@ namespace FifaLibrary11.Tests
     /// <summary>Team editing on the lists of a fresh stand-in install.</summary>
     public class TeamTests
     {
-        internal static void Load()
-        {
-            TestSupport.CloseDialogs(() =>
-            {
-                FifaEnvironment.OpenFat();
-                FifaEnvironment.LoadLists();
-            });
-        }
-
-        /// <summary>Saves the lists and both databases, then reads everything again.</summary>
-        internal static void SaveAndReopen(EFifaObjects? flags = null)
-        {
-            TestSupport.CloseDialogs(() =>
-            {
-                if (flags.HasValue) FifaEnvironment.SaveLists(flags.Value);
-                else FifaEnvironment.SaveLists();
-                FifaEnvironment.SaveFifaDb();
-                FifaEnvironment.SaveLangDb();
-                FifaEnvironment.Close();
-                FifaEnvironment.OpenFifaDb();
-                FifaEnvironment.OpenLangDb();
-            });
-            Load();
-        }
-
         internal static Team TeamOf(int id) { return (Team)FifaEnvironment.Teams.SearchId(id); }
         internal static Player PlayerOf(int id) { return (Player)FifaEnvironment.Players.SearchId(id); }
 
@@ -45,7 +20,7 @@ namespace FifaLibrary11.Tests
         public void AssignRolesPutsTheGoalkeeperInGoalAndFillsEveryRole()
         {
             TestSupport.NewInstall();
-            Load();
+            TestSupport.LoadLists();
             Team team = TeamOf(FifaDb.ClubA);
             // scramble the lineup: everybody a reserve
             foreach (TeamPlayer tp in team.m_Roster) tp.m_position = 33;
@@ -73,7 +48,7 @@ namespace FifaLibrary11.Tests
         public void RemovedStarterIsReplacedByTheBestSubstituteForHisRole()
         {
             TestSupport.NewInstall();
-            Load();
+            TestSupport.LoadLists();
             Team team = TeamOf(FifaDb.ClubA);
             Player newStriker = PlayerOf(FifaDb.PlayersPerClub + 10);   // a striker of club B
             Player captain = PlayerOf(10);
@@ -104,7 +79,7 @@ namespace FifaLibrary11.Tests
         public void SetPieceTakersAreTheStartersBestAtThem()
         {
             TestSupport.NewInstall();
-            Load();
+            TestSupport.LoadLists();
             Team team = TeamOf(FifaDb.ClubB);
             team.AssignPenalty();
             team.AssignFreeKick();
@@ -118,7 +93,7 @@ namespace FifaLibrary11.Tests
             Assert.DoesNotContain(team.m_Roster.Cast<TeamPlayer>(), tp => tp.m_position >= 32 && tp.m_Player == team.m_PlayerFreeKick);
 
             int taker = team.m_kicktakerid;
-            SaveAndReopen();
+            TestSupport.SaveAndReopen();
             Assert.Equal(taker, TeamOf(FifaDb.ClubB).m_PlayerFreeKick.Id);
         }
 
@@ -126,7 +101,7 @@ namespace FifaLibrary11.Tests
         public void PlayersRateBestInTheirOwnRole()
         {
             TestSupport.NewInstall();
-            Load();
+            TestSupport.LoadLists();
             ERole[] roles = { ERole.Striker, ERole.CentralMidfielder, ERole.Goalkeeper, ERole.CentralBack };
             Assert.Equal(ERole.Goalkeeper, PlayerOf(1).ChooseRole(roles, 4));
             Assert.Equal(ERole.CentralBack, PlayerOf(2).ChooseRole(roles, 4));
@@ -153,7 +128,7 @@ namespace FifaLibrary11.Tests
         public void NationalTeamLeagueAndKitEditsAreSaved()
         {
             TestSupport.NewInstall();
-            Load();
+            TestSupport.LoadLists();
             Team club = TeamOf(FifaDb.ClubB);
             club.SetAsNationalTeam((Country)FifaEnvironment.Countries.SearchId(FifaDb.CountryB));
             Assert.True(club.IsNationalTeam());
@@ -176,7 +151,7 @@ namespace FifaLibrary11.Tests
             Assert.False(clubA.IsKitUsed(3));
             Assert.Null(clubA.GetKit(3));
 
-            SaveAndReopen();
+            TestSupport.SaveAndReopen();
             club = TeamOf(FifaDb.ClubB);
             national = TeamOf(FifaDb.NationalTeam);
             clubA = TeamOf(FifaDb.ClubA);
@@ -193,7 +168,7 @@ namespace FifaLibrary11.Tests
         public void InitNewTeamResetsATeamAndNewTeamsStartFromIt()
         {
             TestSupport.NewInstall();
-            Load();
+            TestSupport.LoadLists();
             Team team = TeamOf(FifaDb.ClubA);
             team.InitNewTeam();
             Assert.Equal(0, team.m_captain);

@@ -17,6 +17,9 @@
 //       The same; a file dialog gets path typed in and is confirmed (Open/Save).
 //   TestSupport.InstallFile(root, @"data\cmn\fifa.db")  the path of a file of an install.
 //   TestSupport.TemplatesDir                      the folder of the Templates the library reads.
+//   TestSupport.LoadLists() / SaveAndReopen(flags)  the fat and every list loaded; the lists and
+//       databases saved, closed and read again.
+//   TestSupport.NewFolder(), TestSupport.Read(fifaFile)  an empty temp folder; a file's bytes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -150,6 +153,49 @@ namespace FifaLibrary11.Tests
                 }
             }
             return captions;
+        }
+
+        /// <summary>Opens the fat and loads every list, closing the dialogs this opens.</summary>
+        public static void LoadLists()
+        {
+            CloseDialogs(() =>
+            {
+                FifaEnvironment.OpenFat();
+                FifaEnvironment.LoadLists();
+            });
+        }
+
+        /// <summary>Saves the lists (all, or those flagged) and both databases, then reads everything again.</summary>
+        public static void SaveAndReopen(EFifaObjects? flags = null)
+        {
+            CloseDialogs(() =>
+            {
+                if (flags.HasValue) FifaEnvironment.SaveLists(flags.Value);
+                else FifaEnvironment.SaveLists();
+                FifaEnvironment.SaveFifaDb();
+                FifaEnvironment.SaveLangDb();
+                FifaEnvironment.Close();
+                FifaEnvironment.OpenFifaDb();
+                FifaEnvironment.OpenLangDb();
+            });
+            LoadLists();
+        }
+
+        /// <summary>A new empty folder under the temp folder.</summary>
+        public static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fifa-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>The (uncompressed) bytes of a file.</summary>
+        public static byte[] Read(FifaFile file)
+        {
+            BinaryReader r = file.GetReader();
+            byte[] bytes = r.ReadBytes((int)r.BaseStream.Length);
+            file.ReleaseReader(r);
+            return bytes;
         }
     }
 }

@@ -9,26 +9,6 @@ namespace FifaLibrary11.Tests
     /// qualifies from the league, and a league tournament with no league record (6).</summary>
     public class TournamentTests
     {
-        private static void Load()
-        {
-            TestSupport.NewInstall();
-            FifaEnvironment.OpenFat();
-            FifaEnvironment.LoadLists();
-        }
-
-        /// <summary>Saves the lists and both databases, then opens them again and reloads the lists.</summary>
-        private static void SaveAndReopen()
-        {
-            FifaEnvironment.SaveLists();
-            FifaEnvironment.SaveFifaDb();
-            FifaEnvironment.SaveLangDb();
-            FifaEnvironment.Close();
-            FifaEnvironment.OpenFifaDb();
-            FifaEnvironment.OpenLangDb();
-            FifaEnvironment.OpenFat();
-            FifaEnvironment.LoadLists();
-        }
-
         private static Tournament T(int id)
         {
             return FifaEnvironment.Tournaments.SearchTournament(id);
@@ -59,7 +39,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void LoadTakesTournamentFieldsFromItsFirstRtsgRecordAndTurnFieldsFromEachTurn()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             Tournament cup = T(FifaDb.CupTournament);
             Assert.Equal(FifaDb.CupAsset, cup.m_AssetId);
             Assert.Equal("Cup", cup.m_ShortName);
@@ -93,7 +74,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void NewTournamentGetsFirstTurnAndGroupAndAddedTurnSurvivesReopen()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             Tournament t = FifaEnvironment.Tournaments.AddNewTournament();
             Assert.Equal(3, t.Id);
             // Assets 1..3 are taken by tournaments, 1 also by the league.
@@ -108,7 +90,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal(FifaDb.Rtsg(3, 1, 0, 0), second.m_Groups[0].m_Rtsg.RtsgId);
             t.m_ShortName = "New Cup";
 
-            SaveAndReopen();
+            TestSupport.SaveAndReopen();
             t = T(3);
             Assert.Equal("New Cup", t.m_ShortName);
             Assert.Equal(4, t.m_AssetId);
@@ -120,7 +102,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void ChangeTournamentIdRefusesTakenAndReservedIdsAndRewritesEveryReference()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             TournamentList list = FifaEnvironment.Tournaments;
             Assert.False(list.ChangeTournamentId(FifaDb.LeagueTournament, FifaDb.CupTournament));
             Assert.False(list.ChangeTournamentId(FifaDb.LeagueTournament, 15));
@@ -128,7 +111,7 @@ namespace FifaLibrary11.Tests
             Assert.Null(T(FifaDb.LeagueTournament));
             Assert.Same(T(20), list[list.Count - 1]);
 
-            SaveAndReopen();
+            TestSupport.SaveAndReopen();
             Tournament moved = T(20);
             Assert.Null(T(FifaDb.LeagueTournament));
             Assert.Equal(FifaDb.Rtsg(20, 0, 0, 1), moved.m_Turns[0].m_Groups[0].m_Squads[1].m_Rtsg.RtsgId);
@@ -139,7 +122,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void DeleteTournamentRefusesOneOthersQualifyOrMoveFrom()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             TournamentList list = FifaEnvironment.Tournaments;
             bool deleted = true;
             List<string> captions = TestSupport.CloseDialogs(() => deleted = list.DeleteTournament(T(FifaDb.LeagueTournament)));
@@ -150,7 +134,7 @@ namespace FifaLibrary11.Tests
             captions = TestSupport.CloseDialogs(() => deleted = list.DeleteTournament(T(FifaDb.SpareLeagueTournament)));
             Assert.True(deleted);
             Assert.Empty(captions);
-            SaveAndReopen();
+            TestSupport.SaveAndReopen();
             Assert.Null(T(FifaDb.SpareLeagueTournament));
             Assert.Equal(2, FifaEnvironment.Tournaments.Count);
         }
@@ -158,7 +142,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void ReplaceTeamMovesItsSquadsToTheOtherTeam()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             Team clubA = (Team)FifaEnvironment.Teams.SearchId(FifaDb.ClubA);
             Team national = (Team)FifaEnvironment.Teams.SearchId(FifaDb.NationalTeam);
             Tournament league = T(FifaDb.LeagueTournament);
@@ -176,7 +161,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void SearchesFindSquadsGroupsAndTheSquadsThatUseASlot()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             TournamentList list = FifaEnvironment.Tournaments;
             Assert.Equal(FifaDb.ClubB, list.SearchSquad(new Rtsg(FifaDb.Rtsg(FifaDb.LeagueTournament, 0, 0, 1))).m_TeamId);
             Assert.Null(list.SearchSquad(new Rtsg(FifaDb.Rtsg(FifaDb.LeagueTournament, 0, 0, 5))));
@@ -197,7 +183,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void FilterByCountryAvailableLeaguesAndAutoAsset()
         {
-            Load();
+            TestSupport.NewInstall();
+            TestSupport.LoadLists();
             TournamentList list = FifaEnvironment.Tournaments;
             IdArrayList northland = list.Filter(FifaEnvironment.Countries.SearchId(FifaDb.CountryA));
             Assert.Equal(new[] { FifaDb.LeagueTournament, FifaDb.CupTournament }, new[] { ((Tournament)northland[0]).Id, ((Tournament)northland[1]).Id });

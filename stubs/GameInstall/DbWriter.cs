@@ -77,6 +77,21 @@ namespace GameInstall
     {
         public List<DbTable> Tables = new List<DbTable>();
 
+        /// <summary>
+        /// Gives the pointer written for string field i of a row; by default the text goes into
+        /// the table's string area (the stream passed) and the pointer is its offset there.
+        /// </summary>
+        public Func<DbTable, DbRow, int, MemoryStream, int> StringPointer = LocalString;
+
+        public static int LocalString(DbTable t, DbRow row, int i, MemoryStream strings)
+        {
+            int pointer = (int)strings.Length;
+            byte[] bytes = Encoding.UTF8.GetBytes(row.Strings[i] ?? "");
+            strings.Write(bytes, 0, bytes.Length);
+            strings.WriteByte(0);
+            return pointer;
+        }
+
         public DbTable AddTable(string name, int nKeys, int nFloats, int nStrings, int nInts)
         {
             DbTable t = new DbTable(name, nKeys, nFloats, nStrings, nInts);
@@ -122,7 +137,7 @@ namespace GameInstall
         }
 
         /// <summary>A table block that will sit at blockOffset in the file.</summary>
-        private static byte[] MakeBlock(DbTable t, int blockOffset)
+        private byte[] MakeBlock(DbTable t, int blockOffset)
         {
             MemoryStream strings = new MemoryStream();
             MemoryStream ms = new MemoryStream();
@@ -140,13 +155,8 @@ namespace GameInstall
             {
                 foreach (int v in row.Keys) w.Write(v);
                 foreach (float v in row.Floats) w.Write(v);
-                foreach (string s in row.Strings)
-                {
-                    w.Write((int)strings.Length);
-                    byte[] bytes = Encoding.UTF8.GetBytes(s ?? "");
-                    strings.Write(bytes, 0, bytes.Length);
-                    strings.WriteByte(0);
-                }
+                for (int i = 0; i < t.NStrings; i++)
+                    w.Write(StringPointer(t, row, i, strings));
                 foreach (int v in row.Ints) w.Write(v);
             }
             w.Write(strings.ToArray());

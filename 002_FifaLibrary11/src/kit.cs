@@ -242,21 +242,14 @@ namespace FifaLibrary11
             if (FifaEnvironment.FatFile.IsArchivedFilePresent(name))
             {
                 FifaEnvironment.ExportFileFromZdata(name, FifaEnvironment.ExportFolder);
-                System.IO.File.AppendAllText("/tmp/flaky-diag.txt", "EXPORTED " + BitConverter.ToString(System.IO.File.ReadAllBytes(path)) + "\n");
                 Fsh fsh = new Fsh(path);
-                System.IO.File.AppendAllText("/tmp/flaky-diag.txt", "ARM " + (fsh.GetBitmap(1) == null ? "null" : fsh.GetBitmap(1).GetPixel(7,7).ToArgb().ToString()) + "\n");
                 // A zero-size export is discarded and the archived entry is deleted. Execution
                 // then falls through to build a new file from the bitmap alone.
                 if (fsh.FileSize != 0)
                 {
                     fsh.ReplaceBitmap(bitmap, 0);
                     fsh.Save();
-                    System.IO.File.AppendAllText("/tmp/flaky-diag.txt", "SAVED " + BitConverter.ToString(System.IO.File.ReadAllBytes(path)) + "\n");
-                    bool ok = FifaEnvironment.ImportFileIntoZdata(path, false, true);
-                    System.IO.File.AppendAllText("/tmp/flaky-diag.txt", "ARCH " + BitConverter.ToString(new System.IO.BinaryReader(FifaEnvironment.FatFile.GetArchivedFile(name).GetReader().BaseStream).ReadBytes(10000)) + "\n");
-                    Bitmap ab = GetArmBand();
-                    System.IO.File.AppendAllText("/tmp/flaky-diag.txt", "ARM2 " + ab.GetPixel(7,7).ToArgb() + "\n");
-                    return ok;
+                    return FifaEnvironment.ImportFileIntoZdata(path, false, true);
                 }
                 else FifaEnvironment.DeleteFromZdata(name);
             }

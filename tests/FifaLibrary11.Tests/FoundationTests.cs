@@ -92,14 +92,25 @@ namespace FifaLibrary11.Tests
         {
             TestSupport.NewInstall("10", false);
             string before = FifaEnvironment.ExportFolder;
-            FifaEnvironment.UserOptions.m_AutoExportFolder = false;
-            FifaEnvironment.UserOptions.m_ExportFolder = "chosen";
+            // the options outlive Initialize: put them back, or later tests export into "chosen"
+            UserOptions options = FifaEnvironment.UserOptions;
+            bool auto = options.m_AutoExportFolder;
+            string folder = options.m_ExportFolder;
+            options.m_AutoExportFolder = false;
+            options.m_ExportFolder = "chosen";
+            try
+            {
+                Assert.Equal(new[] { "Options" }, TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.Cancel));
+                Assert.Equal(before, FifaEnvironment.ExportFolder);
 
-            Assert.Equal(new[] { "Options" }, TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.Cancel));
-            Assert.Equal(before, FifaEnvironment.ExportFolder);
-
-            TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.OK);
-            Assert.Equal("chosen", FifaEnvironment.ExportFolder);
+                TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.OK);
+                Assert.Equal("chosen", FifaEnvironment.ExportFolder);
+            }
+            finally
+            {
+                options.m_AutoExportFolder = auto;
+                options.m_ExportFolder = folder;
+            }
         }
     }
 }

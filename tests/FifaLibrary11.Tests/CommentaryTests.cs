@@ -190,7 +190,7 @@ namespace FifaLibrary11.Tests
         }
 
         [Fact]
-        public void AuxiliaryDialogAsksFirstAndRefusalLeavesThePath()
+        public void AuxiliaryDialogAsksFirstAndGivesTheChosenFile()
         {
             Install();
             string path = "/tmp";
@@ -199,6 +199,19 @@ namespace FifaLibrary11.Tests
             Assert.Null(result);
             Assert.Equal("/tmp", path);
             Assert.Equal(new[] { "Confirm" }, captions);
+
+            // Yes, then a header exported from zdata and named to the "cm-*.hdr" pattern
+            string dir = TestSupport.NewFolder();
+            Assert.True(FifaEnvironment.GetFileFromZdata(Commentary.PlayerClip).Export(dir));
+            string chosen = Path.Combine(dir, "cm-player.hdr");
+            File.Move(Path.Combine(dir, Commentary.PlayerClip), chosen);
+            path = dir;
+            captions = TestSupport.CloseDialogs(() => result = FifaEnvironment.BrowseAndCheckAuxiliary(ref path, "cm", "hdr"), DialogResult.Yes, chosen);
+            Assert.Equal(chosen, result);
+            Assert.Equal(chosen, path);
+            Assert.Equal(2, captions.Count);
+            Assert.Equal("Confirm", captions[0]);
+            Assert.Equal(3, new CommentaryHeader(result).NSamples);
         }
     }
 }

@@ -274,7 +274,7 @@ namespace FifaLibrary11.Tests
         }
 
         [Fact]
-        public void ModelDialogAsksFirstAndRefusalLeavesThePath()
+        public void ModelDialogAsksFirstAndGivesTheChosenModel()
         {
             Install();
             string path = "/tmp";
@@ -283,6 +283,17 @@ namespace FifaLibrary11.Tests
             Assert.Null(result);
             Assert.Equal("/tmp", path);
             Assert.Equal(new[] { "Confirm" }, captions);
+
+            // Yes, then a model exported from zdata: its name comes back and becomes the path
+            string dir = TestSupport.NewFolder();
+            string model = Export(Models.SpecificHead, dir);
+            path = dir;
+            captions = TestSupport.CloseDialogs(() => result = FifaEnvironment.BrowseAndCheckModel(ref path), DialogResult.Yes, model);
+            Assert.Equal(model, result);
+            Assert.Equal(model, path);
+            Assert.Equal("Confirm", captions[0]);
+            Assert.Equal(2, captions.Count);
+            Assert.Equal(6, ParseX(new Head3D(result, Textures, Path.Combine(dir, "h.x"))).Count);
         }
     }
 }

@@ -227,6 +227,36 @@ namespace FifaLibrary11.Tests
         }
 
         [Fact]
+        public void LoadedTeamLogosAreSetFromABitmapAndAnFshAndDeleted()
+        {
+            OpenInstall();
+            TestSupport.LoadLists();
+            Team team = FifaEnvironment.Teams.SearchId(Pictures.TeamId) as Team;
+            Assert.NotNull(team);
+            AssertColor(Color.Blue, team.GetGameLogo());
+            AssertColor(Color.Blue, team.GetGuiLogo());
+
+            Bitmap logo = Pattern(5, 5, 21);
+            Assert.True(team.SetGameLogo(logo));
+            AssertSamePixels(logo, team.GetGameLogo());
+            Assert.True(team.SetGuiLogo(logo));
+            AssertSamePixels(logo, team.GetGuiLogo());
+
+            Fsh flags = FifaEnvironment.GetFshFromZdata(team.FlagsFileName());
+            Assert.True(team.SetGameLogo(flags));
+            AssertSamePixels(flags.GetBitmap(0), team.GetGameLogo());
+            Assert.True(team.SetGuiLogo(flags));
+            AssertSamePixels(flags.GetBitmap(0), team.GetGuiLogo());
+
+            Assert.True(team.DeleteGameLogo());
+            Assert.True(team.DeleteGuiLogo());
+            Bitmap game = new Bitmap(1, 1), gui = new Bitmap(1, 1);
+            TestSupport.CloseDialogs(() => { game = team.GetGameLogo(); gui = team.GetGuiLogo(); });
+            Assert.Null(game);
+            Assert.Null(gui);
+        }
+
+        [Fact]
         public void GuiPicturesAreReadImportedAndDeleted()
         {
             string root = OpenInstall();

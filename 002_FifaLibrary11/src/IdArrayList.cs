@@ -59,6 +59,8 @@ namespace FifaLibrary11
         /// <summary>Inserts obj before the first element with a greater Id.</summary>
         public void InsertId(IdObject obj)
         {
+            if (IndexOfId(obj.Id) >= 0)
+                return;
             int i = 0;
             while (i < Count && ((IdObject)this[i]).Id <= obj.Id)
                 i++;

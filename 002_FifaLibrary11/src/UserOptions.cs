@@ -85,7 +85,7 @@ namespace FifaLibrary11
             box.Text = text;
             box.Checked = value;
             box.Location = new Point(10, y);
-            box.Width = 200;
+            box.AutoSize = true;
             form.Controls.Add(box);
             y += 30;
             return box;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Linq;
 using FifaLibrary11;
 using GameInstall;
@@ -186,6 +187,9 @@ namespace FifaLibrary11.Tests
             Assert.False(FifaEnvironment.Kits.IsJerseyFontUsed(3));
             Assert.True(FifaEnvironment.Kits.IsShortsFontUsed(1));
             Assert.False(FifaEnvironment.Kits.IsShortsFontUsed(3));
+            Assert.True(JerseyFont.SetJerseyFont(1, new Bitmap(8, 8)) & ShortsFont.SetShortsFont(1, new Bitmap(8, 8)));
+            Assert.Single(FifaEnvironment.JerseyFonts.Cast<IdObject>(), font => font.Id == 1);
+            Assert.Single(FifaEnvironment.ShortsFonts.Cast<IdObject>(), font => font.Id == 1);
 
             TestSupport.SaveAndReopen();
             int n = FifaEnvironment.Rewards.Search3rdKit(FifaDb.ClubA);

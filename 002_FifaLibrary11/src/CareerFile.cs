@@ -1,5 +1,3 @@
-using System;
-
 namespace FifaLibrary11
 {
     /// <summary>
@@ -40,22 +38,17 @@ namespace FifaLibrary11
         #region Load, Save
         private void Load(string fileName)
         {
-            Table[] tables = DbFile.LoadTables(fileName, delegate(string name)
+            m_CareerTables = DbFile.LoadTables(fileName, delegate(string name)
             {
                 int dbIndex = m_FifaDbFile.GetTableIndex(name);
                 return new CareerTable(name, dbIndex >= 0 ? m_FifaDbFile.Table[dbIndex] : null);
             });
-            m_CareerTables = new CareerTable[tables.Length];
-            Array.Copy(tables, m_CareerTables, tables.Length);
         }
 
         /// <summary>The index of the table with that name, or -1.</summary>
         public int GetTableIndex(string name)
         {
-            for (int i = 0; i < m_CareerTables.Length; i++)
-                if (m_CareerTables[i].Name == name)
-                    return i;
-            return -1;
+            return DbFile.GetTableIndex(m_CareerTables, name);
         }
 
         /// <summary>Writes the whole save again, every record through CareerRecord.Save.</summary>

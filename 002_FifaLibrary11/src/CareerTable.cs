@@ -12,7 +12,6 @@ namespace FifaLibrary11
     {
         #region Fields
         private Table m_DbTable;
-        private int m_StringBasePointer;
 
         public CareerRecord[] CareerRecords
         {
@@ -21,8 +20,7 @@ namespace FifaLibrary11
 
         public int StringBasePointer
         {
-            get { return m_StringBasePointer; }
-            set { m_StringBasePointer = value; }
+            get { return m_StringBase; }
         }
         #endregion
 
@@ -45,7 +43,7 @@ namespace FifaLibrary11
             else
                 m_TableDescriptor = m_DbTable.TableDescriptor;
             int nRecords = r.ReadInt32();
-            m_StringBasePointer = r.ReadInt32();
+            m_StringBase = r.ReadInt32();
             // All records exist before any is read, so a table that is its own reference can be
             // searched while it loads.
             CareerRecord[] records = new CareerRecord[nRecords];
@@ -56,17 +54,9 @@ namespace FifaLibrary11
                 records[i].Load(r);
         }
 
-        /// <summary>Writes the table block at the writer's position and leaves the writer after it.</summary>
-        public override void Save(BinaryWriter w)
+        protected override int SaveRecord(BinaryWriter w, Record record, int stringOffset)
         {
-            m_TableDescriptor.Save(w);
-            w.Write(m_Records.Length);
-            m_StringBasePointer = (int)w.BaseStream.Position + 4 + m_Records.Length * m_TableDescriptor.RecordSize;
-            w.Write(m_StringBasePointer);
-            int stringOffset = m_StringBasePointer;
-            foreach (CareerRecord record in CareerRecords)
-                stringOffset = record.Save(w, stringOffset);
-            w.BaseStream.Position = stringOffset;
+            return ((CareerRecord)record).Save(w, stringOffset);
         }
         #endregion
 

@@ -26,13 +26,13 @@ namespace FifaLibrary11
         /// Reads the table directory of a file in this layout, makes each table with createTable
         /// from its name, then loads its block. CareerFile reads its saves through this too.
         /// </summary>
-        internal static Table[] LoadTables(string fileName, Func<string, Table> createTable)
+        internal static T[] LoadTables<T>(string fileName, Func<string, T> createTable) where T : Table
         {
             using (BinaryReader r = new BinaryReader(new MemoryStream(File.ReadAllBytes(fileName))))
             {
                 r.ReadBytes(4);
                 int nTables = r.ReadInt32();
-                Table[] tables = new Table[nTables];
+                T[] tables = new T[nTables];
                 int[] offsets = new int[nTables];
                 for (int i = 0; i < nTables; i++)
                 {
@@ -53,8 +53,14 @@ namespace FifaLibrary11
         /// <summary>The index of the table with that name, or -1.</summary>
         public int GetTableIndex(string name)
         {
-            for (int i = 0; i < m_Table.Length; i++)
-                if (m_Table[i].Name == name)
+            return GetTableIndex(m_Table, name);
+        }
+
+        /// <summary>The index of the table with that name in tables, or -1.</summary>
+        internal static int GetTableIndex(Table[] tables, string name)
+        {
+            for (int i = 0; i < tables.Length; i++)
+                if (tables[i].Name == name)
                     return i;
             return -1;
         }

@@ -126,12 +126,7 @@ namespace FifaLibrary11
         {
             FifaFile file = GetArchivedFile(name);
             if (file == null) return false;
-            string fileName = folder + "\\" + name;
-            string dir = Path.GetDirectoryName(fileName);
-            if (dir != null && dir != "" && !Directory.Exists(dir))
-                Directory.CreateDirectory(dir);
-            File.WriteAllBytes(fileName, file.GetUncompressedData());
-            return true;
+            return file.ExportAs(folder + "\\" + name);
         }
 
         public bool ImportFile(string fileName, bool delete, bool compress)

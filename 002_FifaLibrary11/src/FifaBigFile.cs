@@ -193,9 +193,7 @@ namespace FifaLibrary11
             }
             else
             {
-                string dir = Path.GetDirectoryName(m_FileName);
-                if (dir != null && dir != "" && !Directory.Exists(dir))
-                    Directory.CreateDirectory(dir);
+                FifaFile.CreateFolderOf(m_FileName);
                 File.WriteAllBytes(m_FileName, bytes);
             }
         }

@@ -167,12 +167,23 @@ namespace FifaLibrary11
         /// <summary>Writes the uncompressed bytes to folder\Name, making the folders it needs.</summary>
         public bool Export(string folder)
         {
-            string fileName = folder + "\\" + m_Name;
-            string dir = Path.GetDirectoryName(fileName);
-            if (dir != null && dir != "" && !Directory.Exists(dir))
-                Directory.CreateDirectory(dir);
+            return ExportAs(folder + "\\" + m_Name);
+        }
+
+        /// <summary>Writes the uncompressed bytes to fileName, making the folders it needs.</summary>
+        internal bool ExportAs(string fileName)
+        {
+            CreateFolderOf(fileName);
             File.WriteAllBytes(fileName, GetUncompressedData());
             return true;
+        }
+
+        /// <summary>Makes the folder that fileName goes in, if it names one.</summary>
+        internal static void CreateFolderOf(string fileName)
+        {
+            string dir = Path.GetDirectoryName(fileName);
+            if (dir != null && dir != "")
+                Directory.CreateDirectory(dir);
         }
         #endregion
     }

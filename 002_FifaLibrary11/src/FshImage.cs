@@ -63,7 +63,7 @@ namespace FifaLibrary11
             m_Height = bitmap.Height;
             m_Misc = new short[4];
             m_Data = GetBgra(bitmap);
-            m_Bitmap = MakeBitmap(m_Width, m_Height, m_Data);
+            m_Bitmap = null;
         }
 
         internal void Save(BinaryWriter w)

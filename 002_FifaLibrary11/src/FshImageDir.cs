@@ -26,10 +26,7 @@ namespace FifaLibrary11
 
         internal void Save(BinaryWriter w)
         {
-            byte[] name = new byte[4];
-            if (m_Name != null)
-                Encoding.ASCII.GetBytes(m_Name, 0, (m_Name.Length < 4) ? m_Name.Length : 4, name, 0);
-            w.Write(name);
+            FifaUtil.WriteNullTerminatedByteArray(w, m_Name, 4);
             w.Write(m_Offset);
         }
     }

@@ -17,6 +17,13 @@ namespace FifaLibrary11
 
         public static int GetUncompressedSize(byte[] data)
         {
+            int end;
+            return ReadHeader(data, out end);
+        }
+
+        /// <summary>The uncompressed size from the header; end is where the commands start.</summary>
+        private static int ReadHeader(byte[] data, out int end)
+        {
             int pos = 2;
             int nSizeBytes = ((data[0] & 0x80) != 0) ? 4 : 3;
             // a set bit 0 means a compressed size comes first
@@ -24,14 +31,14 @@ namespace FifaLibrary11
             int size = 0;
             for (int i = 0; i < nSizeBytes; i++)
                 size = (size << 8) | data[pos + i];
+            end = pos + nSizeBytes;
             return size;
         }
 
         public static byte[] Decompress(byte[] src)
         {
-            int size = GetUncompressedSize(src);
-            int nSizeBytes = ((src[0] & 0x80) != 0) ? 4 : 3;
-            int s = 2 + nSizeBytes + (((src[0] & 0x01) != 0) ? nSizeBytes : 0);
+            int s;
+            int size = ReadHeader(src, out s);
             byte[] dst = new byte[size];
             int d = 0;
             while (s < src.Length)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 
 namespace FifaLibrary11
@@ -12,47 +13,29 @@ namespace FifaLibrary11
         /// <summary>The player with the best performance in his best role; null when empty.</summary>
         public TeamPlayer GetBestPlayer()
         {
-            TeamPlayer best = null;
-            int bestPerformance = -1;
-            foreach (TeamPlayer teamPlayer in this)
-            {
-                if (teamPlayer.m_Player == null) continue;
-                int performance = teamPlayer.m_Player.GetBestPerformance();
-                if (performance > bestPerformance)
-                {
-                    bestPerformance = performance;
-                    best = teamPlayer;
-                }
-            }
-            return best;
+            return GetBest(teamPlayer => true, player => player.GetBestPerformance());
         }
 
         /// <summary>Like GetBestPlayer, among the starters (position below 32) only.</summary>
         public TeamPlayer GetBestTitolar()
         {
-            TeamPlayer best = null;
-            int bestPerformance = -1;
-            foreach (TeamPlayer teamPlayer in this)
-            {
-                if (teamPlayer.m_Player == null || teamPlayer.m_position >= 32) continue;
-                int performance = teamPlayer.m_Player.GetBestPerformance();
-                if (performance > bestPerformance)
-                {
-                    bestPerformance = performance;
-                    best = teamPlayer;
-                }
-            }
-            return best;
+            return GetBest(teamPlayer => teamPlayer.m_position < 32, player => player.GetBestPerformance());
         }
 
         public TeamPlayer GetRoleBestPlayer(ERole role)
+        {
+            return GetBest(teamPlayer => true, player => player.GetRolePerformance(role));
+        }
+
+        /// <summary>The TeamPlayer with a player that counts and the highest score above -1; null if none.</summary>
+        private TeamPlayer GetBest(Predicate<TeamPlayer> counts, Func<Player, int> score)
         {
             TeamPlayer best = null;
             int bestPerformance = -1;
             foreach (TeamPlayer teamPlayer in this)
             {
-                if (teamPlayer.m_Player == null) continue;
-                int performance = teamPlayer.m_Player.GetRolePerformance(role);
+                if (teamPlayer.m_Player == null || !counts(teamPlayer)) continue;
+                int performance = score(teamPlayer.m_Player);
                 if (performance > bestPerformance)
                 {
                     bestPerformance = performance;

@@ -14,6 +14,7 @@ namespace FifaLibrary11
         protected string m_Name;
         protected TableDescriptor m_TableDescriptor;
         protected Record[] m_Records = new Record[0];
+        protected int m_StringBase;
 
         public string Name
         {
@@ -23,7 +24,6 @@ namespace FifaLibrary11
         public TableDescriptor TableDescriptor
         {
             get { return m_TableDescriptor; }
-            set { m_TableDescriptor = value; }
         }
 
         public Record[] Records
@@ -38,10 +38,6 @@ namespace FifaLibrary11
         #endregion
 
         #region Constructors
-        public Table()
-        {
-        }
-
         public Table(string name, TableDescriptor tableDescriptor)
         {
             m_Name = name;
@@ -55,26 +51,32 @@ namespace FifaLibrary11
         {
             m_TableDescriptor = new TableDescriptor(r);
             int nRecords = r.ReadInt32();
-            int stringBase = r.ReadInt32();
+            m_StringBase = r.ReadInt32();
             m_Records = new Record[nRecords];
             for (int i = 0; i < nRecords; i++)
             {
                 m_Records[i] = CreateRecord();
-                m_Records[i].Load(r, stringBase);
+                m_Records[i].Load(r, m_StringBase);
             }
         }
 
         /// <summary>Writes the table block at the writer's position and leaves the writer after it.</summary>
-        public virtual void Save(BinaryWriter w)
+        public void Save(BinaryWriter w)
         {
             m_TableDescriptor.Save(w);
             w.Write(m_Records.Length);
-            int stringBase = (int)w.BaseStream.Position + 4 + m_Records.Length * m_TableDescriptor.RecordSize;
-            w.Write(stringBase);
-            int stringOffset = stringBase;
+            m_StringBase = (int)w.BaseStream.Position + 4 + m_Records.Length * m_TableDescriptor.RecordSize;
+            w.Write(m_StringBase);
+            int stringOffset = m_StringBase;
             for (int i = 0; i < m_Records.Length; i++)
-                stringOffset = m_Records[i].Save(w, stringBase, stringOffset);
+                stringOffset = SaveRecord(w, m_Records[i], stringOffset);
             w.BaseStream.Position = stringOffset;
+        }
+
+        /// <summary>Writes one record of Save and returns the string offset after its strings.</summary>
+        protected virtual int SaveRecord(BinaryWriter w, Record record, int stringOffset)
+        {
+            return record.Save(w, m_StringBase, stringOffset);
         }
         #endregion
 

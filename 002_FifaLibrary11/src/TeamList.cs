@@ -35,29 +35,17 @@ namespace FifaLibrary11
 
         public void FillFromTeamwrite(Table t)
         {
-            for (int i = 0; i < t.NRecords; i++)
-            {
-                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
-                if (team != null) team.FillFromTeamwrite(t.Records[i]);
-            }
+            FillFromRecords(t, (team, r) => team.FillFromTeamwrite(r));
         }
 
         public void FillFromKitclash(Table t)
         {
-            for (int i = 0; i < t.NRecords; i++)
-            {
-                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
-                if (team != null) team.FillFromKitclash(t.Records[i]);
-            }
+            FillFromRecords(t, (team, r) => team.FillFromKitclash(r));
         }
 
         public void FillFromTacticOverride(Table t)
         {
-            for (int i = 0; i < t.NRecords; i++)
-            {
-                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
-                if (team != null) team.FillFromTacticOverride(t.Records[i]);
-            }
+            FillFromRecords(t, (team, r) => team.FillFromTacticOverride(r));
         }
 
         public void FillFromTeamplayerlinks(DbFile fifaDbFile)
@@ -92,24 +80,24 @@ namespace FifaLibrary11
 
         public void FillFromInternationalIds(DbFile fifaDbFile)
         {
-            Table t = fifaDbFile.Table[TI.international_ids];
-            for (int i = 0; i < t.NRecords; i++)
-            {
-                Team team = (Team)SearchId(t.Records[i].KeyField[0]);
-                if (team != null) team.m_nationalityid = t.Records[i].GetAndCheckIntField(0);
-            }
+            FillFromRecords(fifaDbFile.Table[TI.international_ids], (team, r) => team.m_nationalityid = r.GetAndCheckIntField(0));
             m_InternationalIdsFilled = true;
         }
 
         public void FillFromTeamCountry(DbFile fifaDbFile)
         {
-            Table t = fifaDbFile.Table[TI.team_country];
+            FillFromRecords(fifaDbFile.Table[TI.team_country], (team, r) => team.m_country_id = r.GetAndCheckIntField(0));
+            m_TeamCountryFilled = true;
+        }
+
+        /// <summary>Gives each record to the team whose id is its key 0; records of a missing team are skipped.</summary>
+        private void FillFromRecords(Table t, Action<Team, Record> fill)
+        {
             for (int i = 0; i < t.NRecords; i++)
             {
                 Team team = (Team)SearchId(t.Records[i].KeyField[0]);
-                if (team != null) team.m_country_id = t.Records[i].GetAndCheckIntField(0);
+                if (team != null) fill(team, t.Records[i]);
             }
-            m_TeamCountryFilled = true;
         }
         #endregion
 
@@ -167,41 +155,16 @@ namespace FifaLibrary11
             SaveTeams(fifaDbFile.Table[TI.teams], fifaDbFile.Table[TI.teamwrite]);
 
             // only the teams with a clash kit or a tactic set have a kitclash or tactic_override record
-            int n = 0;
-            foreach (Team team in this) if (team.m_kitclashid != 0) n++;
-            Table t = fifaDbFile.Table[TI.kitclash];
-            t.ResizeRecords(n);
-            int i = 0;
-            foreach (Team team in this) if (team.m_kitclashid != 0) team.SaveKitclash(t.Records[i++]);
-
-            n = 0;
-            foreach (Team team in this) if (team.HasTactics()) n++;
-            t = fifaDbFile.Table[TI.tactic_override];
-            t.ResizeRecords(n);
-            i = 0;
-            foreach (Team team in this) if (team.HasTactics()) team.SaveTacticOverride(t.Records[i++]);
+            SaveWhere(fifaDbFile.Table[TI.kitclash], team => team.m_kitclashid != 0, (team, r) => team.SaveKitclash(r));
+            SaveWhere(fifaDbFile.Table[TI.tactic_override], team => team.HasTactics(), (team, r) => team.SaveTacticOverride(r));
 
             if (m_PlayerLinksFilled) SavePlayerLinks(fifaDbFile.Table[TI.teamplayerlinks]);
 
             if (m_InternationalIdsFilled)
-            {
-                n = 0;
-                foreach (Team team in this) if (team.IsNationalTeam()) n++;
-                t = fifaDbFile.Table[TI.international_ids];
-                t.ResizeRecords(n);
-                i = 0;
-                foreach (Team team in this) if (team.IsNationalTeam()) team.SaveInternational(t.Records[i++]);
-            }
+                SaveWhere(fifaDbFile.Table[TI.international_ids], team => team.IsNationalTeam(), (team, r) => team.SaveInternational(r));
 
             if (m_TeamCountryFilled)
-            {
-                n = 0;
-                foreach (Team team in this) if (team.m_country_id != 0) n++;
-                t = fifaDbFile.Table[TI.team_country];
-                t.ResizeRecords(n);
-                i = 0;
-                foreach (Team team in this) if (team.m_country_id != 0) team.SaveTeamCountry(t.Records[i++]);
-            }
+                SaveWhere(fifaDbFile.Table[TI.team_country], team => team.m_country_id != 0, (team, r) => team.SaveTeamCountry(r));
 
             foreach (Team team in this) team.SaveLangTable();
         }
@@ -217,6 +180,16 @@ namespace FifaLibrary11
                 team.SaveTeam(teams.Records[i]);
                 team.SaveTeamWrite(teamwrite.Records[i++]);
             }
+        }
+
+        /// <summary>Writes the teams that has accepts, in list order, into t, resized to their number.</summary>
+        private void SaveWhere(Table t, Predicate<Team> has, Action<Team, Record> save)
+        {
+            int n = 0;
+            foreach (Team team in this) if (has(team)) n++;
+            t.ResizeRecords(n);
+            int i = 0;
+            foreach (Team team in this) if (has(team)) save(team, t.Records[i++]);
         }
 
         /// <summary>Writes every team's roster into teamplayerlinks, resized to the linked players.</summary>

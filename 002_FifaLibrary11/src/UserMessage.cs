@@ -52,8 +52,7 @@ namespace FifaLibrary11
         {
             if (code == 12)
                 return MessageBox.Show(GetText(code), "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-            MessageBoxIcon icon = code >= 10000 ? MessageBoxIcon.Error : MessageBoxIcon.Warning;
-            return MessageBox.Show(GetText(code), "Message " + code.ToString(), MessageBoxButtons.OK, icon);
+            return ShowMessage(code, string.Empty, true);
         }
 
         public DialogResult ShowMessage(int code, int value)

@@ -8,8 +8,9 @@
 //       the package is chosen as the library does: assetCmn, assets+kits -> assetsB,
 //       assets+heads -> assetsH0, other assets -> assetsA, the rest -> gui)
 //   Archives.AddGuiFile(package, nestedBigPath, innerName, bytes)   (the same, package named, e.g. "assetsH3")
-// A registration replaces the placeholder this file would write under the same name. Archives.Write
-// runs LAST in Program.Make, writes everything and forgets the registrations for the next install.
+// Archives.Write runs LAST in Program.Make: it adds this file's own placeholder files
+// (AddPlaceholders; no area registers their names), writes everything and forgets the registrations
+// for the next install.
 // MakeBig and RefPackCompress are this program's own BIGF writer and RefPack encoder.
 using System;
 using System.Collections.Generic;
@@ -23,8 +24,8 @@ namespace GameInstall
         public static readonly string[] GuiPackages =
             { "assetsA", "assetsB", "assetsH0", "assetsH1", "assetsH2", "assetsH3", "assetsH4", "assetCmn", "gui" };
 
-        // ids the placeholder pictures are written for
-        public const int TeamId = 1, TrophyAssetId = 1, SponsorAssetId = 1, BallId = 1, KitTeamId = 1;
+        // the ball id the pictures (Pictures.BallId) and ball models are written for
+        public const int BallId = 1;
         // zdata files of this file's own: compressed_00 in zdata_00, plain_01 in zdata_01
         public const string CompressedInFolder = "data/sceneassets/standin/compressed_00.bin", PlainInFolder = "data/sceneassets/standin/plain_01.txt";
         public const string ZdataText = "stand-in zdata file, stored compressed. ";
@@ -69,13 +70,6 @@ namespace GameInstall
             if (nestedBigPath.Contains("kits")) return "assetsB";
             if (nestedBigPath.Contains("heads")) return "assetsH0";
             return "assetsA";
-        }
-
-        private static bool IsGuiFilePresent(string nestedBigPath)
-        {
-            foreach (var package in s_Gui.Values)
-                if (package.ContainsKey(nestedBigPath)) return true;
-            return false;
         }
         #endregion
 
@@ -127,41 +121,20 @@ namespace GameInstall
         }
 
         /// <summary>
-        /// A few zdata files (two of them compressed) and one nested big per picture getter, holding
-        /// placeholder bytes where no area registered the real file.
+        /// A few zdata files (two of them compressed) and the nested heads bigs p0..p4, holding
+        /// placeholder bytes.
         /// </summary>
         private static void AddPlaceholders()
         {
             byte[] repeated = Encoding.ASCII.GetBytes(string.Concat(System.Linq.Enumerable.Repeat(ZdataText, 40)));
             byte[] plain = Encoding.ASCII.GetBytes("stand-in zdata file, stored as it is.\n");
-            AddZdataIfAbsent(CompressedInFolder, repeated, true, 0);
-            AddZdataIfAbsent("standin_plain_00.txt", plain, false, 0);
-            AddZdataIfAbsent("standin_compressed_01.bin", repeated, true, 1);
-            AddZdataIfAbsent(PlainInFolder, plain, false, 1);
+            AddZdataFile(CompressedInFolder, repeated, true, 0);
+            AddZdataFile("standin_plain_00.txt", plain, false, 0);
+            AddZdataFile("standin_compressed_01.bin", repeated, true, 1);
+            AddZdataFile(PlainInFolder, plain, false, 1);
 
-            AddGuiIfAbsent("data/gui/assetCmn/logos/t" + TeamId + ".big");
-            AddGuiIfAbsent("data/gui/assetCmn/trophies/tr" + TrophyAssetId + ".big");
-            AddGuiIfAbsent("data/gui/assets/banners/bnr_" + TeamId + ".big");
-            AddGuiIfAbsent("data/gui/assets/sponsors/spnsr" + SponsorAssetId + ".big");
-            AddGuiIfAbsent("data/gui/assets/staff/ss1.big");
-            AddGuiIfAbsent("data/gui/assets/icons/ball/ball" + BallId + ".big");
-            AddGuiIfAbsent("data/gui/assets/kits/j0_" + KitTeamId.ToString("D5") + ".big");
-            AddGuiIfAbsent("data/gui/career/304_news.big");
             for (int i = 0; i < 5; i++)
-                if (!IsGuiFilePresent("data/gui/assets/heads/p" + i + ".big"))
-                    AddGuiFile("assetsH" + i, "data/gui/assets/heads/p" + i + ".big", "p" + i + ".fsh", Placeholder("p" + i));
-        }
-
-        private static void AddZdataIfAbsent(string name, byte[] data, bool compress, int zdataNumber)
-        {
-            if (!s_Zdata.ContainsKey(name)) AddZdataFile(name, data, compress, zdataNumber);
-        }
-
-        private static void AddGuiIfAbsent(string nestedBigPath)
-        {
-            if (IsGuiFilePresent(nestedBigPath)) return;
-            string baseName = Path.GetFileNameWithoutExtension(nestedBigPath);
-            AddGuiFile(nestedBigPath, baseName + ".fsh", Placeholder(baseName));
+                AddGuiFile("assetsH" + i, "data/gui/assets/heads/p" + i + ".big", "p" + i + ".fsh", Placeholder("p" + i));
         }
 
         private static byte[] Placeholder(string name)

@@ -58,17 +58,10 @@ namespace GameInstall
             "europrestige", "eurounlock", "eurocities", "euroregion", "eurocampaign",
         };
 
-        /// <summary>Writes fifa.db to fileName.</summary>
-        public static void Write(string fileName)
-        {
-            Build().Write(fileName);
-        }
-
         /// <summary>The whole fifa.db in memory (the career save reuses its table shapes).</summary>
         public static DbWriter Build()
         {
             DbWriter db = new DbWriter();
-            Dictionary<string, DbTable> made = new Dictionary<string, DbTable>();
             DbWriter shapes = new DbWriter();
             Teams(shapes);
             TeamWrite(shapes);
@@ -91,20 +84,15 @@ namespace GameInstall
             CareerTables(shapes);
             CareerSaveTables(shapes);
             Version(shapes);
-            foreach (DbTable t in shapes.Tables)
-                made[t.Name] = t;
             // The file keeps the order of TableNames; a table nobody fills is an empty generic one.
             foreach (string name in TableNames)
             {
-                DbTable t;
-                if (made.TryGetValue(name, out t))
+                DbTable t = shapes[name];
+                if (t != null)
                     db.Tables.Add(t);
                 else
                     db.AddTable(name, 1, 0, 0, 2);
             }
-            foreach (DbTable t in shapes.Tables)
-                if (System.Array.IndexOf(TableNames, t.Name) < 0)
-                    db.Tables.Add(t);
             return db;
         }
 
@@ -206,7 +194,6 @@ namespace GameInstall
                 ints[23] = p <= 2 ? 1 : 0;
                 t.Add(new[] { p }, new[] { first[(p - 1) % first.Length], "Player" + p }, ints);
             }
-            Archives.AddZdataFile("t21__1_0_0.fsh", Pictures.MakeFsh(Pictures.Argb(255, 230, 190, 160)), true);
         }
 
         private static void Raise(int[] ints, int value, params int[] fields)

@@ -1,9 +1,9 @@
 // Stands in for the game's picture files (SHPI "fsh" textures): in zdata the game logo, the flags,
 // a kit with its armband, a ball, shoes, a grass texture, a crowd, gloves, the jersey and shorts
-// fonts and the armband file; in the gui packages (nested bigs, one fsh each, named like the big)
-// the gui logo, a banner, the newspaper pictures, a staff picture, a trophy, a sponsor logo, the
-// ball icon and a mini kit. Written by this program's own fsh writer (32-bit 0x7D images and
-// solid-colour DXT1/DXT5 ones), handed to the Archives writer before it runs.
+// fonts, the armband file and a player's face; in the gui packages (nested bigs, one fsh each,
+// named like the big) the gui logo, a banner, the newspaper pictures, a staff picture, a trophy, a
+// sponsor logo, the ball icon and a mini kit. Written by this program's own fsh writer (32-bit
+// 0x7D images and solid-colour DXT1/DXT5 ones), handed to the Archives writer before it runs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,10 +15,10 @@ namespace GameInstall
     {
         public const int Side = 8;
 
-        // ids of the pictures written (the Archives placeholders use the same ones)
-        public const int TeamId = Archives.TeamId, KitTeamId = Archives.KitTeamId, BallId = Archives.BallId,
+        // ids of the pictures written
+        public const int TeamId = 1, KitTeamId = 1, BallId = Archives.BallId,
             ShoesId = 1, GlovesId = 1, JerseyFontId = 1, ShortsFontId = 1,
-            TrophyAssetId = Archives.TrophyAssetId, SponsorAssetId = Archives.SponsorAssetId, ScoutIndex = 1;
+            TrophyAssetId = 1, SponsorAssetId = 1, ScoutIndex = 1;
         public const string GrassFile = "t229__0_0_3_0.fsh", CrowdFile = "t202__0_0.fsh";
         public const int NewspaperImages = 19;
 
@@ -47,6 +47,8 @@ namespace GameInstall
             Zdata("t70__" + JerseyFontId + ".fsh", true, Argb(255, 255, 255, 255));
             Zdata("t80__" + ShortsFontId + ".fsh", true, Argb(255, 0, 0, 0));
             Zdata("t84__0.fsh", false, Argb(255, 255, 255, 0));
+            // the face texture of player 1 (FifaDb: players 1 and 2 have a specific face)
+            Zdata("t21__1_0_0.fsh", true, Argb(255, 230, 190, 160));
 
             // gui
             Gui("data/gui/assetCmn/logos/t" + TeamId + ".big", Argb(255, 0, 0, 255));

@@ -51,10 +51,11 @@ namespace GameInstall
         {
             int e = EditionIndex(edition);
             Directory.CreateDirectory(rootFolder);
-            FifaDb.Write(FilePath(rootFolder, s_Editions[e, 2]));
+            DbWriter fifaDb = FifaDb.Build();
+            fifaDb.Write(FilePath(rootFolder, s_Editions[e, 2]));
             FifaDb.WriteLanguage(FilePath(rootFolder, s_Editions[e, 3]));
             Pictures.Write(rootFolder);
-            Career.Write(rootFolder);
+            Career.Write(rootFolder, fifaDb);
             Models.Write(rootFolder);
             Commentary.Write(rootFolder);
             ObjectTextures.Write(rootFolder);
@@ -90,7 +91,7 @@ namespace GameInstall
         private static void KeepKeyNameCase(string edition)
         {
             string name = s_Editions[EditionIndex(edition), 1];
-            string parent = Path.Combine(MachineRegistry, EaSportsKey.ToLowerInvariant().Replace('\\', '/'));
+            string parent = EaSportsFolder;
             string link = Path.Combine(parent, name);
             if (Type.GetType("Mono.Runtime") == null || !Directory.Exists(Path.Combine(parent, name.ToLowerInvariant())) || Directory.Exists(link))
                 return;
@@ -101,6 +102,12 @@ namespace GameInstall
         private static string MachineRegistry
         {
             get { return Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") ?? "/etc/mono/registry", "LocalMachine"); }
+        }
+
+        /// <summary>Mono's folder of the SOFTWARE\EA SPORTS key.</summary>
+        private static string EaSportsFolder
+        {
+            get { return Path.Combine(MachineRegistry, EaSportsKey.ToLowerInvariant().Replace('\\', '/')); }
         }
 
         [DllImport("libc")]
@@ -118,7 +125,7 @@ namespace GameInstall
                     return;
             }
             // Mono cannot delete a tree holding the links KeepKeyNameCase made: they go first.
-            string parent = Path.Combine(MachineRegistry, EaSportsKey.ToLowerInvariant().Replace('\\', '/'));
+            string parent = EaSportsFolder;
             if (Directory.Exists(parent))
                 foreach (string dir in Directory.GetDirectories(parent))
                     if (Path.GetFileName(dir) != Path.GetFileName(dir).ToLowerInvariant())

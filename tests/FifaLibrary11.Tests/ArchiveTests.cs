@@ -197,8 +197,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void ZdataFilesAreFoundExportedClonedAndDeleted()
         {
-            string root = TestSupport.NewInstall();
-            Assert.True(FifaEnvironment.OpenFat());
+            string root = TestSupport.NewInstallWithFat();
             string packedText = string.Concat(Enumerable.Repeat(GameInstall.Archives.ZdataText, 40));
             string looseCopy = TestSupport.InstallFile(root, "standin_plain_00.txt");
             File.WriteAllText(TestSupport.InstallFile(root, "loose.txt"), "loose");
@@ -244,8 +243,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void ImportIntoZdataCompressesDeletesTheSourceAndShowsEachMessage()
         {
-            string root = TestSupport.NewInstall();
-            Assert.True(FifaEnvironment.OpenFat());
+            string root = TestSupport.NewInstallWithFat();
             UserOptions options = FifaEnvironment.UserOptions;
             string src = Path.Combine(root, "import.bin"), template = Path.Combine(root, "t#.bin");
             byte[] data = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("abcdefgh", 50)));
@@ -350,8 +348,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void AskAndExportDialogsExportToTheChosenFolderOrStopOnCancel()
         {
-            string root = TestSupport.NewInstall();
-            Assert.True(FifaEnvironment.OpenFat());
+            string root = TestSupport.NewInstallWithFat();
             FifaEnvironment.OpenGui();
             string path = Path.Combine(root, "chosen");
             Directory.CreateDirectory(path);

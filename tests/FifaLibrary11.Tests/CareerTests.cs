@@ -10,23 +10,13 @@ namespace FifaLibrary11.Tests
     /// <summary>Career saves (issue 7): the stand-in's user\career.sav, tournament.sav and myteams.sav.</summary>
     public class CareerTests
     {
-        private static EFifaObjects AllObjects()
-        {
-            EFifaObjects all = 0;
-            foreach (EFifaObjects f in Enum.GetValues(typeof(EFifaObjects)))
-                all |= f;
-            return all;
-        }
-
         /// <summary>A fresh install with its career save open and every career list loaded.</summary>
-        private static string OpenCareer()
+        private static void OpenCareer()
         {
-            string root = TestSupport.NewInstall();
-            Assert.True(FifaEnvironment.OpenFat());
+            string root = TestSupport.NewInstallWithFat();
             FifaEnvironment.CareerFileName = TestSupport.InstallFile(root, Career.CareerFileName);
             Assert.True(FifaEnvironment.OpenCareerFile());
-            FifaEnvironment.LoadCareerLists(AllObjects());
-            return root;
+            FifaEnvironment.LoadCareerLists((EFifaObjects)(-1));
         }
 
         private static CareerRecord Find(CareerTable table, int key)
@@ -157,7 +147,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void SaveCareer_KeepsEveryChangeAfterReopening()
         {
-            string root = OpenCareer();
+            OpenCareer();
             string file = FifaEnvironment.CareerFileName;
             byte[] before = File.ReadAllBytes(file);
             CareerTeam clubB = (CareerTeam)FifaEnvironment.Teams.SearchId(FifaDb.ClubB);
@@ -184,7 +174,7 @@ namespace FifaLibrary11.Tests
 
             FifaEnvironment.CareerFileName = file;
             Assert.True(FifaEnvironment.OpenCareerFile());
-            FifaEnvironment.LoadCareerLists(AllObjects());
+            FifaEnvironment.LoadCareerLists((EFifaObjects)(-1));
             clubB = (CareerTeam)FifaEnvironment.Teams.SearchId(FifaDb.ClubB);
             Assert.Equal(77, clubB.m_teamchemistry);
             Assert.Equal(19, clubB.m_domesticprestige);

@@ -11,12 +11,6 @@ namespace FifaLibrary11.Tests
 {
     public class CommentaryTests
     {
-        private static void Install()
-        {
-            TestSupport.NewInstall();
-            Assert.True(FifaEnvironment.OpenFat());
-        }
-
         private static SoundCollection Sounds(params int[] lengths)
         {
             SoundCollection sounds = new SoundCollection();
@@ -28,7 +22,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void HeaderWithTwoOptionBytesSavesByteForByteAndRebuildGoesBackIntoZdata()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
             FifaFile file = FifaEnvironment.GetFileFromZdata(Commentary.PlayerClip);
             byte[] original = TestSupport.Read(file);
@@ -66,7 +60,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void TargetTypeFollowsTheSpeechIdAndTheNameNumberOverridesTheReference()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
             Dictionary<string, ETargetType> expected = new Dictionary<string, ETargetType>
             {
@@ -81,9 +75,8 @@ namespace FifaLibrary11.Tests
             }
 
             // the same bytes under a name ending in 00042 target player 42, and save it so
-            Assert.True(FifaEnvironment.GetFileFromZdata(Commentary.PlayerClip).Export(dir));
             string renamed = Path.Combine(dir, "cm_player_00042.hdr");
-            File.Move(Path.Combine(dir, Commentary.PlayerClip), renamed);
+            File.Move(TestSupport.Export(Commentary.PlayerClip, dir), renamed);
             CommentaryHeader header = new CommentaryHeader(renamed);
             Assert.Equal(42, header.TargetId);
             Assert.Equal("cm_player_00042 = cm_player_00042", header.ToString());
@@ -117,10 +110,9 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void OlderLayoutHeaderConvertsToTheNewOne()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
-            Assert.True(FifaEnvironment.GetFileFromZdata(Commentary.OldClip).Export(dir));
-            string old = Path.Combine(dir, Commentary.OldClip);
+            string old = TestSupport.Export(Commentary.OldClip, dir);
             byte[] oldBytes = File.ReadAllBytes(old);
 
             Assert.True(CommentaryHeader.ConvertFrom08To09(old));
@@ -147,7 +139,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void SetTargetFindsTheObjectInTheLoadedLists()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             FifaEnvironment.LoadLists();
             Dictionary<string, IdObject> expected = new Dictionary<string, IdObject>
             {
@@ -174,7 +166,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void SongListEditedInfoIsSavedAndReadBack()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             SongHeaders songs = new SongHeaders(FifaEnvironment.GetFileFromZdata(Commentary.SongList));
             Assert.Equal(50, songs.Count);
             SongHeader song = (SongHeader)songs[3];
@@ -192,7 +184,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void AuxiliaryDialogAsksFirstAndGivesTheChosenFile()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string path = "/tmp";
             string result = "x";
             List<string> captions = TestSupport.CloseDialogs(() => result = FifaEnvironment.BrowseAndCheckAuxiliary(ref path, "out", "bdae"), DialogResult.Cancel);
@@ -202,9 +194,8 @@ namespace FifaLibrary11.Tests
 
             // Yes, then a header exported from zdata and named to the "cm-*.hdr" pattern
             string dir = TestSupport.NewFolder();
-            Assert.True(FifaEnvironment.GetFileFromZdata(Commentary.PlayerClip).Export(dir));
             string chosen = Path.Combine(dir, "cm-player.hdr");
-            File.Move(Path.Combine(dir, Commentary.PlayerClip), chosen);
+            File.Move(TestSupport.Export(Commentary.PlayerClip, dir), chosen);
             path = dir;
             captions = TestSupport.CloseDialogs(() => result = FifaEnvironment.BrowseAndCheckAuxiliary(ref path, "cm", "hdr"), DialogResult.Yes, chosen);
             Assert.Equal(chosen, result);

@@ -69,8 +69,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void MergeWritesTheMeshTextureCoordinatesIntoRealTexture()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "merge_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string folder = TestSupport.NewFolder();
             try
             {
                 string xFile = Path.Combine(folder, "head.x");

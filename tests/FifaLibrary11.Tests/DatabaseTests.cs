@@ -16,19 +16,25 @@ namespace FifaLibrary11.Tests
             return TestSupport.InstallFile(root, @"data\cmn\fifa.db");
         }
 
+        /// <summary>A new file name for a database under the temp folder.</summary>
+        private static string NewDbFileName()
+        {
+            return Path.Combine(Path.GetTempPath(), "fifa-tests", Guid.NewGuid().ToString("N") + ".db");
+        }
+
         /// <summary>A stand-in fifa.db without one table, in a temp file.</summary>
         private static DbFile DbWithout(string table)
         {
             DbWriter writer = GameInstall.FifaDb.Build();
             writer.Tables.Remove(writer[table]);
-            string fileName = Path.Combine(Path.GetTempPath(), "fifa-tests", Guid.NewGuid().ToString("N") + ".db");
+            string fileName = NewDbFileName();
             writer.Write(fileName);
             return new DbFile(fileName);
         }
 
         private static DbFile Reload(DbFile db)
         {
-            string fileName = Path.Combine(Path.GetTempPath(), "fifa-tests", Guid.NewGuid().ToString("N") + ".db");
+            string fileName = NewDbFileName();
             db.Save(fileName);
             return new DbFile(fileName);
         }

@@ -22,18 +22,6 @@ namespace FifaLibrary11.Tests
             public string Texture;
         }
 
-        private static void Install()
-        {
-            TestSupport.NewInstall();
-            Assert.True(FifaEnvironment.OpenFat());
-        }
-
-        private static string Export(string name, string dir)
-        {
-            Assert.True(FifaEnvironment.GetFileFromZdata(name).Export(dir));
-            return Path.Combine(dir, name);
-        }
-
         /// <summary>Reads back the meshes of a DirectX text file: counts, positions, texture.</summary>
         private static List<XMesh> ParseX(string text)
         {
@@ -91,7 +79,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void BallModelsBecomeXFilesAndAMissingModelGivesFalse()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
             Ball ball = new Ball(Archives.BallId);
 
@@ -113,16 +101,16 @@ namespace FifaLibrary11.Tests
             Assert.False(new Ball(Archives.BallId + 1).CreateFar3D(none, null));
             Assert.False(File.Exists(none));
             // a model file with two objects is not a ball
-            Assert.Null(new Ball3D(Export(Models.GenericHair, dir), "t.png", none).Model3D);
+            Assert.Null(new Ball3D(TestSupport.Export(Models.GenericHair, dir), "t.png", none).Model3D);
             Assert.False(File.Exists(none));
         }
 
         [Fact]
         public void SpecificHeadSavesItsEditedMeshesAndKeepsEveryOtherByte()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
-            string model = Export(Models.SpecificHead, dir);
+            string model = TestSupport.Export(Models.SpecificHead, dir);
             string x = Path.Combine(dir, "head.x");
             Head3D head = new Head3D(model, Textures, x);
 
@@ -161,10 +149,10 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void GenericFaceAndHairMergeIntoASpecificHeadAndMorph()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
-            string model = Export(Models.SpecificHead, dir);
-            string face = Export(Models.GenericFace, dir), hair = Export(Models.GenericHair, dir);
+            string model = TestSupport.Export(Models.SpecificHead, dir);
+            string face = TestSupport.Export(Models.GenericFace, dir), hair = TestSupport.Export(Models.GenericHair, dir);
             string gx = Path.Combine(dir, "generic.x");
             Head3D generic = new Head3D(face, hair, Textures, gx);
             List<XMesh> g = ParseX(File.ReadAllText(gx));
@@ -209,10 +197,10 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void MergeAndMorphingRefuseMeshesOfAnotherShape()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
-            string model = Export(Models.SpecificHead, dir);
-            string face = Export(Models.GenericFace, dir);
+            string model = TestSupport.Export(Models.SpecificHead, dir);
+            string face = TestSupport.Export(Models.GenericFace, dir);
             string missing = Path.Combine(dir, "missing.o");
             Head3D head = new Head3D(model, Textures, Path.Combine(dir, "h.x"));
             List<XMesh> before = ParseX(head);
@@ -242,9 +230,9 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void OlderLayoutHeadLoadsSavesAndExports()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string dir = TestSupport.NewFolder();
-            string model = Export(Models.OldHead, dir);
+            string model = TestSupport.Export(Models.OldHead, dir);
             Head3D_FIFA08 head = new Head3D_FIFA08(model);
             string x = Path.Combine(dir, "h08.x");
             head.SaveXFile(x);
@@ -268,7 +256,7 @@ namespace FifaLibrary11.Tests
             // generic loads: the face of an older head, a hair file on its own
             Head3D_FIFA08 generic = new Head3D_FIFA08(Path.Combine(dir, "missing.o"));
             Assert.True(generic.LoadGenericFaceModel(model));
-            Assert.True(generic.LoadGenericHairModel(Export(Models.OldHair, dir)));
+            Assert.True(generic.LoadGenericHairModel(TestSupport.Export(Models.OldHair, dir)));
             generic.SaveXFile(x);
             Assert.Equal(new[] { 30, 15 }, ParseX(File.ReadAllText(x)).Select(m => m.NVertex));
         }
@@ -276,7 +264,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void ModelDialogAsksFirstAndGivesTheChosenModel()
         {
-            Install();
+            TestSupport.NewInstallWithFat();
             string path = "/tmp";
             string result = "x";
             List<string> captions = TestSupport.CloseDialogs(() => result = FifaEnvironment.BrowseAndCheckModel(ref path), DialogResult.No);
@@ -286,7 +274,7 @@ namespace FifaLibrary11.Tests
 
             // Yes, then a model exported from zdata: its name comes back and becomes the path
             string dir = TestSupport.NewFolder();
-            string model = Export(Models.SpecificHead, dir);
+            string model = TestSupport.Export(Models.SpecificHead, dir);
             path = dir;
             captions = TestSupport.CloseDialogs(() => result = FifaEnvironment.BrowseAndCheckModel(ref path), DialogResult.Yes, model);
             Assert.Equal(model, result);

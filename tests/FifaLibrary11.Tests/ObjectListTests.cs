@@ -97,8 +97,7 @@ namespace FifaLibrary11.Tests
         public void SavingUneditedListsWritesTheirTablesBackUnchanged()
         {
             string root = TestSupport.NewInstall();
-            FifaEnvironment.OpenFat();
-            FifaEnvironment.LoadLists();
+            TestSupport.LoadLists();
             FifaEnvironment.SaveLists();
             FifaEnvironment.SaveFifaDb();
             string fileName = TestSupport.InstallFile(root, @"data\cmn\fifa.db");

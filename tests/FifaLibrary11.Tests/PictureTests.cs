@@ -92,7 +92,7 @@ namespace FifaLibrary11.Tests
             Bitmap second = Pattern(4, 6, 90);
             fsh.ReplaceBitmaps(new[] { first, second });
             fsh.Hash("data/gui/x.fsh");
-            string file = Path.Combine(Path.GetTempPath(), "pictures-two.fsh");
+            string file = Path.Combine(TestSupport.NewFolder(), "pictures-two.fsh");
             fsh.Save(file);
             Assert.Equal(new FileInfo(file).Length, fsh.FileSize);
 
@@ -147,7 +147,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void TgaKeepsPixelsThroughSaveAndLoad()
         {
-            string file = Path.Combine(Path.GetTempPath(), "pictures.tga");
+            string file = Path.Combine(TestSupport.NewFolder(), "pictures.tga");
             Tga tga = new Tga(file + ".absent");
             Bitmap pattern = Pattern(6, 5, 7);
             tga.ReplaceBitmap(pattern);
@@ -229,7 +229,8 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void LoadedTeamLogosAreSetFromABitmapAndAnFshAndDeleted()
         {
-            OpenInstall();
+            TestSupport.NewInstall();
+            FifaEnvironment.OpenGui();
             TestSupport.LoadLists();
             Team team = FifaEnvironment.Teams.SearchId(Pictures.TeamId) as Team;
             Assert.NotNull(team);
@@ -325,7 +326,7 @@ namespace FifaLibrary11.Tests
         [Fact]
         public void ShadowedKitTextureMultipliesByTheShadowFile()
         {
-            string shadow = Path.Combine(Path.GetTempPath(), "pictures-shadow.png");
+            string shadow = Path.Combine(TestSupport.NewFolder(), "pictures-shadow.png");
             Bitmap half = new Bitmap(2, 2);
             for (int i = 0; i < 4; i++)
                 half.SetPixel(i % 2, i / 2, Color.FromArgb(255, 128, 255, 0));
@@ -342,8 +343,8 @@ namespace FifaLibrary11.Tests
         public void PictureDialogsSaveBrowseAndCheck()
         {
             TestSupport.NewInstall();
-            string bmp = Path.Combine(Path.GetTempPath(), "pictures-dialog.bmp");
-            File.Delete(bmp);
+            string dir = TestSupport.NewFolder();
+            string bmp = Path.Combine(dir, "pictures-dialog.bmp");
             Bitmap picture = new Bitmap(8, 8);
             picture.SetPixel(1, 1, Color.FromArgb(100, 255, 0, 0));
             picture.SetPixel(2, 2, Color.FromArgb(255, 255, 0, 0));
@@ -361,7 +362,7 @@ namespace FifaLibrary11.Tests
             Assert.Null(read);
             Assert.Contains("Message 5015", captions);
 
-            string fshFile = Path.Combine(Path.GetTempPath(), "pictures-dialog.fsh");
+            string fshFile = Path.Combine(dir, "pictures-dialog.fsh");
             new Fsh(Path.Combine(TestSupport.TemplatesDir, "t13__#_0_0.fsh")).Save(fshFile);
             string name = null;
             Fsh fsh = null;

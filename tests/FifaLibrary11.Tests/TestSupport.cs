@@ -20,12 +20,15 @@
 //   TestSupport.LoadLists() / SaveAndReopen(flags)  the fat and every list loaded; the lists and
 //       databases saved, closed and read again.
 //   TestSupport.NewFolder(), TestSupport.Read(fifaFile)  an empty temp folder; a file's bytes.
+//   TestSupport.NewInstallWithFat()               NewInstall() with the fat opened (asserted).
+//   TestSupport.Export(name, dir)                 a zdata file exported (asserted) into dir; its path.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using FifaLibrary11;
+using Xunit;
 
 namespace FifaLibrary11.Tests
 {
@@ -80,6 +83,14 @@ namespace FifaLibrary11.Tests
                 if (seen.Count > 0)
                     throw new InvalidOperationException("Opening the stand-in's databases showed " + string.Join(", ", seen));
             }
+            return root;
+        }
+
+        /// <summary>A fresh install (see NewInstall) with its fat file open; returns its folder.</summary>
+        public static string NewInstallWithFat()
+        {
+            string root = NewInstall();
+            Assert.True(FifaEnvironment.OpenFat());
             return root;
         }
 
@@ -187,6 +198,13 @@ namespace FifaLibrary11.Tests
             string dir = Path.Combine(Path.GetTempPath(), "fifa-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>Exports a zdata file into dir; returns the exported file's path.</summary>
+        public static string Export(string name, string dir)
+        {
+            Assert.True(FifaEnvironment.GetFileFromZdata(name).Export(dir));
+            return Path.Combine(dir, name);
         }
 
         /// <summary>The (uncompressed) bytes of a file.</summary>

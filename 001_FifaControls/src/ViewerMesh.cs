@@ -152,41 +152,50 @@ namespace FifaControls
 			ComputeUvMap();
 
 			StreamReader sr = File.OpenText( m_XFileName );
-			StreamWriter sw = File.CreateText( m_MergedFileName );
+			StreamWriter sw = null;
+			try
+			{
+				sw = File.CreateText( m_MergedFileName );
 
-			int i;
-			for( i = 1; i < 255; i++ )
-			{
-				sw.WriteLine( sr.ReadLine() );
-			}
+				int i;
+				for( i = 1; i < 255; i++ )
+				{
+					sw.WriteLine( sr.ReadLine() );
+				}
 				
-			int i2 = 0;
-			string s;
+				int i2 = 0;
+				string s;
 					
-			for(i = 255; i < 290; i++ )
-			{
+				for(i = 255; i < 290; i++ )
+				{
+					sr.ReadLine();
+					s = m_UvMap[i2,0].ToString() + "; " + m_UvMap[i2,1].ToString() + ";";
+					// Turns a decimal comma from the current culture into a point, e.g. "0,5" becomes
+					// "0.5". The "; " separator has no comma, so it is not touched.
+					s = s.Replace( ',', '.' );
+					s += ",";
+					sw.WriteLine( s );
+					i2++;
+				}
 				sr.ReadLine();
 				s = m_UvMap[i2,0].ToString() + "; " + m_UvMap[i2,1].ToString() + ";";
-				// Turns a decimal comma from the current culture into a point, e.g. "0,5" becomes
-				// "0.5". The "; " separator has no comma, so it is not touched.
 				s = s.Replace( ',', '.' );
-				s += ",";
+				s += ";";
 				sw.WriteLine( s );
-				i2++;
-			}
-			sr.ReadLine();
-			s = m_UvMap[i2,0].ToString() + "; " + m_UvMap[i2,1].ToString() + ";";
-			s = s.Replace( ',', '.' );
-			s += ";";
-			sw.WriteLine( s );
 
-			for(i = 291; i <= 367; i++ )
+				for(i = 291; i <= 367; i++ )
+				{
+					sw.WriteLine( sr.ReadLine() );
+				}
+			}
+			finally
 			{
-				sw.WriteLine( sr.ReadLine() );
+				if( sw != null )
+				{
+					sw.Close();
+				}
+				sr.Close();
 			}
-
-			sw.Close();
-			sr.Close();
 		}
 
 		/// <summary>
@@ -535,7 +544,7 @@ namespace FifaControls
 		/// <summary>
 		/// Grabbing within 2 pixels of point 0 selects the whole mesh; any other point is moved
 		/// alone. The lowest index wins when points overlap. This sets m_CurrentAction, which
-		/// MoveXY reads.
+		/// MoveXY reads, and clears it to -1 away from every point.
 		/// </summary>
 		public Cursor GetCursor(int mouseX, int mouseY)
 		{
@@ -560,11 +569,12 @@ namespace FifaControls
 					return Cursors.Hand;
 				}
 			}
+			m_CurrentAction = -1;
 			return Cursors.Default;
 		}
 
 		/// <summary>
-		/// m_CurrentAction of -1 means no point has been hovered yet, so nothing moves.
+		/// m_CurrentAction of -1 means no point is under the mouse, so nothing moves.
 		/// </summary>
 		public void MoveXY(int mouseX, int mouseY)
 		{
@@ -671,7 +681,8 @@ namespace FifaControls
 		}
 
 		/// <summary>
-		/// The resize to the same size yields the bitmap that is shown and passed on.
+		/// The resize to the same size yields the bitmap that is shown and passed on; the one given,
+		/// which may hold its file open, is disposed.
 		/// </summary>
 		private void ImportImage( Bitmap bitmap ) 
 		{
@@ -680,7 +691,9 @@ namespace FifaControls
 				return;
 			}
 
-			bitmap = FshUtil.ResizeBitmap( bitmap, bitmap.Width, bitmap.Height, System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor );
+			Bitmap importedBitmap = bitmap;
+			bitmap = FshUtil.ResizeBitmap( importedBitmap, importedBitmap.Width, importedBitmap.Height, System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor );
+			importedBitmap.Dispose();
 			this.Refresh();
 
 			if( bitmap == null ) 
@@ -696,6 +709,7 @@ namespace FifaControls
 
 			// The picture size has just changed, so the drawing surface is created again for the
 			// new size.
+			m_Graphics.Dispose();
 			m_Graphics = picture.CreateGraphics();
 
 			Image previousImage = this.Picture;
@@ -773,6 +787,7 @@ namespace FifaControls
 			}
 			else
 			{
+				saveFileDialog.Dispose();
 				Cursor.Current = Cursors.Default;
 				return false;
 			}

@@ -41,6 +41,9 @@ namespace FifaLibrary11.Tests
                 Assert.Equal(new[] { -10, 20 }, new[] { viewer.X[5], viewer.Y[5] });
                 Assert.Equal(x0[6], viewer.X[6]);
                 Assert.Same(Cursors.Default, viewer.GetCursor(0, 250));
+                // Away from every point again: a drag moves nothing.
+                viewer.MoveXY(40, 40);
+                Assert.Equal(new[] { -10, 20 }, new[] { viewer.X[5], viewer.Y[5] });
 
                 // Point 0 (127, 105) takes the whole mesh along; points pushed past the picture stop at its edge.
                 Assert.Same(Cursors.SizeAll, viewer.GetCursor(128, 104));

@@ -43,39 +43,45 @@ namespace FifaLibrary11
             FileStream fileStream = new FileStream(modelFileName, FileMode.Open, FileAccess.Read);
             BinaryReader r = new BinaryReader(fileStream);
 
-            bool result = true;
+            bool result = false;
 
-            // Scans the file word by word for the key word; the header that follows it gives the
-            // object count and the first object offset.
-            for (int i = 0; i < r.BaseStream.Length / 4; i++)
+            try
             {
-                if (r.ReadInt32() == MODEL_KEY_WORD)
+                // Scans the file word by word for the key word; the header that follows it gives the
+                // object count and the first object offset.
+                for (int i = 0; i < r.BaseStream.Length / 4; i++)
                 {
-                    int firstField = r.ReadInt32();
-                    if (firstField != 0x00000000)
+                    if (r.ReadInt32() == MODEL_KEY_WORD)
                     {
-                        result = false;
+                        int firstField = r.ReadInt32();
+                        if (firstField != 0x00000000)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        int object3DCount = r.ReadInt32();
+                        if (object3DCount != 1)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        // The stored offset is relative, so both header sizes are added to reach the
+                        // object's descriptor.
+                        long offset = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
+
+                        m_Model3D = new Model3D(r, offset, false);
+                        result = m_Model3D != null;
                         break;
                     }
-
-                    int object3DCount = r.ReadInt32();
-                    if (object3DCount != 1)
-                    {
-                        result = false;
-                        break;
-                    }
-
-                    // The stored offset is relative, so both header sizes are added to reach the
-                    // object's descriptor.
-                    long offset = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
-
-                    m_Model3D = new Model3D(r, offset, false);
-                    result = m_Model3D != null;
-                    break;
                 }
             }
-            r.Close();
-            fileStream.Close();
+            finally
+            {
+                r.Close();
+                fileStream.Close();
+            }
 
             return result;
         }
@@ -87,7 +93,8 @@ namespace FifaLibrary11
                 return;
             }
             // Forces a culture that uses a dot as decimal separator so numbers in the text mesh
-            // parse correctly; this changes the culture for the whole application thread.
+            // parse correctly; the application's own culture is put back once the file is written.
+            System.Globalization.CultureInfo culture = Application.CurrentCulture;
             Application.CurrentCulture = new System.Globalization.CultureInfo("en-us");
 
             FileStream fileStream = new FileStream(xFileName, FileMode.Create, FileAccess.Write);
@@ -100,6 +107,7 @@ namespace FifaLibrary11
             w.Close();
 
             fileStream.Close();
+            Application.CurrentCulture = culture;
         }
     }
 }

@@ -123,12 +123,13 @@ namespace FifaLibrary11
                 for (int i = 0; i < TableDescriptor.NStringFields; i++)
                 {
                     PtrToStringField[i] = r.ReadInt32();
-                    // Only the last field's tag survives in m_LocalStringId, and Save applies it
-                    // to every string field of the record.
-                    m_LocalStringId = (int)(PtrToStringField[i] & 0xff000000);
+                    // The tag of any local field is kept in m_LocalStringId, and Save then stores
+                    // every string field of the record locally.
+                    int localStringId = (int)(PtrToStringField[i] & 0xff000000);
 
-                    if (m_LocalStringId != 0)
+                    if (localStringId != 0)
                     {                      
+                        m_LocalStringId = localStringId;
                         int stringPointer = (int)(PtrToStringField[i] & 0x00ffffff) + m_CareerTable.StringBasePointer;
                         StringField[i] = FifaUtil.ReadString(r, stringPointer);                        
                     }
@@ -138,7 +139,7 @@ namespace FifaLibrary11
                         {
                             // A pointer that differs from the reference record cannot be resolved,
                             // so the text is blanked and the record is marked fixable by copying
-                            // the reference pointers.
+                            // the reference pointers; a later matching field keeps that mark.
                             if (PtrToStringField[i] != m_AliasRecord.PtrToStringField[i])
                             {
                                 m_RecoverableState.value = RecoverableState.Values.Recoverable;
@@ -146,7 +147,7 @@ namespace FifaLibrary11
                             }
                             else
                             {
-                                m_RecoverableState.value = RecoverableState.Values.Correct;
+                                m_RecoverableState.CombineWith(RecoverableState.Values.Correct);
                                 StringField[i] = m_AliasRecord.StringField[i];
                             }
                         }

@@ -108,9 +108,15 @@ namespace FifaLibrary11
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             BinaryReader r = new BinaryReader(fs);
             m_TargetName = m_Name = Path.GetFileNameWithoutExtension(fileName);
-            Load(r, (int)fs.Length);
-            r.Close();
-            fs.Close();
+            try
+            {
+                Load(r, (int)fs.Length);
+            }
+            finally
+            {
+                r.Close();
+                fs.Close();
+            }
         }
 
         public CommentaryHeader(FifaFile fifaFile)
@@ -184,42 +190,48 @@ namespace FifaLibrary11
             if (!File.Exists(fileName))
                 return false;
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite); if (fs == null) return false;
-            int fileSize = (int)fs.Length;
-            byte[] bytes = new byte[fileSize + 4];
-            fs.Read(bytes, 0, (int)fileSize);
-            // Copies from the end backwards so that no byte is overwritten before it has been
-            // moved.
-            for (int i = fileSize - 1; i >= 0; i--)
-                bytes[i + 4] = bytes[i];
-            bytes[0] = bytes[4];
-            bytes[1] = bytes[5];
-            bytes[2] = bytes[8];
-            bytes[3] = bytes[9];
-            // A 0xFFFF word there marks a header with no target; it becomes a 32-bit -1, which
-            // Load reads as ETargetType.Undefined.
-            if (bytes[6] == 0xFF && bytes[7] == 0xFF)
-                bytes[4] = bytes[5] = bytes[6] = bytes[7] = 0xFF;
-            else
+            try
             {
-                // Otherwise the target reference is taken from the trailing digits of the file
-                // name and stored little-endian. A name with no trailing digits gives -1.
-                int n = GetNameNumber(Path.GetFileNameWithoutExtension(fileName));
-                bytes[4] = (byte)((n >> 0) & 0xFF);
-                bytes[5] = (byte)((n >> 8) & 0xFF);
-                bytes[6] = (byte)((n >> 16) & 0xFF);
-                bytes[7] = (byte)((n >> 24) & 0xFF);
+                int fileSize = (int)fs.Length;
+                byte[] bytes = new byte[fileSize + 4];
+                fs.Read(bytes, 0, (int)fileSize);
+                // Copies from the end backwards so that no byte is overwritten before it has been
+                // moved.
+                for (int i = fileSize - 1; i >= 0; i--)
+                    bytes[i + 4] = bytes[i];
+                bytes[0] = bytes[4];
+                bytes[1] = bytes[5];
+                bytes[2] = bytes[8];
+                bytes[3] = bytes[9];
+                // A 0xFFFF word there marks a header with no target; it becomes a 32-bit -1, which
+                // Load reads as ETargetType.Undefined.
+                if (bytes[6] == 0xFF && bytes[7] == 0xFF)
+                    bytes[4] = bytes[5] = bytes[6] = bytes[7] = 0xFF;
+                else
+                {
+                    // Otherwise the target reference is taken from the trailing digits of the file
+                    // name and stored little-endian. A name with no trailing digits gives -1.
+                    int n = GetNameNumber(Path.GetFileNameWithoutExtension(fileName));
+                    bytes[4] = (byte)((n >> 0) & 0xFF);
+                    bytes[5] = (byte)((n >> 8) & 0xFF);
+                    bytes[6] = (byte)((n >> 16) & 0xFF);
+                    bytes[7] = (byte)((n >> 24) & 0xFF);
+                }
+                bytes[8] = bytes[10];
+                bytes[9] = bytes[11];
+                bytes[10] = bytes[12];
+                bytes[11] = bytes[13];
+                // These two bytes are cleared after their old contents move to bytes 8..11.
+                bytes[12] = 0x00;
+                bytes[13] = 0x00;
+                fs.Seek(0, SeekOrigin.Begin);
+                fs.Write(bytes, 0, (int)fileSize + 4);
             }
-            bytes[8] = bytes[10];
-            bytes[9] = bytes[11];
-            bytes[10] = bytes[12];
-            bytes[11] = bytes[13];
-            // These two bytes are cleared after their old contents move to bytes 8..11.
-            bytes[12] = 0x00;
-            bytes[13] = 0x00;
-            fs.Seek(0, SeekOrigin.Begin);
-            fs.Write(bytes, 0, (int)fileSize + 4);
-            fs.Close();
-            fs.Dispose();
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
             return true;
         }
 
@@ -249,7 +261,7 @@ namespace FifaLibrary11
 
         public int GetNameNumber()
         {
-            string str = GetNameNumberAsString(m_Name);
+            string str = GetNameNumberAsString();
             // Returns -1 when there is no number or it cannot be parsed.
             try { return Convert.ToInt32(str); }
             catch { return -1; }
@@ -267,7 +279,7 @@ namespace FifaLibrary11
                     break;
                 }
             }
-            if (m_SpeechId == 2040) str = str.Substring(1);
+            if (m_SpeechId == 2040 && !string.IsNullOrEmpty(str)) str = str.Substring(1);
             return str;
         }
 

@@ -292,7 +292,7 @@ namespace FifaLibrary11 {
                 m_LaunchDir = Environment.CommandLine.Substring(1, end_pos - 1);
 
             // export folder
-            m_ExportFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\FM07_temp";
+            m_ExportFolder = m_TempFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\FM07_temp";
 
             // clear
             m_Year = 7;
@@ -347,10 +347,8 @@ namespace FifaLibrary11 {
                 m_ExportFolder = m_UserOptions.m_ExportFolder;
             if (!Directory.Exists(m_TempFolder))
                 Directory.CreateDirectory(m_TempFolder);
-            // When the export folder is missing, it is the temp folder that gets created, not the
-            // export folder. So the export folder can still be missing after initialization.
             if (!Directory.Exists(m_ExportFolder))
-                Directory.CreateDirectory(m_TempFolder);
+                Directory.CreateDirectory(m_ExportFolder);
 
             // clear
             m_Year = 8;
@@ -400,7 +398,7 @@ namespace FifaLibrary11 {
             if (!Directory.Exists(m_TempFolder))
                 Directory.CreateDirectory(m_TempFolder);
             if (!Directory.Exists(m_ExportFolder))
-                Directory.CreateDirectory(m_TempFolder);
+                Directory.CreateDirectory(m_ExportFolder);
 
             // clear
             m_Year = 9;
@@ -469,7 +467,7 @@ namespace FifaLibrary11 {
             if (!Directory.Exists(m_TempFolder))
                 Directory.CreateDirectory(m_TempFolder);
             if (!Directory.Exists(m_ExportFolder))
-                Directory.CreateDirectory(m_TempFolder);
+                Directory.CreateDirectory(m_ExportFolder);
 
             // clear
             m_Year = 10;
@@ -518,7 +516,7 @@ namespace FifaLibrary11 {
             if (!Directory.Exists(m_TempFolder))
                 Directory.CreateDirectory(m_TempFolder);
             if (!Directory.Exists(m_ExportFolder))
-                Directory.CreateDirectory(m_TempFolder);
+                Directory.CreateDirectory(m_ExportFolder);
 
             // clear
             m_Year = 10;
@@ -571,7 +569,7 @@ namespace FifaLibrary11 {
             if (!Directory.Exists(m_TempFolder))
                 Directory.CreateDirectory(m_TempFolder);
             if (!Directory.Exists(m_ExportFolder))
-                Directory.CreateDirectory(m_TempFolder);
+                Directory.CreateDirectory(m_ExportFolder);
 
             // clear
             m_Year = 80;
@@ -1143,6 +1141,7 @@ namespace FifaLibrary11 {
 			string newFileName = path + "\\" + fileName;
 			if(File.Exists(externalFileName))
 			{
+				FifaFile.CreateFolderOf(newFileName);
 				File.Copy(externalFileName,newFileName,true);
 				return true;
 			}
@@ -1216,10 +1215,10 @@ namespace FifaLibrary11 {
 
             if (m_UserOptions.m_SaveZdataInFolder)
             {
-                // In folder mode only the bare file name is kept, so the file lands directly in
-                // the root folder, not at its archived relative path. The Get methods look up
-                // rootDir\relativePath, so they will not find a file that sits in a subfolder.
-                string externalFileName = m_RootDir + "\\" + Path.GetFileName(archivedFileName);
+                // In folder mode the file lands at its archived relative path under the root
+                // folder, where the Get methods look it up (rootDir\relativePath).
+                string externalFileName = m_RootDir + "\\" + archivedFileName;
+                FifaFile.CreateFolderOf(externalFileName);
                 File.Copy(exportedFshName, externalFileName, true);
                 return true;
             }
@@ -1252,7 +1251,8 @@ namespace FifaLibrary11 {
 
             if (m_UserOptions.m_SaveZdataInFolder)
             {
-                string externalFileName = m_RootDir + "\\" + Path.GetFileName(archivedFileName);
+                string externalFileName = m_RootDir + "\\" + archivedFileName;
+                FifaFile.CreateFolderOf(externalFileName);
                 File.Copy(exportedTgaName, externalFileName, true);
                 return true;
             }
@@ -1415,7 +1415,8 @@ namespace FifaLibrary11 {
             if (m_UserOptions.m_SaveZdataInFolder)
             {
                 // if so, copy to the data dir
-                string externalFileName = m_RootDir + "\\" + Path.GetFileName(archivedName);
+                string externalFileName = m_RootDir + "\\" + archivedName;
+                FifaFile.CreateFolderOf(externalFileName);
                 File.Copy(fileName, externalFileName, true);
                 if (delete) File.Delete(fileName);
                 return true;
@@ -1554,8 +1555,9 @@ namespace FifaLibrary11 {
 
             string bigFileName = path.Replace("#", id.ToString(fileIdString));
             // The template is copied to the numbered name so that the template itself is never
-            // changed. With no "#", path and target are the same file.
-            File.Copy(path, bigFileName, true);
+            // changed. With no "#", path and target are the same file, and the template itself is
+            // edited in place.
+            if (path != bigFileName) File.Copy(path, bigFileName, true);
 
             // open the big file and read its fsh
             FifaBigFile bigFile = new FifaBigFile(bigFileName);
@@ -1742,9 +1744,9 @@ namespace FifaLibrary11 {
 					{
 						for(int i=0; i<5; i++)
 						{
-							// The head entry is looked for in each head package in turn. A package
-							// that was never opened makes this throw.
-							if(m_AssetsHBigFile[i].GetArchivedFile(bigFileName) != null)
+							// The head entry is looked for in each head package in turn, skipping a
+							// package that was never opened.
+							if(m_AssetsHBigFile[i] != null && m_AssetsHBigFile[i].GetArchivedFile(bigFileName) != null)
 							{
 								bigsParent = m_AssetsHBigFile[i];
 								break;
@@ -1969,10 +1971,9 @@ namespace FifaLibrary11 {
                 string archivedName = importPath + Path.GetFileName(newBigFileName);
                 bigsParent.ImportFileAs(newBigFileName, archivedName, true);
             }
-			// Templates whose names have no "#" produce a file with the same name as the template.
-			// The check here is on the generated name, so with such a template this line deletes
-			// the template file.
-			if(!newBigFileName.Contains("#"))
+			// Templates whose names have no "#" produce a file with the same name as the template,
+			// which is kept; only a new numbered file is deleted.
+			if(templateName.Contains("#") && !newBigFileName.Contains("#"))
 				File.Delete(newBigFileName);
 
 			return true;
@@ -2098,7 +2099,7 @@ namespace FifaLibrary11 {
 						for(int i=0; i<5; i++)
 						{
 							// The loop does not stop early, so the last matching package wins.
-							if(m_AssetsHBigFile[i].GetArchivedFile(fileName) != null)
+							if(m_AssetsHBigFile[i] != null && m_AssetsHBigFile[i].GetArchivedFile(fileName) != null)
 							{
 								bigsParent = m_AssetsHBigFile[i];
 								m_NeedToSaveAssetsH[i] = true;
@@ -2203,7 +2204,7 @@ namespace FifaLibrary11 {
             }
             else
             {
-                // The dialog is not disposed on this return.
+                sfd.Dispose();
                 m_UserMessages.ShowMessage(5034);
                 return false;
             }
@@ -2306,6 +2307,7 @@ namespace FifaLibrary11 {
                 
                     if (bmp.Width != width || bmp.Height != height)
                     {
+                        bmp.Dispose();
                         m_UserMessages.ShowMessage(5015);
                         return null;
                     }
@@ -2337,6 +2339,7 @@ namespace FifaLibrary11 {
 								    newBmp.SetPixel(i, j, clr);
 						    }
 					    }
+					    bmp.Dispose();
 					    return newBmp;
                     }
                 
@@ -2948,7 +2951,7 @@ namespace FifaLibrary11 {
 			if(dg == DialogResult.OK)
 			{
 				if(m_UserOptions.m_AutoExportFolder)
-					m_ExportFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+					m_ExportFolder = m_TempFolder;
 				else 
 					m_ExportFolder = m_UserOptions.m_ExportFolder;
 			}

@@ -147,87 +147,94 @@ namespace FifaLibrary11
                 return false;
             }
 
-            bool result = true;
+            bool result = false;
 
             FileStream fileStream = new FileStream(modelFileName, FileMode.Open, FileAccess.Read);
             BinaryReader r = new BinaryReader(fileStream);
 
-            for (int i = 0; i < r.BaseStream.Length / 4; i++)
+            try
             {
-                if (r.ReadInt32() == MODEL_KEY_WORD)
+                for (int i = 0; i < r.BaseStream.Length / 4; i++)
                 {
-                    if (r.ReadInt32() != 0x00000000)
+                    if (r.ReadInt32() == MODEL_KEY_WORD)
                     {
-                        result = false;
+                        if (r.ReadInt32() != 0x00000000)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        int object3DCount = r.ReadInt32();
+                        // At least eyes and three face parts are required; a fifth and sixth object,
+                        // if present, are hair.
+                        if (object3DCount < 4)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        // Eye and face parts use the larger header size; hair parts use the smaller
+                        // one.
+                        m_OffsetEyes0Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
+                        m_OffsetFace1Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
+                        m_OffsetFace2Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
+                        m_OffsetFace3Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
+
+                        if (object3DCount >= 5)
+                        {
+                            m_OffsetHair4Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
+                        }
+                        else
+                        {
+                            // A zero offset marks an absent hair part so it is not built below.
+                            m_OffsetHair4Descriptor = 0;
+                        }
+
+                        if (object3DCount >= 6)
+                        {
+                            m_OffsetHair5Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
+                        }
+                        else
+                        {
+                            m_OffsetHair5Descriptor = 0;
+                        }                    
+
+                        m_Eyes3DPart0 = new Model3D(r, m_OffsetEyes0Descriptor, true);
+                        // Every part is raised by 100 on Y after loading; SaveSpecificModel lowers it
+                        // by 100 before writing and raises it again afterwards, so the file keeps its
+                        // own coordinates.
+                        m_Eyes3DPart0.OffsetVertex(0, 100, 0);
+
+                        m_Face3DPart1 = new Model3D(r, m_OffsetFace1Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                        m_Face3DPart1.OffsetVertex(0, 100, 0);
+
+                        m_Face3DPart2 = new Model3D(r, m_OffsetFace2Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                        m_Face3DPart2.OffsetVertex(0, 100, 0);
+
+                        m_Face3DPart3 = new Model3D(r, m_OffsetFace3Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                        m_Face3DPart3.OffsetVertex(0, 100, 0);
+
+                        if (m_OffsetHair4Descriptor != 0)
+                        {
+                            m_Hair3DPart4 = new Model3D(r, m_OffsetHair4Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                            m_Hair3DPart4.OffsetVertex(0, 100, 0);
+                        }
+
+                        if (m_OffsetHair5Descriptor != 0)
+                        {
+                            m_Hair3DPart5 = new Model3D(r, m_OffsetHair5Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                            m_Hair3DPart5.OffsetVertex(0, 100, 0);
+                        }
+                        result = true;
                         break;
                     }
-
-                    int object3DCount = r.ReadInt32();
-                    // At least eyes and three face parts are required; a fifth and sixth object,
-                    // if present, are hair.
-                    if (object3DCount < 4)
-                    {
-                        result = false;
-                        break;
-                    }
-
-                    // Eye and face parts use the larger header size; hair parts use the smaller
-                    // one.
-                    m_OffsetEyes0Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
-                    m_OffsetFace1Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
-                    m_OffsetFace2Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
-                    m_OffsetFace3Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
-
-                    if (object3DCount >= 5)
-                    {
-                        m_OffsetHair4Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
-                    }
-                    else
-                    {
-                        // A zero offset marks an absent hair part so it is not built below.
-                        m_OffsetHair4Descriptor = 0;
-                    }
-
-                    if (object3DCount >= 6)
-                    {
-                        m_OffsetHair5Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
-                    }
-                    else
-                    {
-                        m_OffsetHair5Descriptor = 0;
-                    }                    
-
-                    m_Eyes3DPart0 = new Model3D(r, m_OffsetEyes0Descriptor, true);
-                    // Every part is raised by 100 on Y after loading; SaveSpecificModel lowers it
-                    // by 100 before writing and raises it again afterwards, so the file keeps its
-                    // own coordinates.
-                    m_Eyes3DPart0.OffsetVertex(0, 100, 0);
-
-                    m_Face3DPart1 = new Model3D(r, m_OffsetFace1Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                    m_Face3DPart1.OffsetVertex(0, 100, 0);
-
-                    m_Face3DPart2 = new Model3D(r, m_OffsetFace2Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                    m_Face3DPart2.OffsetVertex(0, 100, 0);
-
-                    m_Face3DPart3 = new Model3D(r, m_OffsetFace3Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                    m_Face3DPart3.OffsetVertex(0, 100, 0);
-
-                    if (m_OffsetHair4Descriptor != 0)
-                    {
-                        m_Hair3DPart4 = new Model3D(r, m_OffsetHair4Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                        m_Hair3DPart4.OffsetVertex(0, 100, 0);
-                    }
-
-                    if (m_OffsetHair5Descriptor != 0)
-                    {
-                        m_Hair3DPart5 = new Model3D(r, m_OffsetHair5Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                        m_Hair3DPart5.OffsetVertex(0, 100, 0);
-                    }
-                    break;
                 }
             }
-            r.Close();
-            fileStream.Close();
+            finally
+            {
+                r.Close();
+                fileStream.Close();
+            }
 
             return result;
         }
@@ -244,47 +251,53 @@ namespace FifaLibrary11
             FileStream fileStream = new FileStream(modelFileName, FileMode.Open, FileAccess.Read);
             BinaryReader r = new BinaryReader(fileStream);
 
-            for (int i = 0; i < r.BaseStream.Length / 4; i++)
+            try
             {
-                if (r.ReadInt32() == MODEL_KEY_WORD)
+                for (int i = 0; i < r.BaseStream.Length / 4; i++)
                 {
-                    if (r.ReadInt32() != 0x00000000)
+                    if (r.ReadInt32() == MODEL_KEY_WORD)
                     {
-                        result = false;
+                        if (r.ReadInt32() != 0x00000000)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        int object3DCount = r.ReadInt32();
+                        // Any hair objects in a face file are ignored here; hair comes from
+                        // LoadGenericHairModel.
+                        if (object3DCount < 4)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        m_OffsetEyes0Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
+                        m_OffsetFace1Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
+                        m_OffsetFace2Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
+                        m_OffsetFace3Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;                    
+
+                        m_Eyes3DPart0 = new Model3D(r, m_OffsetEyes0Descriptor, true);
+                        m_Eyes3DPart0.OffsetVertex(0, 100, 0);
+
+                        m_Face3DPart1 = new Model3D(r, m_OffsetFace1Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                        m_Face3DPart1.OffsetVertex(0, 100, 0);
+
+                        m_Face3DPart2 = new Model3D(r, m_OffsetFace2Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                        m_Face3DPart2.OffsetVertex(0, 100, 0);
+
+                        m_Face3DPart3 = new Model3D(r, m_OffsetFace3Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                        m_Face3DPart3.OffsetVertex(0, 100, 0);
+
                         break;
                     }
-
-                    int object3DCount = r.ReadInt32();
-                    // Any hair objects in a face file are ignored here; hair comes from
-                    // LoadGenericHairModel.
-                    if (object3DCount < 4)
-                    {
-                        result = false;
-                        break;
-                    }
-
-                    m_OffsetEyes0Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
-                    m_OffsetFace1Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
-                    m_OffsetFace2Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;
-                    m_OffsetFace3Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + SPECIFIC_MODEL_OBJECT_HEADER_SIZE;                    
-
-                    m_Eyes3DPart0 = new Model3D(r, m_OffsetEyes0Descriptor, true);
-                    m_Eyes3DPart0.OffsetVertex(0, 100, 0);
-
-                    m_Face3DPart1 = new Model3D(r, m_OffsetFace1Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                    m_Face3DPart1.OffsetVertex(0, 100, 0);
-
-                    m_Face3DPart2 = new Model3D(r, m_OffsetFace2Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                    m_Face3DPart2.OffsetVertex(0, 100, 0);
-
-                    m_Face3DPart3 = new Model3D(r, m_OffsetFace3Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                    m_Face3DPart3.OffsetVertex(0, 100, 0);
-
-                    break;
                 }
             }
-            r.Close();
-            fileStream.Close();
+            finally
+            {
+                r.Close();
+                fileStream.Close();
+            }
 
             return result;
         }
@@ -305,44 +318,50 @@ namespace FifaLibrary11
             m_Hair3DPart4 = null;
             m_Hair3DPart5 = null;
 
-            for (int i = 0; i < r.BaseStream.Length / 4; i++)
+            try
             {
-                if (r.ReadInt32() == MODEL_KEY_WORD)
+                for (int i = 0; i < r.BaseStream.Length / 4; i++)
                 {
-                    if (r.ReadInt32() != 0x00000000)
+                    if (r.ReadInt32() == MODEL_KEY_WORD)
                     {
-                        result = false;
+                        if (r.ReadInt32() != 0x00000000)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        int object3DCount = r.ReadInt32();
+                        if (object3DCount < 1)
+                        {
+                            result = false;
+                            break;
+                        }
+
+                        m_OffsetHair4Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
+                        // With one object the previous part 5 offset is kept, but part 5 is only built
+                        // when a second object exists.
+                        if (object3DCount >= 2)
+                        {
+                            m_OffsetHair5Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
+                        }
+
+                        m_Hair3DPart4 = new Model3D(r, m_OffsetHair4Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                        m_Hair3DPart4.OffsetVertex(0, 100, 0);
+
+                        if (object3DCount >= 2)
+                        {                        
+                            m_Hair3DPart5 = new Model3D(r, m_OffsetHair5Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
+                            m_Hair3DPart5.OffsetVertex(0, 100, 0);
+                        }
                         break;
                     }
-
-                    int object3DCount = r.ReadInt32();
-                    if (object3DCount < 1)
-                    {
-                        result = false;
-                        break;
-                    }
-
-                    m_OffsetHair4Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
-                    // With one object the previous part 5 offset is kept, but part 5 is only built
-                    // when a second object exists.
-                    if (object3DCount >= 2)
-                    {
-                        m_OffsetHair5Descriptor = r.ReadInt32() + MODEL_HEADER_SIZE + MODEL_OBJECT_HEADER_SIZE;
-                    }
-
-                    m_Hair3DPart4 = new Model3D(r, m_OffsetHair4Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                    m_Hair3DPart4.OffsetVertex(0, 100, 0);
-
-                    if (object3DCount >= 2)
-                    {                        
-                        m_Hair3DPart5 = new Model3D(r, m_OffsetHair5Descriptor, true, PART_FACE_EXTRA_COLOR_FACTOR);
-                        m_Hair3DPart5.OffsetVertex(0, 100, 0);
-                    }
-                    break;
                 }
             }
-            r.Close();
-            fileStream.Close();
+            finally
+            {
+                r.Close();
+                fileStream.Close();
+            }
 
             return result;
         }
@@ -418,6 +437,7 @@ namespace FifaLibrary11
         /// </summary>
         public void SaveXFile(string xFileName)
         {
+            System.Globalization.CultureInfo culture = Application.CurrentCulture;
             Application.CurrentCulture = new System.Globalization.CultureInfo("en-us");
 
             FileStream fileStream = new FileStream(xFileName, FileMode.Create, FileAccess.Write);
@@ -455,6 +475,7 @@ namespace FifaLibrary11
             fileStream.Close();
             w.Dispose();
             fileStream.Dispose();
+            Application.CurrentCulture = culture;
         }
 
         /// <summary>
@@ -463,6 +484,7 @@ namespace FifaLibrary11
         /// </summary>
         public MemoryStream SaveXFile()
         {
+            System.Globalization.CultureInfo culture = Application.CurrentCulture;
             Application.CurrentCulture = new System.Globalization.CultureInfo("en-us");
 
             MemoryStream memoryStream = new MemoryStream();
@@ -498,6 +520,7 @@ namespace FifaLibrary11
 
             w.Close();            
             w.Dispose();
+            Application.CurrentCulture = culture;
 
             return memoryStream;
         }

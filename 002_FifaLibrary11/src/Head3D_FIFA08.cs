@@ -48,72 +48,78 @@ namespace FifaLibrary11
             FileStream aFileStream = new FileStream(modelFileName, FileMode.Open, FileAccess.Read);
             BinaryReader aBinaryReader = new BinaryReader(aFileStream);
 
-            // Reads one aligned 4-byte word per pass looking for the tag. A file without the tag
-            // still returns true and leaves the models as they were.
-            for (int i = 0; i < (aBinaryReader.BaseStream.Length / 4); i++)
+            try
             {
-                // After the tag there must be a zero word and then a face descriptor count of
-                // exactly 1; anything else stops the scan with false.
-                if (aBinaryReader.ReadInt32() == 1380013140)
+                // Reads one aligned 4-byte word per pass looking for the tag. A file without the tag
+                // still returns true and leaves the models as they were.
+                for (int i = 0; i < (aBinaryReader.BaseStream.Length / 4); i++)
                 {
-                    // Read descriptor count
-                    if (aBinaryReader.ReadInt32() != 0)
+                    // After the tag there must be a zero word and then a face descriptor count of
+                    // exactly 1; anything else stops the scan with false.
+                    if (aBinaryReader.ReadInt32() == 1380013140)
                     {
-                        bOk = false;
+                        // Read descriptor count
+                        if (aBinaryReader.ReadInt32() != 0)
+                        {
+                            bOk = false;
+                            break;
+                        }
+
+                        // Make sure this is only one descriptor
+                        int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
+                        if (nFaceDescriptors != 1)
+                        {
+                            bOk = false;
+                            break;
+                        }
+
+                        // Get descriptor conocation section (Why that +64+196?)
+                        m_OffsetFaceDescriptor = (int)aBinaryReader.ReadInt32() + 64 + 196;
+
+                        // Get second descriptor type
+                        int nHairDescriptors = (int)aBinaryReader.ReadInt32();
+                        m_OffsetHairDescriptor = 0;
+                        // Hair left from an earlier load goes, so a head without hair saves none.
+                        m_Hair3D = null;
+                        // The hair offset is read only when the count is exactly 1; any other count
+                        // leaves 0, meaning no hair.
+                        if (nHairDescriptors == 1)
+                            // Get descriptor conocation section (why that +64+156?)
+                            m_OffsetHairDescriptor = (int)aBinaryReader.ReadInt32() + 64 + 156;
+
+                        // Go to Face Descriptor
+                        aBinaryReader.BaseStream.Position = m_OffsetFaceDescriptor;
+
+                        // Why that ?? Need something smarter here !
+                        if (aBinaryReader.ReadInt32() == 0)
+                            m_OffsetFaceDescriptor -= 40;
+
+                        // Create the model
+                        m_Face3D = new Model3D(aBinaryReader, m_OffsetFaceDescriptor, true);
+
+                        // Jettison to 100
+                        m_Face3D.OffsetVertex(0, 100, 0);
+
+                        // Is there a hair model?
+                        if (m_OffsetHairDescriptor == 0)
+                            break;
+
+                        // Create the model
+                        m_Hair3D = new Model3D(aBinaryReader, m_OffsetHairDescriptor, true);
+
+                        // Jettison to 100
+                        m_Hair3D.OffsetVertex(0, 100, 0);
+
+                        // Only the first occurrence of the tag is processed.
                         break;
                     }
-
-                    // Make sure this is only one descriptor
-                    int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
-                    if (nFaceDescriptors != 1)
-                    {
-                        bOk = false;
-                        break;
-                    }
-
-                    // Get descriptor conocation section (Why that +64+196?)
-                    m_OffsetFaceDescriptor = (int)aBinaryReader.ReadInt32() + 64 + 196;
-
-                    // Get second descriptor type
-                    int nHairDescriptors = (int)aBinaryReader.ReadInt32();
-                    m_OffsetHairDescriptor = 0;
-                    // The hair offset is read only when the count is exactly 1; any other count
-                    // leaves 0, meaning no hair.
-                    if (nHairDescriptors == 1)
-                        // Get descriptor conocation section (why that +64+156?)
-                        m_OffsetHairDescriptor = (int)aBinaryReader.ReadInt32() + 64 + 156;
-
-                    // Go to Face Descriptor
-                    aBinaryReader.BaseStream.Position = m_OffsetFaceDescriptor;
-
-                    // Why that ?? Need something smarter here !
-                    if (aBinaryReader.ReadInt32() == 0)
-                        m_OffsetFaceDescriptor -= 40;
-
-                    // Create the model
-                    m_Face3D = new Model3D(aBinaryReader, m_OffsetFaceDescriptor, true);
-
-                    // Jettison to 100
-                    m_Face3D.OffsetVertex(0, 100, 0);
-
-                    // Is there a hair model?
-                    if (m_OffsetHairDescriptor == 0)
-                        break;
-
-                    // Create the model
-                    m_Hair3D = new Model3D(aBinaryReader, m_OffsetHairDescriptor, true);
-
-                    // Jettison to 100
-                    m_Hair3D.OffsetVertex(0, 100, 0);
-
-                    // Only the first occurrence of the tag is processed.
-                    break;
                 }
             }
-
-
-            aBinaryReader.Close();
-            aFileStream.Close();
+            finally
+            {
+                aBinaryReader.Close();
+                aFileStream.Close();
+            }
 
             return bOk;
         }
@@ -130,46 +136,50 @@ namespace FifaLibrary11
             FileStream aFileStream = new FileStream(modelFileName, FileMode.Open, FileAccess.Read);
             BinaryReader aBinaryReader = new BinaryReader(aFileStream);
 
-            for (int i = 0; i < (aBinaryReader.BaseStream.Length / 4); i++)
+            try
             {
-                if (aBinaryReader.ReadInt32() == 1380013140)
+                for (int i = 0; i < (aBinaryReader.BaseStream.Length / 4); i++)
                 {
-                    // Read descriptor count
-                    if (aBinaryReader.ReadInt32() != 0)
+                    if (aBinaryReader.ReadInt32() == 1380013140)
                     {
-                        bOk = false;
+                        // Read descriptor count
+                        if (aBinaryReader.ReadInt32() != 0)
+                        {
+                            bOk = false;
+                            break;
+                        }
+
+                        // Make sure this is only one descriptor
+                        int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
+                        if (nFaceDescriptors != 1)
+                        {
+                            bOk = false;
+                            break;
+                        }
+
+                        // Get descriptor conocation section (Why that +64+196?)
+                        int offset = (int)aBinaryReader.ReadInt32() + 64 + 196;
+
+                        // This one file name gets the same 40-byte shift that LoadSpecificModel
+                        // detects from a zero word.
+                        if (Path.GetFileName(modelFileName)  == "m228__-8.o")
+                            offset -= 40;
+
+                        // Create the model
+                        m_Face3D = new Model3D(aBinaryReader, offset, true);
+
+                        // Jettison to 100
+                        m_Face3D.OffsetVertex(0, 100, 0);
+
                         break;
                     }
-
-                    // Make sure this is only one descriptor
-                    int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
-                    if (nFaceDescriptors != 1)
-                    {
-                        bOk = false;
-                        break;
-                    }
-
-                    // Get descriptor conocation section (Why that +64+196?)
-                    int offset = (int)aBinaryReader.ReadInt32() + 64 + 196;
-
-                    // This one file name gets the same 40-byte shift that LoadSpecificModel
-                    // detects from a zero word.
-                    if (Path.GetFileName(modelFileName)  == "m228__-8.o")
-                        offset -= 40;
-
-                    // Create the model
-                    m_Face3D = new Model3D(aBinaryReader, offset, true);
-
-                    // Jettison to 100
-                    m_Face3D.OffsetVertex(0, 100, 0);
-
-                    break;
                 }
             }
-
-
-            aBinaryReader.Close();
-            aFileStream.Close();
+            finally
+            {
+                aBinaryReader.Close();
+                aFileStream.Close();
+            }
 
             return bOk;
         }
@@ -186,41 +196,45 @@ namespace FifaLibrary11
             FileStream aFileStream = new FileStream(modelFileName, FileMode.Open, FileAccess.Read);
             BinaryReader aBinaryReader = new BinaryReader(aFileStream);
 
-            for (int i = 0; i < (aBinaryReader.BaseStream.Length / 4); i++)
+            try
             {
-                if (aBinaryReader.ReadInt32() == 1380013140)
+                for (int i = 0; i < (aBinaryReader.BaseStream.Length / 4); i++)
                 {
-                    // Read descriptor count
-                    if (aBinaryReader.ReadInt32() != 0)
+                    if (aBinaryReader.ReadInt32() == 1380013140)
                     {
-                        bOk = false;
+                        // Read descriptor count
+                        if (aBinaryReader.ReadInt32() != 0)
+                        {
+                            bOk = false;
+                            break;
+                        }
+
+                        // Make sure this is only one descriptor
+                        int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
+                        if (nFaceDescriptors != 1)
+                        {
+                            bOk = false;
+                            break;
+                        }
+
+                        // Get descriptor conocation section (Why that +64+156?)
+                        int offset = (int)aBinaryReader.ReadInt32() + 64 + 156;
+
+                        // Create the model
+                        m_Hair3D = new Model3D(aBinaryReader, offset, true);
+
+                        // Jettison to 100
+                        m_Hair3D.OffsetVertex(0, 100, 0);
+
                         break;
                     }
-
-                    // Make sure this is only one descriptor
-                    int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
-                    if (nFaceDescriptors != 1)
-                    {
-                        bOk = false;
-                        break;
-                    }
-
-                    // Get descriptor conocation section (Why that +64+156?)
-                    int offset = (int)aBinaryReader.ReadInt32() + 64 + 156;
-
-                    // Create the model
-                    m_Hair3D = new Model3D(aBinaryReader, offset, true);
-
-                    // Jettison to 100
-                    m_Hair3D.OffsetVertex(0, 100, 0);
-
-                    break;
                 }
             }
-
-
-            aBinaryReader.Close();
-            aFileStream.Close();
+            finally
+            {
+                aBinaryReader.Close();
+                aFileStream.Close();
+            }
 
             return bOk;
         }
@@ -239,33 +253,45 @@ namespace FifaLibrary11
             FileStream aFileStream = new FileStream(modelFileName, FileMode.Open, FileAccess.Write);
             BinaryWriter aBinaryWriter = new BinaryWriter(aFileStream);
 
-            // Jettison to 100
-            if (m_Face3D != null)
+            try
             {
-                // Remove the in-memory offset so the file gets the original coordinates, then
-                // restore it so editing can continue.
-                m_Face3D.OffsetVertex(0, -100, 0);
-                
-                // Save directly into the model file
-                m_Face3D.Save(aBinaryWriter);
+                // Jettison to 100
+                if (m_Face3D != null)
+                {
+                    // Remove the in-memory offset so the file gets the original coordinates, then
+                    // restore it so editing can continue, also when the write fails.
+                    m_Face3D.OffsetVertex(0, -100, 0);
+                    try
+                    {
+                        // Save directly into the model file
+                        m_Face3D.Save(aBinaryWriter);
+                    }
+                    finally
+                    {
+                        m_Face3D.OffsetVertex(0, 100, 0);
+                    }
+                }
 
-                m_Face3D.OffsetVertex(0, 100, 0);
+                // Jettison to 100
+                if (m_Hair3D != null)
+                {
+                    m_Hair3D.OffsetVertex(0, -100, 0);
+                    try
+                    {
+                        // Save directly into the model file
+                        m_Hair3D.Save(aBinaryWriter);
+                    }
+                    finally
+                    {
+                        m_Hair3D.OffsetVertex(0, 100, 0);
+                    }
+                }
             }
-
-            // Jettison to 100
-            if (m_Hair3D != null)
+            finally
             {
-                m_Hair3D.OffsetVertex(0, -100, 0);
-
-                // Save directly into the model file
-                m_Hair3D.Save(aBinaryWriter);
-
-                m_Hair3D.OffsetVertex(0, 100, 0);
-
+                aBinaryWriter.Close();
+                aFileStream.Close();
             }
-
-            aBinaryWriter.Close();
-            aFileStream.Close();
 
             return true;
         }
@@ -273,7 +299,8 @@ namespace FifaLibrary11
         // Save the file as an .x file
         public void SaveXFile(string xFileName)
         {
-            // Force file to be with . instead of , for decimal
+            // Force file to be with . instead of , for decimal, then put the user's culture back
+            CultureInfo culture = Application.CurrentCulture;
             Application.CurrentCulture = new CultureInfo("en-us");
 
             // Create replaces any existing file with the same name.
@@ -292,6 +319,7 @@ namespace FifaLibrary11
 
             aStreamWriter.Close();
             aFileStream.Close();
+            Application.CurrentCulture = culture;
         }
     }
 }

@@ -240,7 +240,6 @@ namespace FifaLibrary11
             r.IntField[1] = m_cuprt;
             r.IntField[2] = m_extra1expectationval;
             r.IntField[4] = m_extra2expectationval;
-            r.IntField[3] = m_extra2expectationval;
             r.IntField[5] = m_jobofferteam1;
             r.IntField[6] = m_jobofferteam2;
             r.IntField[7] = m_jobofferteam3;
@@ -432,9 +431,9 @@ namespace FifaLibrary11
                 Rtsg rt = new Rtsg(m_rt);
                 m_LeagueTournament = tournamentList.SearchId(rt.TournamentId) as Tournament;
                 rt = new Rtsg(m_cuprt);
-                m_CupTournament = FifaEnvironment.Tournaments.SearchId(rt.TournamentId) as Tournament;
+                m_CupTournament = tournamentList.SearchId(rt.TournamentId) as Tournament;
                 rt = new Rtsg(m_eurort);
-                m_EuroTournament = FifaEnvironment.Tournaments.SearchId(rt.TournamentId) as Tournament;
+                m_EuroTournament = tournamentList.SearchId(rt.TournamentId) as Tournament;
             }
         }
         public void LinkSponsor(SponsorList sponsorList)

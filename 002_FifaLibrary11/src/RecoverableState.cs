@@ -41,8 +41,8 @@ namespace FifaLibrary11
     }
 
     /// <summary>
-    /// Order matters. For example, Correct then NotRecoverable gives NotRecoverable, while
-    /// NotRecoverable then Correct gives Recoverable.
+    /// Correct leaves the other state as it is. For example, NotRecoverable then Correct stays
+    /// NotRecoverable, while Recoverable then NotRecoverable gives PartiallyRecoverable.
     /// </summary>
     static private Values Combine(Values firstState, Values secondState)
     {
@@ -73,7 +73,7 @@ namespace FifaLibrary11
           {
             case Values.Correct: 
             case Values.NotRecoverable: 
-              return Values.Recoverable;
+              return Values.NotRecoverable;
             case Values.Recoverable:
             case Values.PartiallyRecoverable:
               return Values.PartiallyRecoverable;

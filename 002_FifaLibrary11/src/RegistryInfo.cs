@@ -125,7 +125,7 @@ namespace FifaLibrary11
         public static string GetEnglishFilename(string game)
         {
             string path = GetString(game, @"Install Dir");
-            path += @"\data\loc\eng_us.db";
+            path += @"\Game\data\loc\eng_us.db";
             return path;
         }
 

@@ -146,7 +146,7 @@ namespace FifaLibrary11
       {
         maxId = 100;
       }        
-      Table t = FifaEnvironment.FifaDb.Table[TI.career_sponsors];
+      Table t = fifaDbFile.Table[TI.career_sponsors];
       Load(t, minId, maxId);
     }
 

@@ -419,7 +419,7 @@ namespace FifaLibrary11 {
 			// Six weathers, four conditions and two snow states give 48 possible textures per
 			// surround code.
 			Capacity = (maxPitchSurround - minPitchSurround + 1) * 4 * 6 * 2;
-			MaxId = (maxPitchSurround - minPitchSurround + 1) * 1000;
+			MaxId = (maxPitchSurround + 1) * 1000;
 			Clear();
 			for (int pitchSurroundCode = minPitchSurround; pitchSurroundCode <= maxPitchSurround; pitchSurroundCode++) {
 				for (int weather = 0; weather <= 5; weather++) {

@@ -258,7 +258,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal(data, TestSupport.Read(fat.GetArchivedFile("import.bin")));
             Assert.False(fat.GetArchivedFile("data/plain.bin").IsCompressed);
 
-            // the in-folder option: copied to the root under its bare name
+            // the in-folder option: copied under the root at its archived path
             File.WriteAllBytes(src, data);
             options.m_SaveZdataInFolder = true;
             try
@@ -270,7 +270,7 @@ namespace FifaLibrary11.Tests
                 options.m_SaveZdataInFolder = false;
             }
             Assert.False(File.Exists(src));
-            Assert.Equal(data, File.ReadAllBytes(TestSupport.InstallFile(root, "folder.bin")));
+            Assert.Equal(data, File.ReadAllBytes(TestSupport.InstallFile(root, @"data\folder.bin")));
             Assert.False(FifaEnvironment.FatFile.IsArchivedFilePresent("data/folder.bin"));
 
             // no name, no source, saving switched off (the source still deleted), no fat

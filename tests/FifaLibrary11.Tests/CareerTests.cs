@@ -130,6 +130,13 @@ namespace FifaLibrary11.Tests
             Assert.Equal(3, user.m_leaguerank);
             Assert.Equal("Win the league", user.m_CupExpectationsStrings[2]);
             Assert.Same(clubB, ((Manager)FifaEnvironment.Managers[1]).m_Team);
+            // linked to another list, every tournament of the user comes from that list
+            TournamentList other = new TournamentList();
+            Tournament otherCup = new Tournament(FifaDb.CupTournament);
+            other.InsertId(otherCup);
+            user.LinkTournament(other);
+            Assert.Null(user.m_LeagueTournament);
+            Assert.Same(otherCup, user.m_CupTournament);
 
             // one standings table per group, rows sorted by position
             Assert.Equal(3, FifaEnvironment.Classificas.Count);
@@ -167,6 +174,8 @@ namespace FifaLibrary11.Tests
             ((Standing)FifaEnvironment.Standings[0]).m_Points = 9;
             Tournament cup = (Tournament)FifaEnvironment.Tournaments.SearchId(FifaDb.CupTournament);
             cup.m_Turns[0].m_Groups[0].m_Squads[1].m_TeamId = Career.LostTeam;
+            Record expectations = FifaEnvironment.CareerFile.CareerTables[CTI.career_expectations].Records[0];
+            expectations.IntField[3] = 5;
 
             FifaEnvironment.SaveCareerLists();
             FifaEnvironment.SaveCareer();
@@ -186,6 +195,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal(11, kit.m_jerseycolor1);
             Assert.Equal("3-5-2 Career", ((Formation)FifaEnvironment.Formations.SearchId(Career.CareerFormation)).m_Name);
             user = (Manager)FifaEnvironment.Managers[0];
+            Assert.Equal(5, FifaEnvironment.CareerFile.CareerTables[CTI.career_expectations].Records[0].IntField[3]);
             Assert.Equal(42f, user.m_money);
             Assert.Equal(3000f, user.m_winbonus);
             future = (Fixture)FifaEnvironment.Fixtures[3];
@@ -242,6 +252,30 @@ namespace FifaLibrary11.Tests
             stale = Find(FifaEnvironment.CareerFile.CareerTables[CTI.players], Career.StalePlayer);
             Assert.Equal(RecoverableState.Values.Correct, stale.RecoverableState.value);
             Assert.Equal("Bruno", stale.StringField[0]);
+
+            // a blanked first text keeps the record recoverable when a later one matches fifa.db
+            Record dbStale = FifaEnvironment.FifaDb.Table[TI.players].SearchByKeys(stale);
+            stale.PtrToStringField[0] = dbStale.PtrToStringField[0] + 1;
+            stale = SaveAndFind(Career.StalePlayer);
+            Assert.Equal(RecoverableState.Values.Recoverable, stale.RecoverableState.value);
+            Assert.Equal(string.Empty, stale.StringField[0]);
+            Assert.Equal("Player2", stale.StringField[1]);
+
+            // a local first text and a later one from fifa.db: the record's texts are saved locally
+            stale.PtrToStringField[0] = Find(FifaEnvironment.CareerFile.CareerTables[CTI.players], 3).PtrToStringField[0];
+            stale = SaveAndFind(Career.StalePlayer);
+            Assert.Equal("Carl", stale.StringField[0]);
+            stale.StringField[0] = "Changed";
+            stale = SaveAndFind(Career.StalePlayer);
+            Assert.Equal(new[] { "Changed", "Player2" }, new[] { stale.StringField[0], stale.StringField[1] });
+        }
+
+        /// <summary>Saves the career, opens it again and returns the player record with that id.</summary>
+        private static CareerRecord SaveAndFind(int playerId)
+        {
+            FifaEnvironment.SaveCareer();
+            Assert.True(FifaEnvironment.OpenCareerFile());
+            return Find(FifaEnvironment.CareerFile.CareerTables[CTI.players], playerId);
         }
 
         [Fact]

@@ -305,6 +305,7 @@ namespace FifaLibrary11.Tests
             Assert.Equal(root, RegistryInfo.GetInstallDir11());
             Assert.Equal(root + @"\Game\data\db\fifa_ng_db.db", RegistryInfo.GetDbFilename11());
             Assert.Equal(root + @"\Game\data\loc\eng.db", RegistryInfo.GetLanguageFilename11());
+            Assert.Equal(root + @"\Game\data\loc\eng_us.db", RegistryInfo.GetEnglishFilename11());
             Assert.Equal(root, RegistryInfo.GetInstallDir09());
             Assert.Equal(root + @"\data\cmn\fe\ita.db", RegistryInfo.GetLanguageFilename09());
         }

@@ -83,8 +83,9 @@ namespace FifaLibrary11.Tests
             Assert.Equal(RecoverableState.Values.NotRecoverable, state.CombineWith(RecoverableState.Values.NotRecoverable));
 
             state = new RecoverableState(RecoverableState.Values.NotRecoverable);
-            Assert.Equal(RecoverableState.Values.Recoverable, state.CombineWith(new RecoverableState(RecoverableState.Values.Correct)));
-            Assert.True(state.CanRecover());
+            Assert.Equal(RecoverableState.Values.NotRecoverable, state.CombineWith(new RecoverableState(RecoverableState.Values.Correct)));
+            Assert.Equal(RecoverableState.Values.NotRecoverable, state.CombineWith(RecoverableState.Values.NotRecoverable));
+            Assert.False(state.CanRecover());
         }
 
         [Fact]
@@ -105,6 +106,15 @@ namespace FifaLibrary11.Tests
 
                 TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.OK);
                 Assert.Equal("chosen", FifaEnvironment.ExportFolder);
+
+                // a chosen folder that is missing is made at initialisation
+                options.m_ExportFolder = Path.Combine(TestSupport.NewFolder(), "chosen");
+                TestSupport.NewInstall("10", false);
+                Assert.True(Directory.Exists(options.m_ExportFolder));
+                // the automatic folder is the temp folder, as at initialisation
+                options.m_AutoExportFolder = true;
+                TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.OK);
+                Assert.Equal(FifaEnvironment.TempFolder, FifaEnvironment.ExportFolder);
             }
             finally
             {

@@ -103,6 +103,11 @@ namespace FifaLibrary11.Tests
             // a model file with two objects is not a ball
             Assert.Null(new Ball3D(TestSupport.Export(Models.GenericHair, dir), "t.png", none).Model3D);
             Assert.False(File.Exists(none));
+            // nor is a file without the key word
+            string plain = Path.Combine(dir, "plain.o");
+            File.WriteAllBytes(plain, new byte[64]);
+            Assert.Null(new Ball3D(plain, "t.png", none).Model3D);
+            Assert.False(File.Exists(none));
         }
 
         [Fact]
@@ -144,6 +149,12 @@ namespace FifaLibrary11.Tests
             Assert.All(changed, i => Assert.InRange(i, vertexStart, vertexEnd - 1));
 
             Assert.False(new Head3D_FIFA08(Path.Combine(dir, "missing.o")).SaveSpecificModel(edited));
+
+            // a file without the key word is no head: no mesh file
+            string plain = Path.Combine(dir, "plain.o"), plainX = Path.Combine(dir, "plain.x");
+            File.WriteAllBytes(plain, new byte[64]);
+            new Head3D(plain, Textures, plainX);
+            Assert.False(File.Exists(plainX));
         }
 
         [Fact]

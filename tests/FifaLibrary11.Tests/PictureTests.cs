@@ -211,11 +211,13 @@ namespace FifaLibrary11.Tests
             crowd.Save(Path.Combine(root, Ball.BallTextureFileName(2)));
             AssertSamePixels(crowd.GetBitmap(0), Ball.GetBallTexture(2));
 
-            // in-folder option: the fsh lands under the root, where the getters find it
+            // in-folder option: the fsh lands under the root, at its path, where the getters find it
+            string inFolder = "data/sceneassets/crowd/crowd_9.fsh";
             FifaEnvironment.UserOptions.m_SaveZdataInFolder = true;
             try
             {
                 Assert.True(Gloves.SetGloves(3, crowd));
+                Assert.True(FifaEnvironment.ImportFshIntoZdataAs(crowd, inFolder));
             }
             finally
             {
@@ -224,6 +226,12 @@ namespace FifaLibrary11.Tests
             Assert.True(File.Exists(Path.Combine(root, Gloves.GlovesFileName(3))));
             Assert.False(FifaEnvironment.FatFile.IsArchivedFilePresent(Gloves.GlovesFileName(3)));
             AssertSamePixels(crowd.GetBitmap(0), Gloves.GetGloves(3));
+            Assert.True(File.Exists(Path.Combine(root, inFolder)));
+            AssertSamePixels(crowd.GetBitmap(0), FifaEnvironment.GetBmpFromZdata(inFolder, 0));
+            // and that loose file is exported to its path under the folder given
+            string dir = TestSupport.NewFolder();
+            Assert.True(FifaEnvironment.ExportFileFromZdata(inFolder, dir));
+            Assert.True(File.Exists(Path.Combine(dir, inFolder)));
         }
 
         [Fact]
@@ -315,6 +323,22 @@ namespace FifaLibrary11.Tests
             finally
             {
                 File.Delete(template);
+            }
+
+            // a big template with no "#" in its name is edited in place
+            string plainBig = Path.Combine(TestSupport.TemplatesDir, "tplain.big");
+            File.Copy(Path.Combine(TestSupport.TemplatesDir, "ball#.big"), plainBig, true);
+            try
+            {
+                string made = FifaEnvironment.CreateBigFromTemplate("tplain.big", 4, Pattern(3, 3, 4));
+                Assert.Equal(new FileInfo(plainBig).FullName, new FileInfo(made).FullName);
+                BinaryReader reader = new FifaBigFile(made).GetArchivedFile("*.fsh").GetReader();
+                AssertSamePixels(Pattern(3, 3, 4), new Fsh(reader).GetBitmap(0));
+                reader.Close();
+            }
+            finally
+            {
+                File.Delete(plainBig);
             }
 
             string big = "";

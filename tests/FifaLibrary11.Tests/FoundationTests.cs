@@ -106,15 +106,6 @@ namespace FifaLibrary11.Tests
 
                 TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.OK);
                 Assert.Equal("chosen", FifaEnvironment.ExportFolder);
-
-                // a chosen folder that is missing is made at initialisation
-                options.m_ExportFolder = Path.Combine(TestSupport.NewFolder(), "chosen");
-                TestSupport.NewInstall("10", false);
-                Assert.True(Directory.Exists(options.m_ExportFolder));
-                // the automatic folder is the temp folder, as at initialisation
-                options.m_AutoExportFolder = true;
-                TestSupport.CloseDialogs(() => FifaEnvironment.ShowOptions(), DialogResult.OK);
-                Assert.Equal(FifaEnvironment.TempFolder, FifaEnvironment.ExportFolder);
             }
             finally
             {

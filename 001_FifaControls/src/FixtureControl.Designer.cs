@@ -26,7 +26,7 @@ namespace FifaControls
             this.textAwayScore = new System.Windows.Forms.TextBox();
             this.panelTournament = new System.Windows.Forms.Panel();
             this.panelResult = new System.Windows.Forms.Panel();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelRightMargin = new System.Windows.Forms.Label();
             this.buttonSwitch = new System.Windows.Forms.Button();
             this.panelTournament.SuspendLayout();
             this.panelResult.SuspendLayout();
@@ -148,7 +148,7 @@ namespace FifaControls
             this.panelResult.Controls.Add(this.labelNameSeparator);
             this.panelResult.Controls.Add(this.textAwayScore);
             this.panelResult.Controls.Add(this.labelHomeName);
-            this.panelResult.Controls.Add(this.label1);
+            this.panelResult.Controls.Add(this.labelRightMargin);
             this.panelResult.Controls.Add(this.buttonSwitch);
             this.panelResult.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelResult.Location = new System.Drawing.Point(0, 20);
@@ -156,13 +156,13 @@ namespace FifaControls
             this.panelResult.Size = new System.Drawing.Size(458, 20);
             this.panelResult.TabIndex = 16;
             // 
-            // label1
+            // labelRightMargin
             // 
-            this.label1.Dock = System.Windows.Forms.DockStyle.Right;
-            this.label1.Location = new System.Drawing.Point(358, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(100, 20);
-            this.label1.TabIndex = 15;
+            this.labelRightMargin.Dock = System.Windows.Forms.DockStyle.Right;
+            this.labelRightMargin.Location = new System.Drawing.Point(358, 0);
+            this.labelRightMargin.Name = "labelRightMargin";
+            this.labelRightMargin.Size = new System.Drawing.Size(100, 20);
+            this.labelRightMargin.TabIndex = 15;
             // 
             // buttonSwitch
             // 
@@ -202,7 +202,7 @@ namespace FifaControls
         public System.Windows.Forms.TextBox textAwayScore;
         public System.Windows.Forms.Panel panelResult;
         public System.Windows.Forms.Panel panelTournament;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelRightMargin;
         private System.Windows.Forms.Button buttonSwitch;
     }
 }

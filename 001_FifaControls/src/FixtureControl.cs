@@ -5,7 +5,7 @@ namespace FifaControls
 {
     public partial class FixtureControl : UserControl
     {
-        public delegate void FixtureDateCallback(Fixture m_Fixture, DateTime date);
+        public delegate void FixtureDateCallback(Fixture fixture, DateTime date);
 
         Fixture m_Fixture;
         public FixtureDateCallback ChangeDate;
@@ -25,10 +25,10 @@ namespace FifaControls
 					buttonSwitch.Visible = false;
 				} else {
 					// If no squad is found, the description stays blank.
-					Squad m_Squad = FifaEnvironment.Tournaments.SearchSquad(m_Fixture.m_Rtsg);
-					if (m_Squad != null)
+					Squad squad = FifaEnvironment.Tournaments.SearchSquad(m_Fixture.m_Rtsg);
+					if (squad != null)
 					{
-						labelGameDescription.Text = m_Squad.m_Group.m_Turn.m_Tournament.ToString() + " " + m_Squad.m_Group.m_Turn.ToString();
+						labelGameDescription.Text = squad.m_Group.m_Turn.m_Tournament.ToString() + " " + squad.m_Group.m_Turn.ToString();
 					} else {
 						labelGameDescription.Text = null;
 					}

@@ -523,17 +523,9 @@ namespace FifaControls
 		{
 			for( int i = 0; i < m_NTriangles; i++ )
 			{
-				int x = m_X[m_A[i]];
-				int y = m_Y[m_A[i]];
-				Point p1 = new Point( x, y );
-					
-				x = m_X[m_B[i]];
-				y = m_Y[m_B[i]];
-				Point p2 = new Point( x, y );
-				
-				x = m_X[m_C[i]];
-				y = m_Y[m_C[i]];
-				Point p3 = new Point( x, y );
+				Point p1 = new Point( m_X[m_A[i]], m_Y[m_A[i]] );
+				Point p2 = new Point( m_X[m_B[i]], m_Y[m_B[i]] );
+				Point p3 = new Point( m_X[m_C[i]], m_Y[m_C[i]] );
 
 				m_Graphics.DrawLine( m_Pen, p1, p2 );
 				m_Graphics.DrawLine( m_Pen, p2, p3 );
@@ -676,8 +668,7 @@ namespace FifaControls
 
 		private void buttonImportImage_Click(object sender, EventArgs e)
 		{
-			Bitmap bmp = BrowseAndCheckBitmap();
-			ImportImage( bmp );
+			ImportImage( BrowseAndCheckBitmap() );
 		}
 
 		/// <summary>
@@ -843,8 +834,7 @@ namespace FifaControls
 			}
 
 			// Only the first image in the archive is imported.
-			Bitmap bmp = fsh.GetBitmap(0);
-			this.ImportImage(bmp);
+			this.ImportImage(fsh.GetBitmap(0));
 		}
 
 		private Fsh BrowseFsh()
@@ -868,8 +858,7 @@ namespace FifaControls
 			openFileDialog.Dispose();
 
 			this.Refresh();
-			Fsh fsh = new Fsh(filename);
-			return fsh;
+			return new Fsh(filename);
 		} 
 
 		#region Component Designer generated code
@@ -1046,8 +1035,7 @@ namespace FifaControls
 		/// </summary>
 		public Rectangle GetInsideRectangle()
 		{
-			Rectangle rectangle = new Rectangle(m_X[22], m_Y[22], m_X[23] - m_X[22], m_Y[14] - m_Y[22]);
-			return rectangle;
+			return new Rectangle(m_X[22], m_Y[22], m_X[23] - m_X[22], m_Y[14] - m_Y[22]);
 		}
 
 		private void buttonShowMesh_Click(object sender, EventArgs e)

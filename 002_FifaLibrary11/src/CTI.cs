@@ -153,7 +153,7 @@ namespace FifaLibrary11
             // static field. The result starts as true and only ever goes to false. Any table that
             // is not found makes the whole call return false. A missing table never ends the
             // method early, so every later lookup still runs and every listed field is reassigned.
-            bool flag = true;
+            bool retVal = true;
 
             // A negative index is treated as not found. The negative value is still stored in the
             // field, not the default. For example, if only "dna" is absent, dna ends up holding
@@ -163,7 +163,7 @@ namespace FifaLibrary11
             teams = careerFile.GetTableIndex(t_teams);
             if (teams < 0)
             {
-                flag = false;
+                retVal = false;
             }
 
             // Each table gets the same three steps: look it up, store the result, and clear the
@@ -173,47 +173,47 @@ namespace FifaLibrary11
             teamplayerlinks = careerFile.GetTableIndex(t_teamplayerlinks);
             if (teamplayerlinks < 0)
             {
-                flag = false;
+                retVal = false;
             }
             formations = careerFile.GetTableIndex(t_formations);
             if (formations < 0)
             {
-                flag = false;
+                retVal = false;
             }
             playerstats = careerFile.GetTableIndex(t_playerstats);
             if (playerstats < 0)
             {
-                flag = false;
+                retVal = false;
             }
             teamkits = careerFile.GetTableIndex(t_teamkits);
             if (teamkits < 0)
             {
-                flag = false;
+                retVal = false;
             }
             version = careerFile.GetTableIndex(t_version);
             if (version < 0)
             {
-                flag = false;
+                retVal = false;
             }
             players = careerFile.GetTableIndex(t_players);
             if (players < 0)
             {
-                flag = false;
+                retVal = false;
             }
             leagueteamlinks = careerFile.GetTableIndex(t_leagueteamlinks);
             if (leagueteamlinks < 0)
             {
-                flag = false;
+                retVal = false;
             }
             dna = careerFile.GetTableIndex(t_dna);
             if (dna < 0)
             {
-                flag = false;
+                retVal = false;
             }
             teamwrite = careerFile.GetTableIndex(t_teamwrite);
             if (teamwrite < 0)
             {
-                flag = false;
+                retVal = false;
             }
             // The lookups do not follow the order of the fields above. Each block only reads its
             // own name and writes its own field, so the blocks can be reordered within this method
@@ -221,54 +221,54 @@ namespace FifaLibrary11
             career_loaned_list = careerFile.GetTableIndex(t_career_loaned_list);
             if (career_loaned_list < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_training = careerFile.GetTableIndex(t_career_training);
             if (career_training < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_user_offers = careerFile.GetTableIndex(t_career_user_offers);
             if (career_user_offers < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_internationals = careerFile.GetTableIndex(t_career_internationals);
             if (career_internationals < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_extra_user_team_info = careerFile.GetTableIndex(t_career_extra_user_team_info);
             if (career_extra_user_team_info < 0)
             {
-                flag = false;
+                retVal = false;
             }
             // createteam_transfers is part of the required set here. A save without that table
             // makes the method return false, just like a missing career table does.
             createteam_transfers = careerFile.GetTableIndex(t_createteam_transfers);
             if (createteam_transfers < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_shortlist = careerFile.GetTableIndex(t_career_shortlist);
             if (career_shortlist < 0)
             {
-                flag = false;
+                retVal = false;
             }
             createteam_crests = careerFile.GetTableIndex(t_createteam_crests);
             if (createteam_crests < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_player_growth_xp = careerFile.GetTableIndex(t_career_player_growth_xp);
             if (career_player_growth_xp < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_overall_history = careerFile.GetTableIndex(t_career_overall_history);
             if (career_overall_history < 0)
             {
-                flag = false;
+                retVal = false;
             }
             // coopplayersstats and the completedtasksplayer tables are required in the same way as
             // the core tables. A file lacking any of them causes a false result even if teams and
@@ -276,149 +276,149 @@ namespace FifaLibrary11
             coopplayersstats = careerFile.GetTableIndex(t_coopplayersstats);
             if (coopplayersstats < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_cpu_offers = careerFile.GetTableIndex(t_career_cpu_offers);
             if (career_cpu_offers < 0)
             {
-                flag = false;
+                retVal = false;
             }
             team_manager = careerFile.GetTableIndex(t_team_manager);
             if (team_manager < 0)
             {
-                flag = false;
+                retVal = false;
             }
             coopplayers = careerFile.GetTableIndex(t_coopplayers);
             if (coopplayers < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_expectations = careerFile.GetTableIndex(t_career_expectations);
             if (career_expectations < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_scouted_players = careerFile.GetTableIndex(t_career_scouted_players);
             if (career_scouted_players < 0)
             {
-                flag = false;
+                retVal = false;
             }
             completedtasksplayer2 = careerFile.GetTableIndex(t_completedtasksplayer2);
             if (completedtasksplayer2 < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_players_grown_attributes = careerFile.GetTableIndex(t_career_players_grown_attributes);
             if (career_players_grown_attributes < 0)
             {
-                flag = false;
+                retVal = false;
             }
             completedtasksplayer1 = careerFile.GetTableIndex(t_completedtasksplayer1);
             if (completedtasksplayer1 < 0)
             {
-                flag = false;
+                retVal = false;
             }
             coopteamtasks = careerFile.GetTableIndex(t_coopteamtasks);
             if (coopteamtasks < 0)
             {
-                flag = false;
+                retVal = false;
             }
             coopseason = careerFile.GetTableIndex(t_coopseason);
             if (coopseason < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_cpu_approaches = careerFile.GetTableIndex(t_career_cpu_approaches);
             if (career_cpu_approaches < 0)
             {
-                flag = false;
+                retVal = false;
             }
             completedtasksplayer3 = careerFile.GetTableIndex(t_completedtasksplayer3);
             if (completedtasksplayer3 < 0)
             {
-                flag = false;
+                retVal = false;
             }
             team_manager_history = careerFile.GetTableIndex(t_team_manager_history);
             if (team_manager_history < 0)
             {
-                flag = false;
+                retVal = false;
             }
             completedtasksplayer4 = careerFile.GetTableIndex(t_completedtasksplayer4);
             if (completedtasksplayer4 < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_user_sales = careerFile.GetTableIndex(t_career_user_sales);
             if (career_user_sales < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_sponsor_info = careerFile.GetTableIndex(t_career_sponsor_info);
             if (career_sponsor_info < 0)
             {
-                flag = false;
+                retVal = false;
             }
             coopmatch = careerFile.GetTableIndex(t_coopmatch);
             if (coopmatch < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_transfer_list = careerFile.GetTableIndex(t_career_transfer_list);
             if (career_transfer_list < 0)
             {
-                flag = false;
+                retVal = false;
             }
             // psp_state_info is required like every other table in this method, so its absence
             // alone is enough to return false.
             psp_state_info = careerFile.GetTableIndex(t_psp_state_info);
             if (psp_state_info < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_team_prestige = careerFile.GetTableIndex(t_career_team_prestige);
             if (career_team_prestige < 0)
             {
-                flag = false;
+                retVal = false;
             }
             cup_history = careerFile.GetTableIndex(t_cup_history);
             if (cup_history < 0)
             {
-                flag = false;
+                retVal = false;
             }
             consumed_dog = careerFile.GetTableIndex(t_consumed_dog);
             if (consumed_dog < 0)
             {
-                flag = false;
+                retVal = false;
             }
             career_youth_accademy = careerFile.GetTableIndex(t_career_youth_accademy);
             if (career_youth_accademy < 0)
             {
-                flag = false;
+                retVal = false;
             }
             team_lookup = careerFile.GetTableIndex(t_team_lookup);
             if (team_lookup < 0)
             {
-                flag = false;
+                retVal = false;
             }
             rtsg = careerFile.GetTableIndex(t_rtsg);
             if (rtsg < 0)
             {
-                flag = false;
+                retVal = false;
             }
             fixtures = careerFile.GetTableIndex(t_fixtures);
             if (fixtures < 0)
             {
-                flag = false;
+                retVal = false;
             }
             team_country = careerFile.GetTableIndex(t_team_country);
             if (team_country < 0)
             {
-                flag = false;
+                retVal = false;
             }
             // True means every table looked up above was found at a non-negative position. False
             // means at least one field now holds a negative value, and the caller cannot tell
             // which one without checking each field.
-            return flag;
+            return retVal;
         }
     }
 }

@@ -10,13 +10,13 @@ namespace FifaLibrary11
         /// value is missing. The cast requires a string value; any other registry value type throws
         /// InvalidCastException.
         /// </summary>
-        private static string GetString(string year, string key)
+        private static string GetString(string game, string valueName)
 		{
 			string path = null;
-			var rk = Registry.LocalMachine.OpenSubKey(year);
+			var rk = Registry.LocalMachine.OpenSubKey(game);
 			if (rk != null)
 			{
-				path = (string)rk.GetValue(key);
+				path = (string)rk.GetValue(valueName);
 				// Drops one trailing backslash so callers can append paths that start with "\".
 				// For example "C:\Games\FIFA 11\" becomes "C:\Games\FIFA 11". Only one is removed,
 				// so "C:\Games\\" still ends in "\".
@@ -51,7 +51,7 @@ namespace FifaLibrary11
         /// </summary>
         public static string[] GetAllFifaInstalled()
         {
-            int x = 0;
+            int count = 0;
             var rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\EA SPORTS");
             if (rk == null)
                 return null;
@@ -61,7 +61,7 @@ namespace FifaLibrary11
             rk.Close();
             // The first pass blanks out every name not starting with "FIFA" and counts the rest.
             // The second pass copies the survivors in their original order. For example {"FIFA
-            // 10", "UEFA EURO 2008 Demo", "FIFA 11"} gives x = 2 and the result {"FIFA 10", "FIFA
+            // 10", "UEFA EURO 2008 Demo", "FIFA 11"} gives count = 2 and the result {"FIFA 10", "FIFA
             // 11"}.
             for (int i = 0; i < subs.Length; i++){
                 // StartsWith is case-sensitive here, so a subkey such as "Fifa 12" is not counted.
@@ -69,19 +69,19 @@ namespace FifaLibrary11
                     subs[i] = null;
                 }
                 else {
-                    x++;
+                    count++;
                 }
             }
             // Returns null rather than an empty array, both when no key matches and when
             // "SOFTWARE\EA SPORTS" is absent.
-            if (x == 0)
+            if (count == 0)
                 return null;
             else{
-                string[] sub = new string[x];
-                x = 0;
+                string[] sub = new string[count];
+                count = 0;
                 for (int i = 0; i < subs.Length; i++){
                     if (subs[i] != null)
-                        sub[x++] = subs[i];
+                        sub[count++] = subs[i];
                 }
                 return sub;
             }

@@ -751,7 +751,7 @@ namespace FifaLibrary11 {
 			{
 				// The language table is located through TI, so OpenFifaDb has to run first so that
 				// the index map is set.
-				m_Language = new Language(m_LangDb.Table[(int)TI.lang]);
+				m_Language = new Language(m_LangDb.Table[TI.lang]);
 			}
 
 			return (m_LangDb != null);
@@ -893,7 +893,7 @@ namespace FifaLibrary11 {
 				File.Copy(m_LangDbFileName, m_LangDbFileName+".bak", true);
 				// The edited strings held in Language are written into the table before the file
 				// is saved. Otherwise edits would be lost.
-				m_Language.Save(m_LangDb.Table[(int)TI.lang]);
+				m_Language.Save(m_LangDb.Table[TI.lang]);
 				m_LangDb.Save(m_LangDbFileName);
 			}
 			else
@@ -963,8 +963,7 @@ namespace FifaLibrary11 {
 			// the export is ignored, so a missing file fails in the Bitmap constructor.
 			ExportFileFromZdata(tgaFileName, m_TempFolder); // export it as a tga
 			string exportedTgaName = m_TempFolder + "\\" + tgaFileName;
-			Bitmap bmp = new Bitmap(exportedTgaName); // load tga
-			return bmp;
+			return new Bitmap(exportedTgaName); // load tga
 		}
 
 		/// <summary>
@@ -979,7 +978,6 @@ namespace FifaLibrary11 {
 			// matches the save-in-folder option used by the import methods.
 			if(m_FatFile == null) return null;
 
-			Bitmap bmp = null;
 			Fsh fsh = null;
 			string externalFileName = m_RootDir + "\\" + fshFileName;
 
@@ -1011,8 +1009,7 @@ namespace FifaLibrary11 {
 			}
 
 			// Gets the bitmap
-			bmp = fsh.GetBitmap(imageIndex);
-			return bmp;
+			return fsh.GetBitmap(imageIndex);
 		}
 
 		/// <summary>
@@ -1118,8 +1115,7 @@ namespace FifaLibrary11 {
             string rootPath = m_RootDir + "\\" + fileName;
             if(File.Exists(rootPath))
             {
-                file = new FifaFile(rootPath, false);
-                return file;
+                return new FifaFile(rootPath, false);
             }
 
             // if not found
@@ -1170,17 +1166,17 @@ namespace FifaLibrary11 {
                 m_UserMessages.ShowMessage(10002);
                 return false;
             }
-            FolderBrowserDialog ofd = new FolderBrowserDialog();
-            ofd.SelectedPath = path;
-            ofd.Description = "Select the export folder";
-            ofd.ShowNewFolderButton = true;
-            if (ofd.ShowDialog() != DialogResult.OK)
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            fbd.SelectedPath = path;
+            fbd.Description = "Select the export folder";
+            fbd.ShowNewFolderButton = true;
+            if (fbd.ShowDialog() != DialogResult.OK)
             {
-                ofd.Dispose();
+                fbd.Dispose();
                 return false;
             }
-			path = ofd.SelectedPath;
-            ofd.Dispose();
+			path = fbd.SelectedPath;
+            fbd.Dispose();
             return ExportFileFromZdata(fileName, path);
         }
 		#endregion
@@ -1544,16 +1540,16 @@ namespace FifaLibrary11 {
             // copy the template into a new file with the right picture ID in the name
             // i.e. biggames/games36/flag_12.big
 
-            string fileIdString = null;
+            string idFormat = null;
             // The picture id in the file name is padded to a width that depends on the template
             // prefix. For example id 42 gives j…00042 with "D5" and g_…000042 with "D6". Other
             // prefixes use plain ToString.
             if (templateBigName.StartsWith("j"))
-                fileIdString = "D5";
+                idFormat = "D5";
             else if (templateBigName.StartsWith("g_"))
-                fileIdString = "D6";
+                idFormat = "D6";
 
-            string bigFileName = path.Replace("#", id.ToString(fileIdString));
+            string bigFileName = path.Replace("#", id.ToString(idFormat));
             // The template is copied to the numbered name so that the template itself is never
             // changed. With no "#", path and target are the same file, and the template itself is
             // edited in place.
@@ -1611,7 +1607,7 @@ namespace FifaLibrary11 {
             for (int i = 0; i < bigFile.NFiles; i++)
             {
                 FifaFile file = bigFile.GetArchivedFile(i);
-                string archivedName = file.Name.Replace("#",id.ToString(fileIdString));
+                string archivedName = file.Name.Replace("#",id.ToString(idFormat));
 				file.Rename(archivedName);
             }
 			bigFile.Save();
@@ -1629,12 +1625,12 @@ namespace FifaLibrary11 {
                 return null;
             }
 
-            string fileIdString = null;
+            string idFormat = null;
             if (templateBigName.StartsWith("j"))
-                fileIdString = "D5";
+                idFormat = "D5";
             else if (templateBigName.StartsWith("g_"))
-                fileIdString = "D6";
-            string bigFileName = path.Replace("#", id.ToString(fileIdString));
+                idFormat = "D6";
+            string bigFileName = path.Replace("#", id.ToString(idFormat));
 
             // This overload skips the copy when the name has no "#". In that case the template
             // itself is edited in place.
@@ -1682,7 +1678,7 @@ namespace FifaLibrary11 {
             for (int i = 0; i < bigFile.NFiles; i++)
             {
                 FifaFile file = bigFile.GetArchivedFile(i);
-                string archivedName = file.Name.Replace("#",id.ToString(fileIdString));
+                string archivedName = file.Name.Replace("#",id.ToString(idFormat));
                 file.Rename(archivedName);
             }
             bigFile.Save();
@@ -1784,17 +1780,17 @@ namespace FifaLibrary11 {
         /// <returns>True if the user didnt cancell the operation</returns>
         public static bool AskAndExportFromGui(string baseFileName)
         {
-            FolderBrowserDialog ofd = new FolderBrowserDialog();
-            ofd.SelectedPath = m_ExportFolder;
-            ofd.Description = "Select the export folder";
-            ofd.ShowNewFolderButton = true;
-            if (ofd.ShowDialog() != DialogResult.OK)
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            fbd.SelectedPath = m_ExportFolder;
+            fbd.Description = "Select the export folder";
+            fbd.ShowNewFolderButton = true;
+            if (fbd.ShowDialog() != DialogResult.OK)
             {
-                ofd.Dispose();
+                fbd.Dispose();
                 return false;
             }
-            string path = ofd.SelectedPath;
-            ofd.Dispose();
+            string path = fbd.SelectedPath;
+            fbd.Dispose();
 
             string bigFileName = baseFileName + ".big";
             // The fsh inside a package is expected to share the package's base name, for example
@@ -1910,8 +1906,7 @@ namespace FifaLibrary11 {
             }
 
             // create and get new big file name
-            string newBigFileName = null;
-            newBigFileName = CreateBigFromTemplate(templateName + ".big", id, bitmap);
+            string newBigFileName = CreateBigFromTemplate(templateName + ".big", id, bitmap);
             if (newBigFileName == null)
             {
                 return false;
@@ -1992,8 +1987,7 @@ namespace FifaLibrary11 {
             }
 
             // create and get new big file name
-            string newBigFileName = null;
-            newBigFileName = CreateBigFromTemplate(templateName + ".big", id, fsh);
+            string newBigFileName = CreateBigFromTemplate(templateName + ".big", id, fsh);
             if (newBigFileName == null)
             {
                 return false;
@@ -2458,7 +2452,7 @@ namespace FifaLibrary11 {
         /// <returns>True if database was edited by CepUtility</returns>
         public static bool IsCepDatabase(int version)
         {
-            int int1, int2, int3, int4, int5, controlChar;
+            int int1, int2, int3, int4, int5, controlDigit;
 
             int parseInteger = version;
             // The last six decimal digits are split into five digits and a control digit. Larger
@@ -2473,7 +2467,7 @@ namespace FifaLibrary11 {
             parseInteger -= int4 * 100;
             int5 = parseInteger / 10;
             parseInteger -= int5 * 10;
-            controlChar = parseInteger;
+            controlDigit = parseInteger;
 
             // the first digit is always 3
             if (int1 != 3)
@@ -2488,7 +2482,7 @@ namespace FifaLibrary11 {
                 checkSum = checkSum - int1 * 10 + int1;
             }
 
-            if (checkSum == controlChar)
+            if (checkSum == controlDigit)
             {
                 return true;
             }
@@ -2551,7 +2545,7 @@ namespace FifaLibrary11 {
 				if(s_KitList != null && s_TeamList != null)
 					s_TeamList.LinkKits(s_KitList);
 				if(s_LeagueList != null && s_TeamList != null)
-					s_LeagueList.FillFromLeagueTeamLinks(m_FifaDb.Table[(int)TI.leagueteamlinks]);
+					s_LeagueList.FillFromLeagueTeamLinks(m_FifaDb.Table[TI.leagueteamlinks]);
 				if(s_LeagueList != null && s_CountryList != null)
 					s_LeagueList.LinkCountry(s_CountryList);
 
@@ -2858,7 +2852,7 @@ namespace FifaLibrary11 {
 				if(s_KitList != null && s_TeamList != null)
 					s_TeamList.LinkKits(s_KitList);
 				if(s_LeagueList != null && s_TeamList != null)
-					s_LeagueList.FillFromLeagueTeamLinks((Table)m_CareerFile.CareerTables[(int)CTI.leagueteamlinks]);
+					s_LeagueList.FillFromLeagueTeamLinks(m_CareerFile.CareerTables[CTI.leagueteamlinks]);
 				if(s_LeagueList != null && s_CountryList != null)
 					s_LeagueList.LinkCountry(s_CountryList);
 
@@ -2870,7 +2864,7 @@ namespace FifaLibrary11 {
 
 				if(s_TeamList != null && s_PlayerList != null)
 				{
-					s_CareerTeamList.FillFromTeamplayerlinks(m_CareerFile.CareerTables[(int)CTI.teamplayerlinks]);
+					s_CareerTeamList.FillFromTeamplayerlinks(m_CareerFile.CareerTables[CTI.teamplayerlinks]);
 					s_CareerTeamList.LinkPlayer(s_CareerPlayerList);
 				}
 				if(s_CareerTeamList != null && s_CountryList != null)
@@ -2947,8 +2941,7 @@ namespace FifaLibrary11 {
 		/// </summary>
 		public static void ShowOptions()
 		{
-			DialogResult dg = m_UserOptions.ShowOptions();
-			if(dg == DialogResult.OK)
+			if(m_UserOptions.ShowOptions() == DialogResult.OK)
 			{
 				if(m_UserOptions.m_AutoExportFolder)
 					m_ExportFolder = m_TempFolder;

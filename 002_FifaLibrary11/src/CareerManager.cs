@@ -407,14 +407,14 @@ namespace FifaLibrary11
 	    {            
             // Standard formations must load first: the private Load clears the list, and
             // AdditionalLoad then lets career entries replace standard ones by Id.
-            Table teamWriteFieldDllTable = FifaEnvironment.FifaDb.Table[TI.teamwrite];
+            Table teamwriteTable = FifaEnvironment.FifaDb.Table[TI.teamwrite];
 
-		    int formationGap = 900;
+		    int formationStart = 900;
 		    int formationEnd = 939;
 
 		    Table formationTable = FifaEnvironment.FifaDb.Table[TI.formations];
 		    // Sets the Id range to 900..939 for the list, then adds every standard formation.
-		    Load(formationTable, formationGap, formationEnd);
+		    Load(formationTable, formationStart, formationEnd);
 
 		    formationTable = careerFile.CareerTables[CTI.formations];
 		    AdditionalLoad(formationTable);
@@ -462,8 +462,8 @@ namespace FifaLibrary11
 
 	    public void Save(DbFile dbFile, CareerFile careerFile)
 	    {
-		    int i = 0;
-		    int j = 0;
+		    int nStandard = 0;
+		    int nCareer = 0;
 		    // Counting first lets both tables be resized to exact sizes before writing. For
 		    // example, 40 formations with 3 in career give 37 standard records and 3 career
 		    // records.
@@ -471,32 +471,32 @@ namespace FifaLibrary11
 		    {
 			    if (f.IsInCareer)
 			    {
-				    j++;
+				    nCareer++;
 			    }
 			    else
 			    {
-				    i++;
+				    nStandard++;
 			    }
 		    }
 
 		    Table standardFormationTable = dbFile.Table[TI.formations];
-		    standardFormationTable.ResizeRecords (i);
+		    standardFormationTable.ResizeRecords (nStandard);
 		    Table careerFormationTable = careerFile.CareerTables [CTI.formations];
-		    careerFormationTable.ResizeRecords (j);
+		    careerFormationTable.ResizeRecords (nCareer);
 
-            int k = 0;
-            int h = 0;
+            int standardIndex = 0;
+            int careerIndex = 0;
 		    // Each formation goes to the next record of its own table, in list order.
 		    foreach (CareerFormation f in this)
 		    {
 			    Record r;
 			    if (f.IsInCareer)
 			    {
-				    r = careerFormationTable.Records[h++];
+				    r = careerFormationTable.Records[careerIndex++];
 			    }
 			    else
 			    {
-				    r = standardFormationTable.Records[k++];
+				    r = standardFormationTable.Records[standardIndex++];
 			    }
 
 			    f.Save(r);

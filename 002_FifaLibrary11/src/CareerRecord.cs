@@ -130,7 +130,7 @@ namespace FifaLibrary11
                     if (localStringId != 0)
                     {                      
                         m_LocalStringId = localStringId;
-                        int stringPointer = (int)(PtrToStringField[i] & 0x00ffffff) + m_CareerTable.StringBasePointer;
+                        int stringPointer = (PtrToStringField[i] & 0x00ffffff) + m_CareerTable.StringBasePointer;
                         StringField[i] = FifaUtil.ReadString(r, stringPointer);                        
                     }
                     else 

@@ -203,8 +203,7 @@ namespace FifaLibrary11
             r.FloatField[6] = m_bid_points;
             r.StringField[1] = m_firstname;
             r.StringField[0] = m_surname;
-            Int32 birth = FifaUtil.ConvertFromDate(m_birthdate);
-            r.IntField[2] = birth;
+            r.IntField[2] = FifaUtil.ConvertFromDate(m_birthdate);
             r.IntField[4] = m_season_count;
             // m_Team, m_JobCountry and m_BornCountry must be non-null here. The stored ids come
             // from these linked objects rather than from m_team_id, m_region_id and m_countryid.

@@ -60,8 +60,8 @@ namespace FifaLibrary11
       m_nameid = r.GetAndCheckIntField(1);
       m_descid = r.GetAndCheckIntField(2);
       m_country = r.GetAndCheckIntField(3);
-      m_teamprestige_min = r.GetAndCheckIntField(4); ;
-      m_teamprestige_max = r.GetAndCheckIntField(5); ;
+      m_teamprestige_min = r.GetAndCheckIntField(4);
+      m_teamprestige_max = r.GetAndCheckIntField(5);
       // The language lookup must come after the ids above have been read.
       FillFromLanguage();
     }

@@ -53,8 +53,7 @@ namespace FifaLibrary11
                 {
                     if (r.ReadInt32() == MODEL_KEY_WORD)
                     {
-                        int firstField = r.ReadInt32();
-                        if (firstField != 0x00000000)
+                        if (r.ReadInt32() != 0x00000000)
                         {
                             result = false;
                             break;

@@ -161,8 +161,7 @@ namespace FifaLibrary11
             {
                 // Start blocks are stored big-endian, unlike the little-endian header fields, so
                 // they are swapped back on write; values above 32767 do not fit the Int16 cast.
-                short n = FifaUtil.SwapEndian((short)m_SampleStartBlock[i]);
-                w.Write(n);
+                w.Write(FifaUtil.SwapEndian((short)m_SampleStartBlock[i]));
                 // The low four bits of m_NOptionBytes give how many option bytes follow each start
                 // block: 0, 1 or 2. Load and Load(src) apply the same test, so the three stay in
                 // step.
@@ -194,7 +193,7 @@ namespace FifaLibrary11
             {
                 int fileSize = (int)fs.Length;
                 byte[] bytes = new byte[fileSize + 4];
-                fs.Read(bytes, 0, (int)fileSize);
+                fs.Read(bytes, 0, fileSize);
                 // Copies from the end backwards so that no byte is overwritten before it has been
                 // moved.
                 for (int i = fileSize - 1; i >= 0; i--)
@@ -225,7 +224,7 @@ namespace FifaLibrary11
                 bytes[12] = 0x00;
                 bytes[13] = 0x00;
                 fs.Seek(0, SeekOrigin.Begin);
-                fs.Write(bytes, 0, (int)fileSize + 4);
+                fs.Write(bytes, 0, fileSize + 4);
             }
             finally
             {
@@ -316,9 +315,9 @@ namespace FifaLibrary11
         {
             m_FileLength = fileLength;
             long headerPos = r.BaseStream.Position;
-            m_SpeechId = (int)r.ReadInt16();
-            m_NOptionBytes = (int)r.ReadByte();
-            m_NSamples = (int)r.ReadByte();
+            m_SpeechId = r.ReadInt16();
+            m_NOptionBytes = r.ReadByte();
+            m_NSamples = r.ReadByte();
             m_TargetReference = r.ReadInt32();
             // -1 means the clip has no target. Otherwise the speech id sets whether the target is
             // a player, team or stadium, and any id not listed counts as a team.
@@ -436,8 +435,7 @@ namespace FifaLibrary11
             m_SampleStartBlock = new int[m_NSamples];
             for (int i = 0; i < m_NSamples; i++)
             {
-                short n = r.ReadInt16();
-                m_SampleStartBlock[i] = FifaUtil.SwapEndian(n);
+                m_SampleStartBlock[i] = FifaUtil.SwapEndian(r.ReadInt16());
                 if ((m_NOptionBytes & 0xF) >= 1) m_OptionByte0[i] = r.ReadByte();
                 if ((m_NOptionBytes & 0xF) == 2) m_OptionByte1[i] = r.ReadByte();
             }

@@ -33,8 +33,7 @@ namespace FifaLibrary11
             for (int q = 0; q < t.Length; q += 4)
                 for (int c = 0; c < 3; c++)
                     t[q + c] = (byte)(t[q + c] * s[q + c] / 255);
-            Bitmap result = FshImage.MakeBitmap(width, height, t);
-            return result;
+            return FshImage.MakeBitmap(width, height, t);
         }
     }
 }

@@ -66,7 +66,7 @@ namespace FifaLibrary11
                         }
 
                         // Make sure this is only one descriptor
-                        int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
+                        int nFaceDescriptors = aBinaryReader.ReadInt32();
                         if (nFaceDescriptors != 1)
                         {
                             bOk = false;
@@ -74,10 +74,10 @@ namespace FifaLibrary11
                         }
 
                         // Get descriptor conocation section (Why that +64+196?)
-                        m_OffsetFaceDescriptor = (int)aBinaryReader.ReadInt32() + 64 + 196;
+                        m_OffsetFaceDescriptor = aBinaryReader.ReadInt32() + 64 + 196;
 
                         // Get second descriptor type
-                        int nHairDescriptors = (int)aBinaryReader.ReadInt32();
+                        int nHairDescriptors = aBinaryReader.ReadInt32();
                         m_OffsetHairDescriptor = 0;
                         // Hair left from an earlier load goes, so a head without hair saves none.
                         m_Hair3D = null;
@@ -85,7 +85,7 @@ namespace FifaLibrary11
                         // leaves 0, meaning no hair.
                         if (nHairDescriptors == 1)
                             // Get descriptor conocation section (why that +64+156?)
-                            m_OffsetHairDescriptor = (int)aBinaryReader.ReadInt32() + 64 + 156;
+                            m_OffsetHairDescriptor = aBinaryReader.ReadInt32() + 64 + 156;
 
                         // Go to Face Descriptor
                         aBinaryReader.BaseStream.Position = m_OffsetFaceDescriptor;
@@ -150,7 +150,7 @@ namespace FifaLibrary11
                         }
 
                         // Make sure this is only one descriptor
-                        int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
+                        int nFaceDescriptors = aBinaryReader.ReadInt32();
                         if (nFaceDescriptors != 1)
                         {
                             bOk = false;
@@ -158,7 +158,7 @@ namespace FifaLibrary11
                         }
 
                         // Get descriptor conocation section (Why that +64+196?)
-                        int offset = (int)aBinaryReader.ReadInt32() + 64 + 196;
+                        int offset = aBinaryReader.ReadInt32() + 64 + 196;
 
                         // This one file name gets the same 40-byte shift that LoadSpecificModel
                         // detects from a zero word.
@@ -210,15 +210,15 @@ namespace FifaLibrary11
                         }
 
                         // Make sure this is only one descriptor
-                        int nFaceDescriptors = (int)aBinaryReader.ReadInt32();
-                        if (nFaceDescriptors != 1)
+                        int nHairDescriptors = aBinaryReader.ReadInt32();
+                        if (nHairDescriptors != 1)
                         {
                             bOk = false;
                             break;
                         }
 
                         // Get descriptor conocation section (Why that +64+156?)
-                        int offset = (int)aBinaryReader.ReadInt32() + 64 + 156;
+                        int offset = aBinaryReader.ReadInt32() + 64 + 156;
 
                         // Create the model
                         m_Hair3D = new Model3D(aBinaryReader, offset, true);

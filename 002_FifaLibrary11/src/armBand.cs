@@ -7,8 +7,7 @@ namespace FifaLibrary11
         public static string ArmBandFileName()
         {
             // A single fixed file shared by all teams, with no id in its name.
-            string name = ("t84__0.fsh");
-            return name;
+            return "t84__0.fsh";
         }
 
         public static Fsh GetArmBand()

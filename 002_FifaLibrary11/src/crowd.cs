@@ -90,8 +90,7 @@ namespace FifaLibrary11
         /// </summary>
         public static int ComputeCrowdId(ECrowdQuantity crowdQuantity, int weather, int color)
         {
-            int id = ((int )crowdQuantity) * 100 + weather * 10 + color;
-            return id;
+            return ((int )crowdQuantity) * 100 + weather * 10 + color;
         }
 
     }

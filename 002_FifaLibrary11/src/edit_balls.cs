@@ -13,13 +13,13 @@ namespace FifaLibrary11 {
 		public IdColor(Record r) : base(r.KeyField[0]) { Load(r); }
 		///<summary> Load an IdColor from a Record </summary> 
 		public void Load(Record rec) {
-			int A = rec.IntField[0];
-			int R = rec.IntField[1];
-			int B = rec.IntField[2];
+			int red = rec.IntField[0];
+			int blue = rec.IntField[1];
+			int green = rec.IntField[2];
 			// The three-int overload builds an opaque color with alpha 255. Field 0 becomes red,
-			// field 2 green and field 1 blue, whatever the local names say. Each field must lie in
+			// field 2 green and field 1 blue. Each field must lie in
 			// 0..255, or FromArgb throws ArgumentException.
-			m_Color = Color.FromArgb(A, B, R);
+			m_Color = Color.FromArgb(red, green, blue);
 		}
 	}
 	///<summary>  A List of IdColor </summary> 
@@ -194,8 +194,8 @@ namespace FifaLibrary11 {
 		public static string IconBaseFileName(int ballid) { return "data/gui/assets/icons/ball/ball" + ballid.ToString(); }
 		///<summary> Get the Icon associated to this ball </summary>
 		public Bitmap GetIcon() {
-			string teamIconName = this.IconBaseFileName() + ".big";
-			return FifaEnvironment.GetBmpFromGui(teamIconName, 0);
+			string iconFileName = this.IconBaseFileName() + ".big";
+			return FifaEnvironment.GetBmpFromGui(iconFileName, 0);
 		}
 		///<summary> Set the Icon associated to this ball </summary>
 		public bool SetIcon(Bitmap bitmap) {
@@ -208,8 +208,8 @@ namespace FifaLibrary11 {
 		public void DeleteIcon() {
 			// This is the same name GetIcon builds from IconBaseFileName() plus ".big"; keep the
 			// two in step.
-			string teamIconName = "data/gui/assets/icons/ball/ball" + Id.ToString() + ".big";
-			FifaEnvironment.DeleteFileFromGui(teamIconName);
+			string iconFileName = "data/gui/assets/icons/ball/ball" + Id.ToString() + ".big";
+			FifaEnvironment.DeleteFileFromGui(iconFileName);
 		}
 		///<summary> Clone this ball and create another Ball with the newId</summary>
 		public override IdObject Clone(int newId) {

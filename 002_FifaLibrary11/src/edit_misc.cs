@@ -124,14 +124,14 @@ namespace FifaLibrary11 {
 		public static bool SetJerseyFont(int jerseyFontId, Bitmap bitmap) {
 			// The id is registered in FifaEnvironment.JerseyFonts before the import, and it stays
 			// registered even if the import returns false.
-			JerseyFont aKit = new JerseyFont(jerseyFontId);
-			FifaEnvironment.JerseyFonts.InsertId(aKit);
+			JerseyFont jerseyFont = new JerseyFont(jerseyFontId);
+			FifaEnvironment.JerseyFonts.InsertId(jerseyFont);
 			return FifaEnvironment.ImportBmpIntoZdata("t70__#.fsh", jerseyFontId, bitmap);
 		}
 		///<summary> Import a JerseyFont in zdata </summary>
 		public static bool SetJerseyFont(int jerseyFontId, Fsh fsh) {
-			JerseyFont kit = new JerseyFont(jerseyFontId);
-			FifaEnvironment.JerseyFonts.InsertId(kit);
+			JerseyFont jerseyFont = new JerseyFont(jerseyFontId);
+			FifaEnvironment.JerseyFonts.InsertId(jerseyFont);
 			string fileName = JerseyFontFileName(jerseyFontId);
 			return FifaEnvironment.ImportFshIntoZdataAs(fsh, fileName);
 		}
@@ -227,14 +227,14 @@ namespace FifaLibrary11 {
 		public static bool SetShortsFont(int shortsFontId, Bitmap bitmap) {
 			// As for jersey fonts, the id is registered in FifaEnvironment.ShortsFonts before the
 			// import, whatever the import returns.
-			ShortsFont aKit = new ShortsFont(shortsFontId);
-			FifaEnvironment.ShortsFonts.InsertId(aKit);
+			ShortsFont shortsFont = new ShortsFont(shortsFontId);
+			FifaEnvironment.ShortsFonts.InsertId(shortsFont);
 			return FifaEnvironment.ImportBmpIntoZdata("t80__#.fsh", shortsFontId, bitmap);
 		}
 		///<summary> Import a ShortsFont in zdata </summary>
 		public static bool SetShortsFont(int shortsFontId, Fsh fsh) {
-			ShortsFont kit = new ShortsFont(shortsFontId);
-			FifaEnvironment.ShortsFonts.InsertId(kit);
+			ShortsFont shortsFont = new ShortsFont(shortsFontId);
+			FifaEnvironment.ShortsFonts.InsertId(shortsFont);
 			string fileName = ShortsFontFileName(shortsFontId);
 			return FifaEnvironment.ImportFshIntoZdataAs(fsh, fileName);
 		}

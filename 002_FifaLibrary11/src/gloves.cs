@@ -7,8 +7,7 @@ namespace FifaLibrary11
         public  static string GlovesFileName(int id)
         {
             // For example, id 7 gives "t234__7.fsh".
-            string name = ("t234__" + id + ".fsh");
-            return name;
+            return "t234__" + id + ".fsh";
         }
 
         public static Bitmap GetGloves(int id)

@@ -124,7 +124,7 @@ namespace FifaLibrary11
 	        // 0 or 1.
 	        r.KeyField[0]= m_teamid;
 	        r.KeyField[1]= m_kittype ;
-	        r.IntField[0]= m_wetkit ? (int)1: (int) 0;
+	        r.IntField[0]= m_wetkit ? 1: 0;
 	        r.IntField[1]= m_wrinkle ;
 	        r.IntField[2]= m_collargeometry ;
 	        r.IntField[3]= m_nameplacement ;
@@ -143,20 +143,17 @@ namespace FifaLibrary11
         {
             // The team id is zero-padded to 5 digits. For example, type 1 and team 241 give
             // "data/gui/assets/kits/j1_00241".
-            string name = "data/gui/assets/kits/j"+m_kittype.ToString()+"_"+m_teamid.ToString("D5");
-            return name;
+            return "data/gui/assets/kits/j"+m_kittype.ToString()+"_"+m_teamid.ToString("D5");
         }
 
         public string SpecialMiniKitBaseFileName()
         {
-            string name = "data/gui/assets/kits/j" + m_kittype.ToString() + "_" + m_teamid.ToString("D5");
-            return name;
+            return "data/gui/assets/kits/j" + m_kittype.ToString() + "_" + m_teamid.ToString("D5");
         }
 
         public static string MiniKitBaseFileName(int teamid, int kittype)
         {
-            string name = "data/gui/assets/kits/j" + kittype.ToString() + "_" + teamid.ToString("D5");
-            return name;
+            return "data/gui/assets/kits/j" + kittype.ToString() + "_" + teamid.ToString("D5");
         }
 
 
@@ -202,8 +199,7 @@ namespace FifaLibrary11
             string name = "t75__" + m_kittype.ToString() + "_0_" + m_teamid.ToString() + ".fsh";
             Fsh fsh = FifaEnvironment.GetFshFromZdata(name);
             // Returns every image in the file, with the kit at 0 and the armband at 1.
-            Bitmap[] bitmaps = fsh.GetBitmaps();
-            return bitmaps;
+            return fsh.GetBitmaps();
         }
 
         public Fsh GetFsh()
@@ -331,8 +327,7 @@ namespace FifaLibrary11
             // Once a shadow is cached, later shadowFileName values are ignored.
             if (s_Shadow == null)
             {
-                string shadowfn = shadowFileName;
-                s_Shadow = new Bitmap(shadowfn);
+                s_Shadow = new Bitmap(shadowFileName);
             }
             if (s_Shadow == null) return originalTexture;
             return FshUtil.MultiplyBitmap(originalTexture, s_Shadow);

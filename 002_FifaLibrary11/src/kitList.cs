@@ -89,11 +89,10 @@ namespace FifaLibrary11
         public Kit GetKit(int teamId, int kitType)
         {
             int kitId = Kit.KitId(teamId, kitType);
-            Kit kit = (Kit) this.SearchId(kitId);
-            return kit;
+            return (Kit) this.SearchId(kitId);
         }
 	}
-    #region stubInstance
+    #region CareerKit
     public class CareerKit: Kit
     {
         private bool m_IsInCareer;
@@ -130,17 +129,17 @@ namespace FifaLibrary11
             //then load from the career file
             if (careerFile.CareerTables[CTI.teamkits].CareerRecords != null)
             {
-                foreach (CareerRecord car in careerFile.CareerTables[CTI.teamkits].CareerRecords)
+                foreach (CareerRecord careerRecord in careerFile.CareerTables[CTI.teamkits].CareerRecords)
                 {
-                    CareerKit fr = new CareerKit(car);
-                    fr.IsInCareer = true;
+                    CareerKit careerKit = new CareerKit(careerRecord);
+                    careerKit.IsInCareer = true;
                     // Removing the existing kit first keeps one kit per id.
-                    CareerKit frList = (CareerKit)this.SearchId(fr);
-                    if (frList != null)
+                    CareerKit oldKit = (CareerKit)this.SearchId(careerKit);
+                    if (oldKit != null)
                     {
-                        this.RemoveId(frList);
+                        this.RemoveId(oldKit);
                     }
-                    this.InsertId(fr);
+                    this.InsertId(careerKit);
                 }
             }
         }

@@ -8,8 +8,7 @@ namespace FifaLibrary11
                       
         private static string GetNewspaperBigFileName()
         {
-            string name = "data/gui/career/304_news.big";
-            return name;
+            return "data/gui/career/304_news.big";
         }
 
         /// <summary>

@@ -48,15 +48,13 @@ namespace FifaLibrary11
         {
             // For example, Scout index 3 gives "ss3", which is read from
             // "data/gui/assets/staff/ss3.big".
-            string name = GetStaffPrefix() + m_StaffIndex.ToString();
-            return name;
+            return GetStaffPrefix() + m_StaffIndex.ToString();
 
         }
         private string GetStaffBigFileName()
         {
             string name = GetStaffBaseName();
-            name = "data/gui/assets/staff/" + name + ".big";
-            return name;
+            return "data/gui/assets/staff/" + name + ".big";
         }
 
         public Bitmap GetStaffPicture()

@@ -67,7 +67,7 @@ namespace FifaLibrary11
         {
             foreach (TeamPlayer teamPlayer in this)
             {
-                if ((object)teamPlayer.m_Player == (object)player) return teamPlayer;
+                if (teamPlayer.m_Player == player) return teamPlayer;
             }
             return null;
         }

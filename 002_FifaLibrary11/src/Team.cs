@@ -112,10 +112,10 @@ namespace FifaLibrary11
         /// <summary>
         /// m_Country is kept until LinkCountry runs again.
         /// </summary>
-        public void UnsetAsNationalTeam(int country_id)
+        public void UnsetAsNationalTeam(int countryId)
         {
             m_nationalityid = 0;
-            m_country_id = country_id;
+            m_country_id = countryId;
         }
 
         public bool IsNationalTeam() { return (m_nationalityid != 0); }
@@ -851,11 +851,11 @@ namespace FifaLibrary11
             }
             // Set-piece and captain roles are recomputed only when the departing player held them.
             // This runs after the substitution so the replacement can be chosen.
-            if ((object)m_PlayerCaptain == (object)teamPlayer.m_Player) AssignCaptain();
-            if ((object)m_PlayerFreeKick == (object)teamPlayer.m_Player) AssignFreeKick();
-            if ((object)m_PlayerPenalty == (object)teamPlayer.m_Player) AssignPenalty();
-            if ((object)m_PlayerLeftCorner == (object)teamPlayer.m_Player) AssignLeftCorner();
-            if ((object)m_PlayerRightCorner == (object)teamPlayer.m_Player) AssignRightCorner();
+            if (m_PlayerCaptain == teamPlayer.m_Player) AssignCaptain();
+            if (m_PlayerFreeKick == teamPlayer.m_Player) AssignFreeKick();
+            if (m_PlayerPenalty == teamPlayer.m_Player) AssignPenalty();
+            if (m_PlayerLeftCorner == teamPlayer.m_Player) AssignLeftCorner();
+            if (m_PlayerRightCorner == teamPlayer.m_Player) AssignRightCorner();
         }
 
         public void RemoveTeamPlayer(Player player)
@@ -992,23 +992,23 @@ namespace FifaLibrary11
         // this assign the best available player to this role
         public void AssignRoleToSubstitute(ERole role)
         {
-            int smaxperf = -1;  // best is the sub with the best player (per role)
-            TeamPlayer thebestTeamPlayer = null;
+            int bestPerformance = -1;  // best is the sub with the best player (per role)
+            TeamPlayer bestTeamPlayer = null;
             foreach (TeamPlayer teamPlayer in m_Roster)
             {
                 if (teamPlayer.m_position >= 32)
                 {
-                    int perb = teamPlayer.m_Player.GetRolePerformance(role);
-                    if (perb > smaxperf)
+                    int performance = teamPlayer.m_Player.GetRolePerformance(role);
+                    if (performance > bestPerformance)
                     {
-                        smaxperf = perb;
-                        thebestTeamPlayer = teamPlayer;
+                        bestPerformance = performance;
+                        bestTeamPlayer = teamPlayer;
                     }
                 }
             }
-            if (thebestTeamPlayer != null)
+            if (bestTeamPlayer != null)
             {
-                thebestTeamPlayer.m_position = (int)role;
+                bestTeamPlayer.m_position = (int)role;
             }
         }
 
@@ -1210,15 +1210,15 @@ namespace FifaLibrary11
         /// </summary>
         public float GetWagePerPoint()
         {
-            float average = 0f;
-            float average2 = 0f;
+            float totalWage = 0f;
+            float totalAttribute = 0f;
             foreach (TeamPlayer teamPlayer in m_Roster)
             {
-                CareerPlayer careerPlayer = (CareerPlayer)(object)teamPlayer.m_Player;
-                average += careerPlayer.m_wage;
-                average2 += careerPlayer.GetAverageRoleAttribute();
+                CareerPlayer careerPlayer = (CareerPlayer)teamPlayer.m_Player;
+                totalWage += careerPlayer.m_wage;
+                totalAttribute += careerPlayer.GetAverageRoleAttribute();
             }
-            return average / (float)average2;
+            return totalWage / totalAttribute;
         }
     }
 

@@ -61,26 +61,25 @@ public class TournamentList : IdArrayList
 	/// </summary>
 	public void LoadFromRtsg (Table rtsgTable, bool isFriendly)
 	{
-		Table rt = rtsgTable;
-		int tid = -1;
-		int trid = -1;
+		int currentTurnId = -1;
+		int currentTournamentId = -1;
 		Tournament tour = null;
 		Turn turn = null;
 		Group group = null;
-		for (int n = 0; n < rt.NRecords; n++) {
-			Record record = rt.Records [n];
+		for (int n = 0; n < rtsgTable.NRecords; n++) {
+			Record record = rtsgTable.Records [n];
 			Rtsg rtsg = new Rtsg(record.KeyField[0]);
-			int trid2 = rtsg.TournamentId;
-			int tid2 = rtsg.TurnId;
-			int gid = rtsg.GroupId;
-			if (trid2 != trid) {
-				trid = trid2;
-				tour = new Tournament(trid);
+			int tournamentId = rtsg.TournamentId;
+			int turnId = rtsg.TurnId;
+			int groupId = rtsg.GroupId;
+			if (tournamentId != currentTournamentId) {
+				currentTournamentId = tournamentId;
+				tour = new Tournament(currentTournamentId);
 				tour.m_IsFriendly = isFriendly;
 				InsertId (tour);
                 // Resetting the turn id makes the first record of a new tournament always open a
                 // new Turn, even if its turn id equals the last turn of the previous tournament.
-                tid = -1;
+                currentTurnId = -1;
 				// Tournament-level fields are read only from the first record of each tournament.
 				// Later records repeat them, and those copies are ignored.
 				tour.m_AssetId = record.GetAndCheckIntField(0);
@@ -101,13 +100,13 @@ public class TournamentList : IdArrayList
 				}
 				tour.m_CountryName = FifaEnvironment.Language.GetTournamentString(tour.m_AssetId, Language.ETournamentStringType.Country);
 			}
-			if (tid2 != tid) {
+			if (turnId != currentTurnId) {
 				turn = new Turn();
-				tid = tid2;
+				currentTurnId = turnId;
 				turn.m_Tournament = tour;
 				tour.m_Turns[tour.m_NTurns] = turn;
 				tour.m_NTurns += 1;
-				turn.m_TurnId = tid;
+				turn.m_TurnId = currentTurnId;
 				// Turn-level fields come from the first record of each turn.
 				turn.m_Stage = record.GetAndCheckIntField(16);
 				turn.m_NGames = record.GetAndCheckIntField(23);
@@ -131,7 +130,7 @@ public class TournamentList : IdArrayList
 			turn.m_Groups[turn.m_NGroups] = group;
 			turn.m_NGroups += 1;
 			group.m_Rtsg = rtsg;
-			group.m_GroupId = gid;
+			group.m_GroupId = groupId;
 		}
 	}
 	/// <summary>
@@ -141,24 +140,23 @@ public class TournamentList : IdArrayList
 	/// </summary>
 	public void LoadFromLookup (Table teamLookupTable)
 	{
-		Table tl = teamLookupTable as Table;
 		Group gr = null;
 		Squad sq = null;
-		for (int n = 0; n < tl.Records.Length; n++) {
-			Record record = tl.Records [n];
+		for (int n = 0; n < teamLookupTable.Records.Length; n++) {
+			Record record = teamLookupTable.Records [n];
 			Rtsg rtsg = new Rtsg(record.KeyField[0]);
-			int trid = rtsg.TournamentId;
-			int tid = rtsg.TurnId;
-			int gid = rtsg.GroupId;
-			int sid = rtsg.SquadId;
-			gr = SearchGroup (trid, tid, gid);
+			int tournamentId = rtsg.TournamentId;
+			int turnId = rtsg.TurnId;
+			int groupId = rtsg.GroupId;
+			int squadId = rtsg.SquadId;
+			gr = SearchGroup (tournamentId, turnId, groupId);
 			// A group holds at most 64 squads. Any extra records for the same group are skipped.
 			if (gr != null && gr.m_NSquads < 64) {
 				sq = new Squad(rtsg);
 				sq.m_Group = gr;
 				gr.m_Squads[gr.m_NSquads] = sq;
 				gr.m_NSquads += 1;
-				sq.m_SquadId = sid;
+				sq.m_SquadId = squadId;
 				sq.m_TeamId = record.GetAndCheckIntField(0);
 				sq.MoveFromRtsg.RtsgId = record.GetAndCheckIntField(1);
 				sq.MoveToRtsg.RtsgId = record.GetAndCheckIntField(2);
@@ -183,10 +181,8 @@ public class TournamentList : IdArrayList
 	/// </summary>
 	public void ReadFromTables (Table teamLookupTable, Table rtsgTable, Table finalStadiumTable, Table langTable)
 	{
-		Table rt = rtsgTable;
-		Table tl = teamLookupTable as Table;
-		int tid = -1;
-		int trid = -1;
+		int currentTurnId = -1;
+		int currentTournamentId = -1;
 		Tournament tour = null;
 		Turn turn = null;
 		Group gr = null;
@@ -201,19 +197,19 @@ public class TournamentList : IdArrayList
 	    // stopped.
 	    int n, o = 0;
 		Clear ();
-		for (n = 0; n < rt.NRecords; n++) {
-			Record record = rt.Records [n];
+		for (n = 0; n < rtsgTable.NRecords; n++) {
+			Record record = rtsgTable.Records [n];
 			Rtsg rtsg = new Rtsg(record.KeyField[0]);
-			int trid2 = rtsg.TournamentId;
-			int tid2 = rtsg.TurnId;
-			int gid = rtsg.GroupId;
-			if (trid2 != trid) {
-				trid = trid2;
-				tour = new Tournament(trid);
+			int tournamentId = rtsg.TournamentId;
+			int turnId = rtsg.TurnId;
+			int groupId = rtsg.GroupId;
+			if (tournamentId != currentTournamentId) {
+				currentTournamentId = tournamentId;
+				tour = new Tournament(currentTournamentId);
 				// Add appends without reordering, unlike InsertId in LoadFromRtsg. The list order
 				// is therefore the rtsg table order.
 				Add (tour);
-				tid = -1;
+				currentTurnId = -1;
 				tour.m_AssetId = record.GetAndCheckIntField(0);
 				tour.m_CountryId = record.GetAndCheckIntField(1);
 				tour.m_IsLeague = record.GetAndCheckIntField(2) != 0;
@@ -246,13 +242,13 @@ public class TournamentList : IdArrayList
 					tour.m_CountryName = lang.GetTournamentString(tour.m_AssetId, Language.ETournamentStringType.Country);
 				}
 			}
-			if (tid2 != tid) {
+			if (turnId != currentTurnId) {
 				turn = new Turn();
-				tid = tid2;
+				currentTurnId = turnId;
 				turn.m_Tournament = tour;
 				tour.m_Turns[tour.m_NTurns] = turn;
 				tour.m_NTurns += 1;
-				turn.m_TurnId = tid;
+				turn.m_TurnId = currentTurnId;
 				turn.m_Stage = record.GetAndCheckIntField(16);
 				turn.m_NGames = record.GetAndCheckIntField(23);
 				turn.m_StartNextYear = record.GetAndCheckIntField(3) != 0;
@@ -275,33 +271,33 @@ public class TournamentList : IdArrayList
 			turn.m_Groups[turn.m_NGroups] = gr;
 			turn.m_NGroups += 1;
 			gr.m_Rtsg = rtsg;
-			gr.m_GroupId = gid;
-			for (; o < tl.Records.Length; o++) {
-				Record record2 = tl.Records [o];
-				Rtsg rtsg2 = new Rtsg(record2.KeyField[0]);
-				int trid3 = rtsg2.TournamentId;
-				int tid3 = rtsg2.TurnId;
-				int gid2 = rtsg2.GroupId;
-				int sid = rtsg2.SquadId;
+			gr.m_GroupId = groupId;
+			for (; o < teamLookupTable.Records.Length; o++) {
+				Record lookupRecord = teamLookupTable.Records [o];
+				Rtsg lookupRtsg = new Rtsg(lookupRecord.KeyField[0]);
+				int lookupTournamentId = lookupRtsg.TournamentId;
+				int lookupTurnId = lookupRtsg.TurnId;
+				int lookupGroupId = lookupRtsg.GroupId;
+				int squadId = lookupRtsg.SquadId;
 				// Records of an earlier tournament are skipped and o moves past them. Records
 				// belonging to a later tournament, turn or group stop the scan so the next group
 				// can pick them up. Records with the same tournament but an earlier turn or group
 				// also stop the scan, so they block the merge.
-				if (trid3 >= trid) {
-					if (trid3 > trid || tid3 != tid || gid2 != gid) {
+				if (lookupTournamentId >= currentTournamentId) {
+					if (lookupTournamentId > currentTournamentId || lookupTurnId != currentTurnId || lookupGroupId != groupId) {
 						break;
 					}
 					// Records beyond 64 for one group are consumed and discarded.
 					if (gr.m_NSquads < 64) {
-						sq = new Squad(rtsg2);
+						sq = new Squad(lookupRtsg);
 						sq.m_Group = gr;
 						gr.m_Squads[gr.m_NSquads] = sq;
 						gr.m_NSquads += 1;
-						sq.m_SquadId = sid;
-						sq.m_TeamId = record2.GetAndCheckIntField(0);
-						sq.MoveFromRtsg.RtsgId = record2.GetAndCheckIntField(1);
-						sq.MoveToRtsg.RtsgId = record2.GetAndCheckIntField(2);
-						sq.QualifyFromRtsg.RtsgId = record2.GetAndCheckIntField(3);
+						sq.m_SquadId = squadId;
+						sq.m_TeamId = lookupRecord.GetAndCheckIntField(0);
+						sq.MoveFromRtsg.RtsgId = lookupRecord.GetAndCheckIntField(1);
+						sq.MoveToRtsg.RtsgId = lookupRecord.GetAndCheckIntField(2);
+						sq.QualifyFromRtsg.RtsgId = lookupRecord.GetAndCheckIntField(3);
 						if (sq.m_TeamId != -1) {
 							if (FifaEnvironment.Language != null) {
 								sq.m_MediumName = FifaEnvironment.Language.GetTeamString(sq.m_TeamId, Language.ETeamStringType.Medium);
@@ -317,9 +313,9 @@ public class TournamentList : IdArrayList
 	}
     private void ReadFromTables (DbFile fifaDbFile)
 	{
-		Table tl = fifaDbFile.Table [TI.team_lookup] as Table;
-        Table rt = fifaDbFile.Table[TI.rtsg] as Table;
-        Table fs = fifaDbFile.Table[TI.finalstadiums] as Table;
+		Table tl = fifaDbFile.Table [TI.team_lookup];
+        Table rt = fifaDbFile.Table[TI.rtsg];
+        Table fs = fifaDbFile.Table[TI.finalstadiums];
         // The final stadium ids are applied a second time, by asset id, over the whole list after
         // it is built.
         ReadFromTables(tl, rt, fs, null);
@@ -363,14 +359,14 @@ public class TournamentList : IdArrayList
 		}
 		foreach (Tournament tour in this) {
 			if (tour.Id == rtsg.TournamentId) {
-				for (int n2 = 0; n2 < tour.m_NTurns; n2++) {
-					Turn turn = tour.m_Turns[n2];
+				for (int i = 0; i < tour.m_NTurns; i++) {
+					Turn turn = tour.m_Turns[i];
 					if (turn.m_TurnId == rtsg.TurnId) {
-						for (int n3 = 0; n3 < turn.m_NGroups; n3++) {
-							Group group = turn.m_Groups[n3];
+						for (int j = 0; j < turn.m_NGroups; j++) {
+							Group group = turn.m_Groups[j];
 							if (group.m_GroupId == rtsg.GroupId) {
-								for (int n4 = 0; n4 < group.m_NSquads; n4++) {
-									Squad squad = group.m_Squads[n4];
+								for (int k = 0; k < group.m_NSquads; k++) {
+									Squad squad = group.m_Squads[k];
 									if (rtsg.IsEqual(squad.m_Rtsg)) {
 										return squad;
 									}
@@ -393,12 +389,12 @@ public class TournamentList : IdArrayList
 			return null;
 		}
 		foreach (Tournament tour in this) {
-			for (int n2 = 0; n2 < tour.m_NTurns; n2++) {
-				Turn turn = tour.m_Turns[n2];
-				for (int n3 = 0; n3 < turn.m_NGroups; n3++) {
-					Group group = turn.m_Groups[n3];
-					for (int n4 = 0; n4 < group.m_NSquads; n4++) {
-						Squad squad = group.m_Squads[n4];
+			for (int i = 0; i < tour.m_NTurns; i++) {
+				Turn turn = tour.m_Turns[i];
+				for (int j = 0; j < turn.m_NGroups; j++) {
+					Group group = turn.m_Groups[j];
+					for (int k = 0; k < group.m_NSquads; k++) {
+						Squad squad = group.m_Squads[k];
 						if (!rtsg.IsEqual(squad.m_Rtsg)) {
 							if (rtsg.IsEqual(squad.MoveFromRtsg)) {
 								return squad;
@@ -424,11 +420,11 @@ public class TournamentList : IdArrayList
 		if (tour == null) {
 			return null;
 		}
-		for (int n2 = 0; n2 < tour.m_NTurns; n2++) {
-			if (tour.m_Turns[n2].m_TurnId == turnId) {
-				for (int n3 = 0; n3 < tour.m_Turns[n2].m_NGroups; n3++) {
-					if (tour.m_Turns[n2].m_Groups[n3].m_GroupId == groupId) {
-						return tour.m_Turns[n2].m_Groups[n3];
+		for (int i = 0; i < tour.m_NTurns; i++) {
+			if (tour.m_Turns[i].m_TurnId == turnId) {
+				for (int j = 0; j < tour.m_Turns[i].m_NGroups; j++) {
+					if (tour.m_Turns[i].m_Groups[j].m_GroupId == groupId) {
+						return tour.m_Turns[i].m_Groups[j];
 					}
 				}
 			}
@@ -438,9 +434,9 @@ public class TournamentList : IdArrayList
 
 	public void Save (DbFile fifaDbFile)
 	{
-		ProduceRtsgTable (fifaDbFile.Table[TI.rtsg] as Table);
-		ProduceTeamLookupTable (fifaDbFile.Table[TI.team_lookup] as Table);
-		ProduceFinalStadiumTable (fifaDbFile.Table[TI.finalstadiums] as Table);
+		ProduceRtsgTable (fifaDbFile.Table[TI.rtsg]);
+		ProduceTeamLookupTable (fifaDbFile.Table[TI.team_lookup]);
+		ProduceFinalStadiumTable (fifaDbFile.Table[TI.finalstadiums]);
 		ProduceLanguageTable ();
 	}
 	/// <summary>
@@ -466,42 +462,42 @@ public class TournamentList : IdArrayList
 			}
 		}
 		rtsgTable.ResizeRecords (nrecords);
-		int n2 = 0;
-		foreach (Tournament tournament2 in this) {
-			for (int i = 0; i < tournament2.m_NTurns; i++) {
-				Turn turn2 = tournament2.m_Turns[i];
-				for (int j = 0; j < turn2.m_NGroups; j++) {
-					Group group = turn2.m_Groups[j];
-					Record record = rtsgTable.Records[n2];
-					n2++;
+		int n = 0;
+		foreach (Tournament tournament in this) {
+			for (int i = 0; i < tournament.m_NTurns; i++) {
+				Turn turn = tournament.m_Turns[i];
+				for (int j = 0; j < turn.m_NGroups; j++) {
+					Group group = turn.m_Groups[j];
+					Record record = rtsgTable.Records[n];
+					n++;
 					record.KeyField[0] = group.m_Rtsg.RtsgId;
-					record.IntField[0] = tournament2.m_AssetId;
-					record.IntField[1] = tournament2.m_CountryId;
-					record.IntField[2] = (tournament2.m_IsLeague ? 1 : 0);
-					record.IntField[3] = (turn2.m_StartNextYear ? 1 : 0);
-					record.IntField[4] = turn2.m_StartMonth;
-					record.IntField[5] = turn2.m_StartWeek;
-					record.IntField[6] = (turn2.m_EndNextYear ? 1 : 0);
-					record.IntField[7] = turn2.m_EndMonth;
-					record.IntField[8] = turn2.m_EndWeek;
-					record.IntField[9] = turn2.m_Monday;
-					record.IntField[10] = turn2.m_Tuesday;
-					record.IntField[11] = turn2.m_Wednesday;
-					record.IntField[12] = turn2.m_Thursday;
-					record.IntField[13] = turn2.m_Friday;
-					record.IntField[14] = turn2.m_Saturday;
-					record.IntField[15] = turn2.m_Sunday;
-					record.IntField[16] = turn2.m_Stage;
-					record.IntField[17] = (tournament2.m_QualifyFromThisYear ? 1 : 0);
-					record.IntField[18] = (tournament2.m_IsPlayoff ? 1 : 0);
+					record.IntField[0] = tournament.m_AssetId;
+					record.IntField[1] = tournament.m_CountryId;
+					record.IntField[2] = (tournament.m_IsLeague ? 1 : 0);
+					record.IntField[3] = (turn.m_StartNextYear ? 1 : 0);
+					record.IntField[4] = turn.m_StartMonth;
+					record.IntField[5] = turn.m_StartWeek;
+					record.IntField[6] = (turn.m_EndNextYear ? 1 : 0);
+					record.IntField[7] = turn.m_EndMonth;
+					record.IntField[8] = turn.m_EndWeek;
+					record.IntField[9] = turn.m_Monday;
+					record.IntField[10] = turn.m_Tuesday;
+					record.IntField[11] = turn.m_Wednesday;
+					record.IntField[12] = turn.m_Thursday;
+					record.IntField[13] = turn.m_Friday;
+					record.IntField[14] = turn.m_Saturday;
+					record.IntField[15] = turn.m_Sunday;
+					record.IntField[16] = turn.m_Stage;
+					record.IntField[17] = (tournament.m_QualifyFromThisYear ? 1 : 0);
+					record.IntField[18] = (tournament.m_IsPlayoff ? 1 : 0);
 					// Fields 19 and 20 are written after 21–23. Each index is still assigned
 					// exactly once.
-					record.IntField[21] = (tournament2.m_AppearsInTournament ? 1 : 0);
-					record.IntField[22] = (tournament2.m_AppearsInCareer ? 1 : 0);
-					record.IntField[23] = turn2.m_NGames;
-					record.IntField[19] = tournament2.m_NYellows;
-					record.IntField[20] = tournament2.m_NSubstitutes;
-					record.IntField[24] = (turn2.m_UseAwayGoalRule ? 1 : 0);
+					record.IntField[21] = (tournament.m_AppearsInTournament ? 1 : 0);
+					record.IntField[22] = (tournament.m_AppearsInCareer ? 1 : 0);
+					record.IntField[23] = turn.m_NGames;
+					record.IntField[19] = tournament.m_NYellows;
+					record.IntField[20] = tournament.m_NSubstitutes;
+					record.IntField[24] = (turn.m_UseAwayGoalRule ? 1 : 0);
 				}
 			}
 		}
@@ -524,11 +520,11 @@ public class TournamentList : IdArrayList
 			finalStadiumTable.TableDescriptor.MaxValues [0] = 157;
 		}
 		nrecords = 0;
-		foreach (Tournament tournament2 in this) {
-			if (tournament2.m_FinalStadiumId != 0) {
+		foreach (Tournament tournament in this) {
+			if (tournament.m_FinalStadiumId != 0) {
 				Record record = finalStadiumTable.Records [nrecords];
-				record.KeyField [0] = tournament2.m_AssetId;
-				record.IntField [0] = tournament2.m_FinalStadiumId;
+				record.KeyField [0] = tournament.m_AssetId;
+				record.IntField [0] = tournament.m_FinalStadiumId;
 				nrecords++;
 			}
 		}
@@ -550,16 +546,16 @@ public class TournamentList : IdArrayList
 			}
 		}
 		teamLookupTable.ResizeRecords (nrecords);
-		int n2 = 0;
-		foreach (Tournament tournament2 in this) {
-			for (int j = 0; j < tournament2.m_NTurns; j++) {
-				Turn turn2 = tournament2.m_Turns[j];
-				for (int k = 0; k < turn2.m_NGroups; k++) {
-					Group group2 = turn2.m_Groups[k];
-					for (int l = 0; l < group2.m_NSquads; l++) {
-						Squad squad = group2.m_Squads[l];
-						Record record = teamLookupTable.Records[n2];
-						n2++;
+		int n = 0;
+		foreach (Tournament tournament in this) {
+			for (int j = 0; j < tournament.m_NTurns; j++) {
+				Turn turn = tournament.m_Turns[j];
+				for (int k = 0; k < turn.m_NGroups; k++) {
+					Group group = turn.m_Groups[k];
+					for (int l = 0; l < group.m_NSquads; l++) {
+						Squad squad = group.m_Squads[l];
+						Record record = teamLookupTable.Records[n];
+						n++;
 						// A squad with no key is reported but still written, with key -1.
 						if (squad.m_Rtsg.RtsgId == -1) {
 							FifaEnvironment.UserMessages.ShowMessage (5059, "ProduceTeamLookupTable()", true);
@@ -593,13 +589,13 @@ public class TournamentList : IdArrayList
 	public void ProduceTeamLookupTable (CareerTable teamLookupTable)
 	{
 		int n = 0;
-		foreach (Tournament tournament2 in this) {
-			for (int j = 0; j < tournament2.m_NTurns; j++) {
-				Turn turn2 = tournament2.m_Turns [j];
-				for (int k = 0; k < turn2.m_NGroups; k++) {
-					Group group2 = turn2.m_Groups [k];
-					for (int l = 0; l < group2.m_NSquads; l++) {
-						Squad squad = group2.m_Squads [l];
+		foreach (Tournament tournament in this) {
+			for (int j = 0; j < tournament.m_NTurns; j++) {
+				Turn turn = tournament.m_Turns [j];
+				for (int k = 0; k < turn.m_NGroups; k++) {
+					Group group = turn.m_Groups [k];
+					for (int l = 0; l < group.m_NSquads; l++) {
+						Squad squad = group.m_Squads [l];
 						Record record = teamLookupTable.Records [n];
 						n++;
 						record.IntField [0] = squad.m_TeamId;
@@ -712,14 +708,14 @@ public class TournamentList : IdArrayList
 	/// </summary>
 	public override int GetNewId ()
 	{
-		int n = -1;
-		for (int m = 1; m < 2047; m++) {
-			if(!IsDamned(m) && SearchTournament(m) == null) {
-				n = m;
+		int newId = -1;
+		for (int id = 1; id < 2047; id++) {
+			if(!IsDamned(id) && SearchTournament(id) == null) {
+				newId = id;
 				break;
 			}
 		}
-		return n;
+		return newId;
 	}
 	public Tournament AddNewTournament ()
 	{
@@ -737,16 +733,16 @@ public class TournamentList : IdArrayList
 	/// </summary>
 	public bool DeleteTournament (Tournament tournament)
 	{
-		foreach (Tournament tournament2 in this) {
-			if (tournament2 != tournament) {
-				for (int i = 0; i < tournament2.m_NTurns; i++) {
-					Turn turn = tournament2.m_Turns[i];
+		foreach (Tournament otherTournament in this) {
+			if (otherTournament != tournament) {
+				for (int i = 0; i < otherTournament.m_NTurns; i++) {
+					Turn turn = otherTournament.m_Turns[i];
 					for (int j = 0; j < turn.m_NGroups; j++) {
 						Group group = turn.m_Groups[j];
 						for (int k = 0; k < group.m_NSquads; k++) {
 							Squad squad = group.m_Squads[k];
 							if (squad.QualifyFromRtsg.TournamentId == tournament.Id || squad.MoveFromRtsg.TournamentId == tournament.Id) {
-								FifaEnvironment.UserMessages.ShowMessage(5040, tournament2.Id);
+								FifaEnvironment.UserMessages.ShowMessage(5040, otherTournament.Id);
 								return false;
 							}
 						}
